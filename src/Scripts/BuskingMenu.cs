@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class BuskingMenu : MonoBehaviour {
+
+	public void DoClose() {
+		Tramp.theTramp.stopBusking();
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ShouldFlip : MonoBehaviour
+{
+
+	public bool shouldFlip;
+
+}
