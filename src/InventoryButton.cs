@@ -198,7 +198,7 @@ public class InventoryButton : MonoBehaviour, IPointerEnterHandler, IPointerExit
             case ITEM_TYPES.LIBRARY_BOOK:
                 if (LibraryMenu.instance) 
                 {
-                    if (LibraryMenu.instance.currentBookEffect == PERK_TYPES.NOTHING || !GameManager.theGameManager.currentLibraryBookUsed)
+                    if (LibraryMenu.instance.currentBookEffect == BOOK_EFFECTS.NONE || !GameManager.theGameManager.currentLibraryBookUsed)
                     {
                         GameManager.theGameManager.currentLibraryBookUsed = true;
                         LibraryMenu.instance.CreateLibraryBookEffect();

@@ -117,7 +117,8 @@ public class NightEventRequirements
         BuskingPerkCount,
         ScavengingPerkCount,
         WorkStudyPerkCount,
-        FoodCount
+        FoodCount,
+        UNKNOWN
     }
 
     public enum CONDITIONS

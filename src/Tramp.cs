@@ -754,7 +754,7 @@ public class Tramp : MonoBehaviour {
 		StartCoroutine("hygieneTimer");
 	}
 
-	public void changeHappiness(int x, bool showText = false, float textDelay = 0) {
+	public void changeHappiness(int x = 0, bool showText = false, float textDelay = 0) {
 		//Softer happiness loss at start
 		if(x < -1 && GameManager.theGameManager.dayCount < 2) x = x + 1;
 
@@ -927,7 +927,7 @@ public class Tramp : MonoBehaviour {
 		UpdateText();
 	}
 
-	public void changeHunger(int x) {
+	public void changeHunger(int x = 0) {
 		if (x > 1) {
 			MusicManager.theMusicManager.Eat();
 			if(TimeManager.hours > TimeManager.theTimeManager.dawnHour) {
@@ -989,7 +989,7 @@ public class Tramp : MonoBehaviour {
 		UpdateText();
 	}
 
-	public void changeHygiene(int x) {
+	public void changeHygiene(int x = 0) {
 		if(x > 0 && hygiene < 70f) {
 			hygieneIncreaseCount++;
 			if(Time.timeSinceLevelLoad > 5f) PerkManager.instance.IncreaseStreet(Random.Range(1, 3));

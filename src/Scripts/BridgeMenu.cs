@@ -55,7 +55,7 @@ public class BridgeMenu : MonoBehaviour
             theTradeButton.SetActive(false);
         } else { theTradeButton.SetActive(true); }
 
-        if (HomelessManager.instance.GetCharacter(TRAMP_TYPES.BILL).currentState == GameManager.homelessStates.NOT_HERE)
+        if (HomelessManager.instance.GetCharacter(TRAMP_TYPES.BILL).currentState != HOMELESS_STATES.NOT_IN_STREET)
         {
             billIsHere = false;
         }

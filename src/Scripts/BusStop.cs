@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using HedgehogTeam.EasyTouch;
 
 public class BusStop : MonoBehaviour {
 

@@ -1,4 +1,3 @@
-using GarroFen.Shelter3;
 using UnityEngine;
 using UnityEngine.UI;
 

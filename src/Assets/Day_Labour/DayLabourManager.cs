@@ -323,7 +323,7 @@ public class DayLabourManager : MonoBehaviour
 		if (!MessageBubble.isShowing)
 		{
 			Vector3 targetPosition = new Vector3(targetObject.transform.position.x, targetObject.transform.position.y + 2.5f, targetObject.transform.position.z - 12f);
-			MessageBubbleManager.instance.SaySomething(s, targetPosition, noTimer: false, isStatic: false, isOpaque: false, targetObject);
+			MessageBubbleManager.instance.SaySomething(s, targetPosition, false, false, false, targetObject);
 		}
 	}
 

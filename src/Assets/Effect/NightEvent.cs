@@ -1343,7 +1343,7 @@ public class NightEvent : MonoBehaviour
             if(dontUseObjectInfo)
             {
                 rewardIcon.enabled = true;
-                if (currentNightEventObject.theType == NIGHT_EVENT_TYPE.GOOD || currentEvent == eventType.EVENT_DOG)
+                if (currentNightEventObject.theType == NightEventTypes.SAFE || currentEvent == eventType.EVENT_DOG)
                 {
                     rewardIcon.sprite = rewardHappy;
                 }

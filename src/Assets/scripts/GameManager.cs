@@ -16,7 +16,9 @@ public class GameManager : MonoBehaviour
 		ABANDONED,
 		VETERAN,
 		MENTAL_ILLNESS,
-		ADDICT
+		ADDICT,
+		CUSTOM,
+		NONE
 	}
 
 	public enum GameStates

@@ -2050,7 +2050,7 @@ public class Popup : MonoBehaviour
 			theBodyText.text = perkText;
 		}
 
-		public void ShowPopup(POPUP_TYPES aType, string someText, Sprite iconSprite = null, PERK_TYPES perkType = PERK_TYPES.BEGGING, float customSize = 0 )
+		public void ShowPopup(POPUP_TYPES aType, string someText = "", Sprite iconSprite = null, PERK_TYPES perkType = PERK_TYPES.BEGGING, float customSize = 0 )
 		{
 
 			if(isShowing ||NightEvent.isShowing ||TimeManager.hours == 20 && TimeManager.minutes >= 50 || (LaundretteMenu.isShowing && aType != POPUP_TYPES.WASHING_CLOTHES && aType != POPUP_TYPES.WASHING_CLOTHES_PREMIUM) ||BusManager.instance.busMoving ||BankMenu.isShowing ||GameManager.theGameManager.movingArea ||Person.someoneIsTalking ||ShelterMenu.isShowing || (PauseMenu.isShowing && aType != POPUP_TYPES.MAIN_MENU_PROMPT && aType != POPUP_TYPES.QUIT && aType != POPUP_TYPES.RESET && aType != POPUP_TYPES.MAGAZINE_REWARD && aType != POPUP_TYPES.SCRATCHCARD && aType != POPUP_TYPES.LIBRARY_BOOK_EFFECT && aType != POPUP_TYPES.STUDY))

@@ -14,7 +14,9 @@ public class TimeManager : MonoBehaviour
         MIDDAY,
         PM_RUSHHOUR,
         EVENING,
-        NIGHT
+        NIGHT,
+        AM,
+        PM_EOD_COUNDOWN
     }
 
     public GameObject theDayTimeObject;

@@ -546,7 +546,7 @@ public class NightEventManager : MonoBehaviour
                         float buildingPosX = GameManager.theGameManager.shelterBuildings[Random.Range(0, GameManager.theGameManager.shelterBuildings.Count)].transform.position.x;
                         if (BusManager.instance) { buildingPosX = BusManager.instance.GetTargetBuildingPosition(theNightEvent.sendToBuilding).x; }
 
-                        if(theNightEvent.sendToBuilding == NightEventTypes.SAFE)
+                        if(theNightEvent.sendToBuilding == BusManager.destinations.SHELTER)
                         {
                             Tramp.theTramp.SetWarmed();
                             Tramp.theTramp.isInShelter = true;

@@ -496,7 +496,7 @@ public class MusicManager : MonoBehaviour
 		}
 	}
 
-	public void StopMusic(bool fadeOut)
+	public void StopMusic(bool fadeOut = false)
 	{
 		StopAllCoroutines();
 		if (fadeOut)

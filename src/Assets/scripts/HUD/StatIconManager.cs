@@ -172,7 +172,7 @@ public class StatIconManager : MonoBehaviour
                 {
                     icon.Hide();
                 }
-                else if (icon.thisType == StatIcon.STAT_TYPE.LIBRARY_BOOK && LibraryMenu.instance.currentBookEffect == LibraryBook.BOOK_EFFECT.NONE)
+                else if (icon.thisType == StatIcon.STAT_TYPE.LIBRARY_BOOK && LibraryMenu.instance.currentBookEffect == BOOK_EFFECTS.NONE)
                 {
                     icon.Hide();
                 }
@@ -277,7 +277,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat1.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != LibraryBook.BOOK_EFFECT.NONE && !libraryDone)
+            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat1.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }
@@ -376,7 +376,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat2.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != LibraryBook.BOOK_EFFECT.NONE && !libraryDone)
+            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat2.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }
@@ -474,7 +474,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat3.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != LibraryBook.BOOK_EFFECT.NONE && !libraryDone)
+            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat3.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }
@@ -571,7 +571,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat4.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != LibraryBook.BOOK_EFFECT.NONE && !libraryDone)
+            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat4.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }
@@ -667,7 +667,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat5.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != LibraryBook.BOOK_EFFECT.NONE && !libraryDone)
+            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat5.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }
@@ -762,7 +762,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat6.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != LibraryBook.BOOK_EFFECT.NONE && !libraryDone)
+            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat6.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }
@@ -856,7 +856,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat7.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != LibraryBook.BOOK_EFFECT.NONE && !libraryDone)
+            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat7.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }
@@ -949,7 +949,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat8.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != LibraryBook.BOOK_EFFECT.NONE && !libraryDone)
+            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat8.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }
@@ -1041,7 +1041,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat9.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != LibraryBook.BOOK_EFFECT.NONE && !libraryDone)
+            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat9.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }
@@ -1132,7 +1132,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat10.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != LibraryBook.BOOK_EFFECT.NONE && !libraryDone)
+            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat10.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }
@@ -1222,7 +1222,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat11.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != LibraryBook.BOOK_EFFECT.NONE && !libraryDone)
+            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat11.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }
@@ -1312,7 +1312,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat12.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != LibraryBook.BOOK_EFFECT.NONE && !libraryDone)
+            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat12.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }
@@ -1400,7 +1400,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat13.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != LibraryBook.BOOK_EFFECT.NONE && !libraryDone)
+            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat13.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }
@@ -1487,7 +1487,7 @@ public class StatIconManager : MonoBehaviour
             {
                 stat14.ShowIcon(StatIcon.STAT_TYPE.EXPOSED);
             }
-            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != LibraryBook.BOOK_EFFECT.NONE && !libraryDone)
+            else if (LibraryMenu.instance != null && LibraryMenu.instance.currentBookEffect != BOOK_EFFECTS.NONE && !libraryDone)
             {
                 stat14.ShowIcon(StatIcon.STAT_TYPE.LIBRARY_BOOK);
             }

@@ -77,15 +77,15 @@ public class CampMenu : MonoBehaviour
         repBarImage.fillAmount = Tramp.theTramp.homelessReputation / 100f;
 
         //determine mode
-        if(HomelessManager.instance.GetCharacter(TRAMP_TYPES.MAGGIE).currentState == HomelessCharacterScript.HOMELESS_STATES.INACTIVE_IN_CAMP && HomelessManager.instance.GetCharacter(TRAMP_TYPES.JOE).currentState == HomelessCharacterScript.HOMELESS_STATES.INACTIVE_IN_CAMP)
+        if(HomelessManager.instance.GetCharacter(TRAMP_TYPES.MAGGIE).currentState == HOMELESS_STATES.NOT_IN_STREET && HomelessManager.instance.GetCharacter(TRAMP_TYPES.JOE).currentState == HOMELESS_STATES.NOT_IN_STREET)
         {
             currentMode = CampModes.BOTH;
         }
-        else if (HomelessManager.instance.GetCharacter(TRAMP_TYPES.MAGGIE).currentState == HomelessCharacterScript.HOMELESS_STATES.INACTIVE_IN_CAMP)
+        else if (HomelessManager.instance.GetCharacter(TRAMP_TYPES.MAGGIE).currentState == HOMELESS_STATES.NOT_IN_STREET)
         {
             currentMode = CampModes.MAGGIE_ALONE;
         }
-        else if (HomelessManager.instance.GetCharacter(TRAMP_TYPES.JOE).currentState == HomelessCharacterScript.HOMELESS_STATES.INACTIVE_IN_CAMP)
+        else if (HomelessManager.instance.GetCharacter(TRAMP_TYPES.JOE).currentState == HOMELESS_STATES.NOT_IN_STREET)
         {
             currentMode = CampModes.JOE_ALONE;
         }

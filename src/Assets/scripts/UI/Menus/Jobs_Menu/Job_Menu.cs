@@ -57,7 +57,7 @@ public class JobsMenu : MonoBehaviour
     public static bool isFired;
 
     public List<WORK_BUFFS> currentWorkBuffs;
-    public enum jobTypes { BIG_ISSUE, CONSTRUCTION, SHOP_ASSISTANT, CAFE, FAST_FOOD, STREET_CLEANER };
+    public enum jobTypes { BIG_ISSUE, CONSTRUCTION, SHOP_ASSISTANT, CAFE, FAST_FOOD, STREET_CLEANER, NONE };
     public static jobTypes currentJob;
     public bool willWorkOvertime;
     public JOB_EVENT_TYPES currentJobEvent = JOB_EVENT_TYPES.SHOP_OVERTIME;

@@ -1,0 +1,7 @@
+public enum NIGHTREWARDID {
+	DEFAULT,
+	YES1A,
+	YES1B,
+	NO,
+	YES2
+}

@@ -1,0 +1,5 @@
+public enum AMBIENCE_TYPES {
+	STREET,
+	PARK,
+	SUBWAY
+}

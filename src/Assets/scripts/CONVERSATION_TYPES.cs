@@ -1,0 +1,5 @@
+public enum CONVERSATION_TYPES {
+	PARK,
+	REGULAR,
+	PHONE
+}

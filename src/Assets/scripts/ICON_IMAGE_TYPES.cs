@@ -1,0 +1,6 @@
+public enum ICON_IMAGE_TYPES {
+	HAPPINESS,
+	HUNGER,
+	HYGIENE,
+	STUDY
+}

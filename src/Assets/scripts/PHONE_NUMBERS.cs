@@ -1,0 +1,6 @@
+public enum PHONE_NUMBERS {
+	BILL,
+	MAGGIE,
+	JOE,
+	DEALER
+}

@@ -1,0 +1,8 @@
+public enum StartBonusTypes {
+	FOOD,
+	CASH,
+	UTILITY,
+	SURVIVAL_KIT,
+	PERK,
+	PERM_ITEM
+}

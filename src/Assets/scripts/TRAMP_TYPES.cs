@@ -1,0 +1,7 @@
+public enum TRAMP_TYPES {
+	BILL,
+	MAGGIE,
+	JOE,
+	STRANGER,
+	MAN_IN_PARK
+}

@@ -1,0 +1,5 @@
+public enum TalkZoomTypes {
+	NO_ZOOM,
+	BRIDGE,
+	CAMP
+}

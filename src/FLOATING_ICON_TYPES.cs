@@ -1,0 +1,4 @@
+public enum FLOATING_ICON_TYPES {
+	SAD,
+	HAPPINESS
+}

@@ -1,0 +1,6 @@
+public enum GENDERS {
+	MALE,
+	FEMALE,
+	TRANS,
+	OTHER
+}

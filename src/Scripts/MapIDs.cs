@@ -1,0 +1,7 @@
+public enum MapIDs {
+	MYSTERY,
+	PICNIC,
+	CAMP,
+	BRIDGE,
+	EXIT
+}

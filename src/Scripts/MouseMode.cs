@@ -1,0 +1,4 @@
+public enum MouseMode {
+	Simple,
+	RightClick_To_Move
+}

@@ -1,0 +1,8 @@
+public enum MysteryEventTypes {
+	MUGGING,
+	ABUSE,
+	DISCOVERY,
+	KINDNESS,
+	HAPPY_EVENT,
+	NOTHING
+}

@@ -1,0 +1,6 @@
+public enum MysteryNodeModes {
+	NONE,
+	TOP_ACTIVE,
+	MID_ACTIVE,
+	BOT_ACTIVE
+}

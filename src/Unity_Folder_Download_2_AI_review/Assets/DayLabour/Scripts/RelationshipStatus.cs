@@ -1,0 +1,8 @@
+public enum RelationshipStatus {
+	HATED = -1,
+	STRANGER,
+	STRANGERS = STRANGER,
+	AQUAINTANCE,
+	LIKED,
+	TRUSTED
+}
