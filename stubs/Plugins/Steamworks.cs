@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace Steamworks {
 	public static class SteamUserStats {
 		static readonly HashSet<string> achieved = new HashSet<string>();
-		public static bool SetAchievement(string name) => achieved.Add(name) || true;
+		public static bool SetAchievement(string name) { achieved.Add(name); return true; }
 		public static bool GetAchievement(string name, out bool isAchieved) { isAchieved = achieved.Contains(name); return true; }
 		public static bool StoreStats() => true;
 	}

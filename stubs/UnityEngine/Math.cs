@@ -78,6 +78,7 @@ namespace UnityEngine {
 	public static class Mathf {
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static int Abs(int v) => Math.Abs(v);
+		public static float Abs(float v) => Math.Abs(v);
 		public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
 	}
 

@@ -1,0 +1,7 @@
+// One trade offered by another homeless person: the player gives giveItemCount of giveItem and gets getItemCount of getItem.
+public class TradeDetails {
+	public ITEM_TYPES giveItem;
+	public int giveItemCount;
+	public ITEM_TYPES getItem;
+	public int getItemCount;
+}
