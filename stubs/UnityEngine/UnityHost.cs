@@ -58,6 +58,19 @@ namespace UnityEngine {
 		public static void Click(int button = 0) { Input.mouseDown[button] = Input.mouseHeld[button] = true; clickTarget = button == 0 && pointed ? pointed.gameObject : null; }
 		public static void ClickOn(GameObject target) { PointAt(target); Click(); }
 
+		/// <summary>The active component of the game's type of that name, as a button bound in the scene would reach it.</summary>
+		public static Component FindComponent(string typeName) =>
+			objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).FirstOrDefault(c => c.GetType().Name == typeName);
+		/// <summary>The components of that type in the scene, on active and inactive objects.</summary>
+		public static IEnumerable<T> AllComponents<T>() => AllObjects().SelectMany(g => g.components).OfType<T>();
+		/// <summary>A UI button's click: calls the public method on the target, with the argument the button holds.</summary>
+		public static void PressButton(Component target, string method, string argument = null) {
+			MethodInfo m = FindMethod(target.GetType(), method, argument == null ? 0 : 1);
+			if (m == null) throw new MissingMethodException(target.GetType().Name, method);
+			object[] args = argument == null ? null : new[] { Convert.ChangeType(argument, m.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };
+			try { m.Invoke(target, args); } catch (TargetInvocationException ex) { Report(ex.InnerException); }
+		}
+
 		public static void Step(float deltaTime) {
 			frameCount++;
 			Time.deltaTime = deltaTime * Time.timeScale;
@@ -230,14 +243,14 @@ namespace UnityEngine {
 				foreach (object item in list) copy.Add(CopyValue(item, map, depth + 1));
 				return copy;
 			}
-			if (v.GetType().IsSerializable && v.GetType().GetConstructor(Type.EmptyTypes) != null) {
+			if (v.GetType().IsDefined(typeof(SerializableAttribute), false) && v.GetType().GetConstructor(Type.EmptyTypes) != null) {
 				object copy = Activator.CreateInstance(v.GetType());
 				CopyFields(v, copy, map, depth + 1);
 				return copy;
 			}
 			return v;
 		}
-		static bool IsSerialized(FieldInfo f) => !f.IsStatic && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField)));
+		static bool IsSerialized(FieldInfo f) => !f.IsStatic && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField)));
 		static void WakeTree(GameObject root) {
 			foreach (GameObject g in root.transform.Descendants(true).Select(t => t.gameObject).ToList())
 				if (g.activeInHierarchy) foreach (Component c in g.components.ToList()) Wake(c);
@@ -278,14 +291,16 @@ namespace UnityEngine {
 			if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
 			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
 			if (typeof(Component).IsAssignableFrom(type) && !IsEngine(type))
-				return objects.Where(g => !g.destroyed).SelectMany(g => g.components).FirstOrDefault(c => type.IsInstanceOfType(c));
+				return owner.gameObject.components.FirstOrDefault(c => type.IsInstanceOfType(c))
+					?? objects.Where(g => !g.destroyed).SelectMany(g => g.components).FirstOrDefault(c => type.IsInstanceOfType(c));
 			if (type == typeof(GameObject) || IsEngineComponent(type) || typeof(Transform).IsAssignableFrom(type)) {
-				GameObject blank = new GameObject(name);
-				placeholderOwners[blank] = owner;
+				GameObject holder = new GameObject(name + "Parent"), blank = new GameObject(name);
+				blank.transform.SetParent(holder.transform, false);
+				placeholderOwners[holder] = owner;
 				return type == typeof(GameObject) ? blank : typeof(Transform).IsAssignableFrom(type) ? blank.transform : (object)blank.AddComponent(type);
 			}
 			if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract) return Activator.CreateInstance(type);
-			if (type.IsClass && type.IsSerializable && depth < 3 && type.GetConstructor(Type.EmptyTypes) != null && !typeof(Delegate).IsAssignableFrom(type)) {
+			if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && depth < 3 && type.GetConstructor(Type.EmptyTypes) != null && !typeof(Delegate).IsAssignableFrom(type)) {
 				object plain = Activator.CreateInstance(type);
 				FillPlaceholders(plain, owner, depth + 1);
 				return plain;

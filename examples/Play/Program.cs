@@ -1,0 +1,76 @@
+// The start: does Unity's part for the game. It registers the scene builders, loads scene 0 and steps frames, and reads
+// a player's commands from a file or standard input: wait SECONDS, click TYPE.METHOD [ARG], mouse TYPE|NAME, key KEYCODE,
+// show TYPE, quit. Option --editor runs as in the Unity editor (Application.platform WindowsEditor).
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class Program {
+	public const float FrameTime = 0.05f;
+
+	public static int Main(string[] args) {
+		if (args.Contains("--editor")) Application.platform = RuntimePlatform.WindowsEditor;
+		string file = args.FirstOrDefault(a => !a.StartsWith("--"));
+		TextReader input = file == null ? Console.In : new StreamReader(file);
+		Scenes.Register();
+		UnityHost.LoadScene(0);
+		string line;
+		while (!UnityHost.quitRequested && (line = input.ReadLine()) != null) {
+			string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0 || words[0].StartsWith("#")) continue;
+			string error = Run(words[0], words.Length > 1 ? words[1] : null, words.Length > 2 ? words[2] : null);
+			if (error != null) Console.WriteLine(error);
+		}
+		PlayerPrefs.Save();
+		return 0;
+	}
+
+	public static string Run(string command, string what, string arg) {
+		switch (command) {
+			case "wait":
+				UnityHost.Run(float.Parse(what, CultureInfo.InvariantCulture), FrameTime);
+				return null;
+			case "click":
+				int dot = what.LastIndexOf('.');
+				Component button = UnityHost.FindComponent(what.Substring(0, dot));
+				if (button == null) return "no active " + what.Substring(0, dot);
+				UnityHost.PressButton(button, what.Substring(dot + 1), arg);
+				UnityHost.Step(FrameTime);
+				return null;
+			case "mouse":
+				GameObject target = UnityHost.FindComponent(what)?.gameObject ?? GameObject.Find(what);
+				if (target == null) return "nothing called " + what;
+				UnityHost.ClickOn(target);
+				UnityHost.Step(FrameTime);
+				return null;
+			case "key":
+				UnityHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), what, true));
+				UnityHost.Step(FrameTime);
+				return null;
+			case "show":
+				Component shown = UnityHost.FindComponent(what);
+				if (shown == null) return "no active " + what;
+				Console.WriteLine(Describe(shown));
+				return null;
+			case "quit":
+				Application.Quit();
+				return null;
+		}
+		return "unknown command " + command;
+	}
+
+	// The component's texts and its public fields of plain types.
+	public static string Describe(Component c) {
+		var lines = c.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Select(f => {
+			object v = f.GetValue(c);
+			if (v is UnityEngine.UI.Text t && t) return f.Name + ": " + t.text;
+			if (v is TextMesh m && m) return f.Name + ": " + m.text;
+			if (f.IsPublic && (v is string || v is bool || v is Enum || v != null && v.GetType().IsPrimitive)) return f.Name + " = " + v;
+			return null;
+		}).Where(l => l != null);
+		return c.GetType().Name + "\n  " + string.Join("\n  ", lines);
+	}
+}

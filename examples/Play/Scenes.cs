@@ -1,0 +1,217 @@
+// The scene builders for build indexes 0-3: each creates the game's objects that Unity's scene would hold, with the
+// names, tags, array lengths and prefabs that the game's code looks up. Everything else is left to the stand-in's
+// placeholders, as an editor-made scene would hold it.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class Scenes {
+	public static void Register() {
+		UnityHost.RegisterScene(0, Title);
+		UnityHost.RegisterScene(1, City);
+		UnityHost.RegisterScene(2, Death);
+		UnityHost.RegisterScene(3, Ending);
+	}
+
+	static T Obj<T>(string name = null, Transform parent = null) where T : Component {
+		GameObject go = new GameObject(name ?? typeof(T).Name);
+		if (parent != null) go.transform.SetParent(parent, false);
+		return typeof(T) == typeof(Transform) || typeof(T) == typeof(RectTransform) ? go.GetComponent<T>() : go.AddComponent<T>();
+	}
+
+	// Gives every empty array of sprites, sounds, textures or engine components (texts, images, audio sources...) of the
+	// component that many blank ones.
+	static T Blanks<T>(T c, int n = 3) where T : Component {
+		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)) {
+			Type e = f.FieldType.GetElementType();
+			if (e == null || (f.GetValue(c) as Array)?.Length > 0) continue;
+			bool component = typeof(Component).IsAssignableFrom(e) && e.Assembly == typeof(Component).Assembly;
+			if (e != typeof(Sprite) && e != typeof(AudioClip) && e != typeof(Texture2D) && !component) continue;
+			Array a = Array.CreateInstance(e, n);
+			for (int i = 0; i < n; i++) a.SetValue(component ? Obj<Transform>(f.Name, c.transform).gameObject.AddComponent(e) : Activator.CreateInstance(e), i);
+			f.SetValue(c, a);
+		}
+		return c;
+	}
+
+	static void Common() {
+		Camera cam = Obj<Camera>("Main Camera");
+		cam.tag = "MainCamera";
+		Obj<SteamContoller>();
+		ProgressionManager progression = Obj<ProgressionManager>();
+		progression.lockedBuildings = new List<Building.buildingTypes> { Building.buildingTypes.BAR, Building.buildingTypes.CLINIC, Building.buildingTypes.SUBWAY };
+		progression.lockedItems = new List<ITEM_TYPES> { ITEM_TYPES.RADIO, ITEM_TYPES.TENT, ITEM_TYPES.WINTERCOAT };
+		progression.playerDataList = Enumerable.Range(1, ProgressionManager.MAX_LEVEL).Select(level => new PlayerLevelData {
+			requiredXp = 100 * level, unlockedBuildings = new List<Building.buildingTypes>(), unlockedItems = new List<ITEM_TYPES>() }).ToList();
+		for (int i = 0; i < 3; i++) {
+			progression.playerDataList[i].unlockedBuildings.Add(progression.lockedBuildings[i]);
+			progression.playerDataList[i].unlockedItems.Add(progression.lockedItems[i]);
+		}
+		Blanks(Obj<MusicManager>()).gameObject.AddComponent<DontDestroy>();
+		Obj<SunbeamManager>();
+		Obj<Tooltip>();
+		Obj<InventoryManager>().itemSprites = Enum.GetValues(typeof(ITEM_TYPES)).Cast<ITEM_TYPES>().Select(_ => new Sprite()).ToArray();
+	}
+
+	static T[] Many<T>(int n, string name = null) where T : Component => Enumerable.Range(0, n).Select(i => Obj<T>(name)).ToArray();
+
+	static void Title() {
+		Common();
+		Obj<ResolutionTimer>();
+		Obj<SettingsManager>();
+		Obj<CharacterSelectorMenu>();
+		Obj<AutoSpriteFade>();
+		Manager manager = Obj<Manager>();
+		manager.itemUnlockImages = Many<UnityEngine.UI.Image>(4, "unlockImage");
+		manager.beginText = Obj<AutoTextFade>("beginText").gameObject.AddComponent<UnityEngine.UI.Text>();
+	}
+
+	static GameObject Tagged(string tag, string name = null) {
+		GameObject go = new GameObject(name ?? tag);
+		go.tag = tag;
+		return go;
+	}
+
+	// An object with the component, kept out of the scene as a prefab.
+	static GameObject Prefab<T>(string name = null) where T : Component => UnityHost.Prefab(Obj<T>(name).gameObject);
+
+	static void City() {
+		GameManager game = Obj<GameManager>();
+		Common();
+		Obj<Camera>("orthoCam", Obj<Transform>("orthoCamParent"));
+		Tagged("UICANVAS").AddComponent<Canvas>();
+		foreach (string bar in new[] { "hungerBar", "happinessBar", "hygieneBar", "buskingBar" }) Obj<UnityEngine.UI.Image>(bar);
+		Obj<UnityEngine.UI.Text>("CashText");
+		Obj<CanvasGroup>("BlackOverlay");
+		Tagged("BAG").AddComponent<UnityEngine.UI.Image>();
+		Tagged("TREEPARENT");
+		Tagged("WINTERPARTICLES");
+		Tagged("WARNINGTEXT").AddComponent<UnityEngine.UI.Text>();
+		Tagged("NEWIMAGE").AddComponent<UnityEngine.UI.Image>();
+		Tagged("BUSMENU").AddComponent<CanvasGroup>();
+
+		// The player's characters, one for each story and look; TrampSelector turns on the chosen one.
+		TrampSelector selector = Obj<TrampSelector>();
+		GameObject[] characters = new GameObject[10];
+		for (int i = 0; i < characters.Length; i++) {
+			Tramp tramp = Obj<Tramp>("Tramp" + i);
+			tramp.enabled = false;
+			tramp.gameObject.AddComponent<TheAnimator>();
+			Obj<ColdBreath>("ColdBreath", tramp.transform);
+			tramp.gameObject.SetActive(false);
+			characters[i] = tramp.gameObject;
+		}
+		selector.povertyCharacter = characters[0]; selector.veteranCharacter = characters[1]; selector.mentalCharacter = characters[2];
+		selector.abandonedCharacter = characters[3]; selector.addictCharacter = characters[4]; selector.povertyCharacterFemale = characters[5];
+		selector.veteranCharacterFemale = characters[6]; selector.mentalCharacterFemale = characters[7];
+		selector.abandonedCharacterFemale = characters[8]; selector.addictCharacterFemale = characters[9];
+
+		// The building menus, each under its canvas.
+		foreach (Type menu in new[] { typeof(BuildingMenu), typeof(ShelterMenu), typeof(JobsMenu), typeof(ClinicMenu), typeof(LibraryMenu),
+			typeof(BarMenu), typeof(HouseMenu), typeof(TrashMenu), typeof(ToiletMenu), typeof(PoliceMenu), typeof(ParkMenu), typeof(SubwayMenu),
+			typeof(BankMenu), typeof(LaundretteMenu) }) {
+			GameObject canvas = new GameObject(menu.Name + "Canvas");
+			canvas.AddComponent<CanvasGroup>().alpha = 0;
+			GameObject menuObject = new GameObject(menu.Name);
+			menuObject.transform.SetParent(canvas.transform, false);
+			Blanks(menuObject.AddComponent(menu));
+		}
+		selector.theShop = Parent<BuildingMenu>(); selector.theShelter = Parent<ShelterMenu>(); selector.theJob = Parent<JobsMenu>();
+		selector.theClinic = Parent<ClinicMenu>(); selector.theLibrary = Parent<LibraryMenu>(); selector.theBar = Parent<BarMenu>();
+		selector.theHouse = Parent<HouseMenu>(); selector.theTrash = Parent<TrashMenu>(); selector.theToilet = Parent<ToiletMenu>();
+		selector.thePolice = Parent<PoliceMenu>(); selector.thePark = Parent<ParkMenu>(); selector.theSubway = Parent<SubwayMenu>();
+		selector.theBank = Parent<BankMenu>(); selector.theLaundrette = Parent<LaundretteMenu>();
+
+		StatIcon[] icons = Enumerable.Range(1, 14).Select(i => Obj<StatIcon>("stat" + i)).ToArray();
+		foreach (StatIcon icon in icons) icon.gameObject.AddComponent<TooltipObject>();
+		foreach (Type manager in new[] { typeof(TimeManager), typeof(Popup), typeof(PauseMenu), typeof(PedestrianManager), typeof(HomelessManager),
+			typeof(MaladyManager), typeof(PerkManager), typeof(GovEvent), typeof(StatIconManager), typeof(StartText), typeof(TutorialManager),
+			typeof(GPSManager), typeof(PoliceLookController), typeof(PocketManager), typeof(ItemDescription), typeof(MessageBubbleManager),
+			typeof(PayphoneMenu), typeof(SyndicateManager), typeof(SubwayManager), typeof(BusManager), typeof(VendorMenu), typeof(TalkManager),
+			typeof(DayLabourManager), typeof(TradeMenu), typeof(PerkChooser), typeof(PopupInterrupter), typeof(CharityEvent),
+			typeof(SaturationController), typeof(PicnicMenu), typeof(BridgeMenu), typeof(CampMenu), typeof(ParkMapManager), typeof(NightEvent),
+			typeof(NightEventManager), typeof(Dog), typeof(StoryManager), typeof(FloatingTextManager), typeof(TrashFireMenu),
+			typeof(ParkedCarMenu), typeof(MysteryParkEvent), typeof(PrisonEvent), typeof(BarEvent), typeof(EatButton), typeof(MobileMenu),
+			typeof(JobInfoMenu), typeof(CityMenu), typeof(BuskingMenu), typeof(papersCanvas), typeof(SettingsManager), typeof(ResolutionTimer),
+			typeof(UnityEngine.PostProcessing.PostProcessingBehaviour) })
+			Blanks(Obj<Transform>(manager.Name, Obj<CanvasGroup>(manager.Name + "Canvas").transform).gameObject.AddComponent(manager));
+		for (int i = 0; i < icons.Length; i++) typeof(StatIconManager).GetField("stat" + (i + 1)).SetValue(Get<StatIconManager>(), icons[i]);
+		Get<HomelessManager>().TrampPrefabs = new[] { TRAMP_TYPES.BILL, TRAMP_TYPES.MAGGIE, TRAMP_TYPES.JOE, TRAMP_TYPES.STRANGER }.Select(who => {
+			OtherTramp other = Obj<OtherTramp>(who.ToString());
+			other.characterType = who;
+			other.gameObject.AddComponent<TheAnimator>();
+			return UnityHost.Prefab(other.gameObject);
+		}).ToArray();
+		Get<JobsMenu>().currentWorkBuffs = new List<WORK_BUFFS> { WORK_BUFFS.NOTHING, WORK_BUFFS.NOTHING, WORK_BUFFS.NOTHING, WORK_BUFFS.NOTHING, WORK_BUFFS.NOTHING };
+		foreach (GameObject character in characters) character.GetComponent<Tramp>().prisonEvent = Get<PrisonEvent>().gameObject;
+		Get<BarMenu>().barEvent = Get<BarEvent>().gameObject;
+		Get<TimeManager>().nightEvent = Get<NightEvent>().gameObject;
+		Get<PauseMenu>().mobileMenuObject = Get<MobileMenu>().gameObject;
+		Get<PauseMenu>().cityMenu = Get<CityMenu>().gameObject;
+		Get<PauseMenu>().jobsMenu = Get<JobInfoMenu>().gameObject;
+		foreach (Type menu in new[] { typeof(NightEvent), typeof(PrisonEvent), typeof(BarEvent), typeof(MobileMenu), typeof(CityMenu), typeof(JobInfoMenu), typeof(ParkMapManager) })
+			((Component)UnityEngine.Object.FindObjectsOfType<Component>().First(c => c.GetType() == menu)).gameObject.SetActive(false);
+
+		// The people of the street: pools of pedestrians, and the policeman, rat, child and dog prefabs.
+		PedestrianManager pedestrians = Get<PedestrianManager>();
+		pedestrians.personPool = Enumerable.Range(0, 6).Select(i => Person("Person" + i, false)).ToList();
+		pedestrians.personWinterPool = Enumerable.Range(0, 6).Select(i => Person("WinterPerson" + i, false)).ToList();
+		pedestrians.police = UnityHost.Prefab(Person("Police", true));
+		pedestrians.police.GetComponent<Person>().isPolice = true;
+		pedestrians.rat = UnityHost.Prefab(Person("Rat", true));
+		pedestrians.child = UnityHost.Prefab(Person("Child", true));
+		pedestrians.dog = UnityHost.Prefab(Person("Dog", true));
+		pedestrians.dog.GetComponent<Person>().isDog = true;
+
+		// What the city is generated from.
+		GameObject enterIcon = Prefab<EnterBuildingIcon>();
+		game.resScenes = Enumerable.Range(0, 12).Select(i => Prefab<Building>("Building" + i)).ToArray();
+		foreach (GameObject building in game.resScenes) building.GetComponent<Building>().enterIconPrefab = enterIcon;
+		game.parkObject = Prefab<Building>("Park");
+		game.parkObject.GetComponent<Building>().isPark = true;
+		game.parkObject.GetComponent<Building>().enterIconPrefab = enterIcon;
+		game.perkCollection = new bool[Enum.GetValues(typeof(GameManager.thePerks)).Length];
+		game.backgroundBuildings = new[] { Prefab<SpriteRenderer>("BackgroundBuilding") };
+		game.theSmallBackgroundBuildingsLight = new[] { Prefab<SpriteRenderer>("SmallBuildingLight") };
+		game.theSmallBackgroundBuildingsDark = new[] { Prefab<SpriteRenderer>("SmallBuildingDark") };
+		game.backgroundBush = Prefab<SpriteRenderer>("Bush");
+		game.backgroundTree = Prefab<TreeColour>("Tree");
+		game.treeForeground = Prefab<TreeColour>("TreeForeground");
+		game.billboard = Prefab<DayLabourBillboard>();
+		game.busStop = Prefab<BusStop>();
+		game.streetSign = Prefab<StreetSign>();
+		game.streetSign.GetComponent<StreetSign>().namesList = new[] { "Dale", "Market", "Station", "Church", "Mill" };
+		game.trash = Prefab<Trash>();
+		game.fountain = Prefab<SpriteRenderer>("Fountain");
+		game.bench = Prefab<Bench>();
+		game.lamp = Prefab<LampSprite>();
+		game.decorations = Enumerable.Range(0, 3).Select(i => UnityHost.Prefab(Blanks(Obj<RandomDecor>("Decor" + i), 10).gameObject)).ToArray();
+		selector.parkedCars = Enumerable.Range(0, 4).Select(i => Obj<Interactable>("ParkedCar" + i).gameObject.AddComponent<ParkedCar>()).Select(car => Blanks(car).gameObject).ToArray();
+	}
+
+	static GameObject Person(string name, bool active) {
+		Person person = Blanks(Obj<Interactable>(name).gameObject.AddComponent<Person>());
+		person.gameObject.AddComponent<TheAnimator>();
+		person.gameObject.SetActive(active);
+		return person.gameObject;
+	}
+
+	static T Get<T>() where T : Component => UnityHost.AllComponents<T>().First();
+
+	static CanvasGroup Parent<T>() where T : Component => UnityEngine.Object.FindObjectsOfType<T>().Length > 0
+		? UnityEngine.Object.FindObjectsOfType<T>()[0].transform.parent.GetComponent<CanvasGroup>() : null;
+
+	static void Death() {
+		Common();
+		Obj<AutoSpriteFade>().sceneToLoad = 0;
+		Obj<Manager>().deathsceneShowing = true;
+	}
+
+	static void Ending() {
+		Common();
+		Obj<EndingDirector>();
+		Obj<HopeManager>();
+	}
+}
