@@ -1,0 +1,47 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+// Plays the game through examples/Play, as a player would, in its own process with its own saved-game file.
+public sealed class Game : IDisposable {
+	readonly string prefs = Path.GetTempFileName();
+
+	// The commands that take a new player from the title screen into the city, as the chosen story.
+	public const string NewRun = "wait 7\nmouse Manager\nwait 2\nclick Manager.BeginGame\nwait 2\nclick CharacterSelectorMenu.SelectPoverty\nclick Manager.BeginGame\nwait 3\n";
+	// Skips the intro story texts with a click, and waits for the first day to start.
+	public const string SkipIntro = "mouse StartText\nwait 2\nmouse StartText\nwait 2\nmouse StartText\nwait 12\n";
+
+	/// <summary>Seeds the saved game with these PlayerPrefs keys (name and value).</summary>
+	public Game Saved(params (string key, object value)[] keys) {
+		File.AppendAllLines(prefs, keys.Select(k => k.key + "\t" + Convert.ToString(k.value, System.Globalization.CultureInfo.InvariantCulture)));
+		return this;
+	}
+
+	/// <summary>Runs the commands and returns what the start printed; fails on any exception that the game threw.</summary>
+	public string Play(string commands, bool editor = false) {
+		string script = Path.GetTempFileName();
+		File.WriteAllText(script, commands + "\nquit\n");
+		var start = new ProcessStartInfo("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, "Play.dll")}\" \"{script}\"" + (editor ? " --editor" : "")) {
+			RedirectStandardOutput = true, UseShellExecute = false };
+		start.Environment["TRAMPGAME_PREFS"] = prefs;
+		using Process play = Process.Start(start);
+		var reading = play.StandardOutput.ReadToEndAsync();
+		if (!reading.Wait(TimeSpan.FromMinutes(3))) { play.Kill(); Assert.Fail("the game did not finish"); }
+		string output = reading.Result;
+		Assert.DoesNotContain("Exception:", output);
+		return output;
+	}
+
+	/// <summary>The value that "show" printed for a field of a component.</summary>
+	public static string Field(string output, string component, string field) {
+		string[] lines = output.Split('\n');
+		int at = Array.LastIndexOf(lines, component);
+		string line = lines.Skip(at + 1).TakeWhile(l => l.StartsWith("  ")).FirstOrDefault(l => l.StartsWith("  " + field + " = ") || l.StartsWith("  " + field + ": "));
+		Assert.True(line != null, component + "." + field + " was not shown");
+		return line.Substring(("  " + field).Length).TrimStart(' ', '=', ':').Trim();
+	}
+
+	public void Dispose() => File.Delete(prefs);
+}

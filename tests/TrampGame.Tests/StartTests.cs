@@ -1,0 +1,12 @@
+using Xunit;
+
+// Title screen, a new run, the city, the intro and the first day (jobs J01-J14).
+public class StartTests {
+	[Fact]
+	public void NewRunGoesFromTheTitleIntoTheCityAsTheChosenStory() {
+		using Game game = new Game();
+		string output = game.Play(Game.NewRun + "show Tramp\nshow ProgressionManager");
+		Assert.Equal("£ 5.00", Game.Field(output, "Tramp", "cashText"));
+		Assert.Equal("POVERTY", Game.Field(output, "ProgressionManager", "currentCharacterClass"));
+	}
+}
