@@ -137,6 +137,7 @@ public static class Scenes {
 			typeof(JobInfoMenu), typeof(CityMenu), typeof(BuskingMenu), typeof(papersCanvas), typeof(SettingsManager), typeof(ResolutionTimer),
 			typeof(UnityEngine.PostProcessing.PostProcessingBehaviour) })
 			Blanks(Obj<Transform>(manager.Name, Obj<CanvasGroup>(manager.Name + "Canvas").transform).gameObject.AddComponent(manager));
+		Get<PerkManager>().perkPointLevelAmounts = Enumerable.Range(1, PerkManager.GENERAL_PERK_MAX + 1).Select(level => 40 * level).ToArray();
 		for (int i = 0; i < icons.Length; i++) typeof(StatIconManager).GetField("stat" + (i + 1)).SetValue(Get<StatIconManager>(), icons[i]);
 		Get<HomelessManager>().TrampPrefabs = new[] { TRAMP_TYPES.BILL, TRAMP_TYPES.MAGGIE, TRAMP_TYPES.JOE, TRAMP_TYPES.STRANGER }.Select(who => {
 			OtherTramp other = Obj<OtherTramp>(who.ToString());
@@ -153,6 +154,12 @@ public static class Scenes {
 		Get<PauseMenu>().jobsMenu = Get<JobInfoMenu>().gameObject;
 		foreach (Type menu in new[] { typeof(NightEvent), typeof(PrisonEvent), typeof(BarEvent), typeof(MobileMenu), typeof(CityMenu), typeof(JobInfoMenu), typeof(ParkMapManager) })
 			((Component)UnityEngine.Object.FindObjectsOfType<Component>().First(c => c.GetType() == menu)).gameObject.SetActive(false);
+
+		// The bag's button for one item.
+		InventoryButton itemButton = Obj<InventoryButton>("InventoryButton");
+		Obj<UnityEngine.UI.Text>("Count", itemButton.transform);
+		UnityHost.Prefab(itemButton.gameObject);
+		UnityHost.AllComponents<InventoryManager>().First().inventoryButtonPrefab = itemButton.gameObject;
 
 		// The people of the street: pools of pedestrians, and the policeman, rat, child and dog prefabs.
 		PedestrianManager pedestrians = Get<PedestrianManager>();

@@ -11,7 +11,7 @@ public sealed class Game : IDisposable {
 	// The commands that take a new player from the title screen into the city, as the chosen story.
 	public const string NewRun = "wait 7\nmouse Manager\nwait 2\nclick Manager.BeginGame\nwait 2\nclick CharacterSelectorMenu.SelectPoverty\nclick Manager.BeginGame\nwait 3\n";
 	// Skips the intro story texts with a click, and waits for the first day to start.
-	public const string SkipIntro = "mouse StartText\nwait 2\nmouse StartText\nwait 2\nmouse StartText\nwait 12\n";
+	public const string SkipIntro = "mouse StartText\nwait 6\nmouse StartText\nwait 6\nmouse StartText\nwait 6\nmouse StartText\nwait 40\n";
 
 	/// <summary>Seeds the saved game with these PlayerPrefs keys (name and value).</summary>
 	public Game Saved(params (string key, object value)[] keys) {

@@ -9,4 +9,13 @@ public class StartTests {
 		Assert.Equal("£ 5.00", Game.Field(output, "Tramp", "cashText"));
 		Assert.Equal("POVERTY", Game.Field(output, "ProgressionManager", "currentCharacterClass"));
 	}
+
+	[Fact]
+	public void TheIntroEndsInTheFirstDayWithTheClockAndHungerRunning() {
+		using Game game = new Game();
+		string output = game.Play(Game.NewRun + "show Tramp\n" + Game.SkipIntro + "show Tramp\nshow TimeManager");
+		Assert.Equal("True", Game.Field(output, "Tramp", "canMove"));
+		Assert.True(float.Parse(Game.Field(output, "Tramp", "hunger")) < 100);
+		Assert.NotEqual("7:00AM", Game.Field(output, "TimeManager", "timeText"));
+	}
 }
