@@ -63,9 +63,14 @@ public static class Scenes {
 		Obj<SettingsManager>();
 		Obj<CharacterSelectorMenu>();
 		Obj<AutoSpriteFade>();
+		MenuManager();
+	}
+
+	static Manager MenuManager() {
 		Manager manager = Obj<Manager>();
 		manager.itemUnlockImages = Many<UnityEngine.UI.Image>(4, "unlockImage");
 		manager.beginText = Obj<AutoTextFade>("beginText").gameObject.AddComponent<UnityEngine.UI.Text>();
+		return manager;
 	}
 
 	static GameObject Tagged(string tag, string name = null) {
@@ -76,8 +81,12 @@ public static class Scenes {
 
 	// An object with the component, kept out of the scene as a prefab.
 	static GameObject Prefab<T>(string name = null) where T : Component => UnityHost.Prefab(Obj<T>(name).gameObject);
+	// A prefab of something the player clicks in the street: it carries its collider.
+	static GameObject Clickable<T>(string name = null) where T : Component => UnityHost.Prefab(Obj<BoxCollider>(name ?? typeof(T).Name).gameObject.AddComponent<T>().gameObject);
 
 	static void City() {
+		// Script execution order: the bus before the GameManager, which hands it the city's buildings, before the rest.
+		Obj<BusManager>("BusManager", Obj<CanvasGroup>("BusManagerCanvas").transform);
 		GameManager game = Obj<GameManager>();
 		Common();
 		Obj<Camera>("orthoCam", Obj<Transform>("orthoCamParent"));
@@ -129,7 +138,7 @@ public static class Scenes {
 		foreach (Type manager in new[] { typeof(TimeManager), typeof(Popup), typeof(PauseMenu), typeof(PedestrianManager), typeof(HomelessManager),
 			typeof(MaladyManager), typeof(PerkManager), typeof(GovEvent), typeof(StatIconManager), typeof(StartText), typeof(TutorialManager),
 			typeof(GPSManager), typeof(PoliceLookController), typeof(PocketManager), typeof(ItemDescription), typeof(MessageBubbleManager),
-			typeof(PayphoneMenu), typeof(SyndicateManager), typeof(SubwayManager), typeof(BusManager), typeof(VendorMenu), typeof(TalkManager),
+			typeof(PayphoneMenu), typeof(SyndicateManager), typeof(SubwayManager), typeof(VendorMenu), typeof(TalkManager),
 			typeof(DayLabourManager), typeof(TradeMenu), typeof(PerkChooser), typeof(PopupInterrupter), typeof(CharityEvent),
 			typeof(SaturationController), typeof(PicnicMenu), typeof(BridgeMenu), typeof(CampMenu), typeof(ParkMapManager), typeof(NightEvent),
 			typeof(NightEventManager), typeof(Dog), typeof(StoryManager), typeof(FloatingTextManager), typeof(TrashFireMenu),
@@ -174,8 +183,11 @@ public static class Scenes {
 
 		// What the city is generated from.
 		GameObject enterIcon = Prefab<EnterBuildingIcon>();
-		game.resScenes = Enumerable.Range(0, 12).Select(i => Prefab<Building>("Building" + i)).ToArray();
-		foreach (GameObject building in game.resScenes) building.GetComponent<Building>().enterIconPrefab = enterIcon;
+		game.resScenes = Enumerable.Range(0, 12).Select(i => Block("Block" + i, enterIcon)).ToArray();
+		// The street under everything: a click that hits no building or object hits the ground.
+		BoxCollider street = Obj<BoxCollider>("Street");
+		street.transform.position = new Vector3(0, 0, 900);
+		street.size = new Vector3(100000, 100, 1);
 		game.parkObject = Prefab<Building>("Park");
 		game.parkObject.GetComponent<Building>().isPark = true;
 		game.parkObject.GetComponent<Building>().enterIconPrefab = enterIcon;
@@ -186,20 +198,38 @@ public static class Scenes {
 		game.backgroundBush = Prefab<SpriteRenderer>("Bush");
 		game.backgroundTree = Prefab<TreeColour>("Tree");
 		game.treeForeground = Prefab<TreeColour>("TreeForeground");
-		game.billboard = Prefab<DayLabourBillboard>();
-		game.busStop = Prefab<BusStop>();
+		game.billboard = Clickable<DayLabourBillboard>();
+		game.busStop = Clickable<BusStop>();
 		game.streetSign = Prefab<StreetSign>();
 		game.streetSign.GetComponent<StreetSign>().namesList = new[] { "Dale", "Market", "Station", "Church", "Mill" };
-		game.trash = Prefab<Trash>();
+		game.trash = Clickable<Trash>();
 		game.fountain = Prefab<SpriteRenderer>("Fountain");
-		game.bench = Prefab<Bench>();
+		game.bench = Clickable<Bench>();
 		game.lamp = Prefab<LampSprite>();
-		game.decorations = Enumerable.Range(0, 3).Select(i => UnityHost.Prefab(Blanks(Obj<RandomDecor>("Decor" + i), 10).gameObject)).ToArray();
-		selector.parkedCars = Enumerable.Range(0, 4).Select(i => Obj<Interactable>("ParkedCar" + i).gameObject.AddComponent<ParkedCar>()).Select(car => Blanks(car).gameObject).ToArray();
+		game.decorations = Enumerable.Range(0, 3).Select(i => UnityHost.Prefab(Blanks(Obj<BoxCollider>("Decor" + i).gameObject.AddComponent<RandomDecor>(), 10).gameObject)).ToArray();
+		selector.parkedCars = Enumerable.Range(0, 4).Select(i => Obj<BoxCollider>("ParkedCar" + i).gameObject.AddComponent<Interactable>().gameObject.AddComponent<ParkedCar>()).Select(car => Blanks(car).gameObject).ToArray();
+	}
+
+	// A block of the street: a Building with three facades, each with its door and its collider.
+	static GameObject Block(string name, GameObject enterIcon) {
+		Building building = Obj<Building>(name);
+		building.enterIconPrefab = enterIcon;
+		building.theBuildings = new GameObject[3];
+		building.theDoors = new SpriteRenderer[3];
+		building.theColliders = new BoxCollider[3];
+		for (int i = 0; i < 3; i++) {
+			building.theBuildings[i] = Obj<ShouldFlip>("Facade" + i, building.transform).gameObject;
+			building.theBuildings[i].transform.localPosition = new Vector3(i * 7 - 7, 0, 0);
+			building.theDoors[i] = Obj<SpriteRenderer>("Door" + i, building.theBuildings[i].transform);
+			building.theColliders[i] = building.gameObject.AddComponent<BoxCollider>();
+			building.theColliders[i].center = new Vector3(i * 7 - 7, 0, 0);
+			building.theColliders[i].size = new Vector3(6.5f, 10, 1);
+		}
+		return UnityHost.Prefab(building.gameObject);
 	}
 
 	static GameObject Person(string name, bool active) {
-		Person person = Blanks(Obj<Interactable>(name).gameObject.AddComponent<Person>());
+		Person person = Blanks(Obj<BoxCollider>(name).gameObject.AddComponent<Interactable>().gameObject.AddComponent<Person>());
 		person.gameObject.AddComponent<TheAnimator>();
 		person.gameObject.SetActive(active);
 		return person.gameObject;
@@ -213,12 +243,21 @@ public static class Scenes {
 	static void Death() {
 		Common();
 		Obj<AutoSpriteFade>().sceneToLoad = 0;
-		Obj<Manager>().deathsceneShowing = true;
+		MenuManager().deathsceneShowing = true;
 	}
 
 	static void Ending() {
 		Common();
-		Obj<EndingDirector>();
+		Obj<EndingCam>();
+		Obj<Explodable>("City");
+		Obj<MessageBubble>("Bubble");
+		Obj<Bird>();
+		Obj<UnityEngine.PostProcessing.PostProcessingBehaviour>();
 		Obj<HopeManager>();
+		EndingDirector director = Blanks(Obj<EndingDirector>());
+		// The characters of each story and look, each with its animator.
+		foreach (FieldInfo f in typeof(EndingDirector).GetFields().Where(f => f.FieldType == typeof(GameObject) && (f.Name.Contains("haracter") || f.Name.Contains("Tramp"))))
+			f.SetValue(director, Obj<TheAnimator>(f.Name).gameObject);
+		director.trampCharacters = Enumerable.Range(0, 5).Select(i => Obj<TheAnimator>("trampCharacter" + i).gameObject).ToArray();
 	}
 }

@@ -96,12 +96,11 @@ namespace UnityEngine {
 		public Collider collider;
 		public Vector3 point;
 	}
-	// A ray through the mouse hits what the host points at: an object's collider, or a point of the street.
+	// A ray from the camera through a screen point hits the nearest collider under that point of the world.
 	public static class Physics {
 		public static bool Raycast(Ray ray, out RaycastHit hit) {
-			hit = new RaycastHit { point = ray.origin };
-			if (UnityHost.pointed && UnityHost.pointed.gameObject.activeInHierarchy) { hit.collider = UnityHost.pointed; return true; }
-			return UnityHost.pointingAtWorld;
+			hit = new RaycastHit { point = ray.origin, collider = UnityHost.Hit(ray.origin) };
+			return hit.collider;
 		}
 	}
 }

@@ -21,7 +21,6 @@ namespace UnityEngine {
 		internal static bool live = true;
 		internal static int frameCount, activeScene = -1, pendingScene = -1;
 		internal static Collider pointed;
-		internal static bool pointingAtWorld;
 		static GameObject clickTarget;
 
 		/// <summary>Exceptions that the game's messages and coroutines threw; Unity logs them and goes on.</summary>
@@ -44,15 +43,27 @@ namespace UnityEngine {
 
 		public static void PressKey(KeyCode key) { Input.down.Add(key); Input.held.Add(key); }
 		public static void HoldKey(KeyCode key, bool held) { if (held) Input.held.Add(key); else Input.held.Remove(key); }
-		public static void PointAt(Vector3 worldPoint) { SetPointed(null); pointingAtWorld = true; Input.mousePosition = worldPoint; }
-		public static void PointAt(Component target) => PointAt(target as Collider ?? target.gameObject.GetComponent<Collider>() ?? target.gameObject.AddComponent<BoxCollider>());
-		public static void PointAt(GameObject target) => PointAt(target.transform);
-		static void PointAt(Collider c) { SetPointed(c); Input.mousePosition = c.transform.position; }
+		/// <summary>Points the mouse at a world point: the ray from the camera hits the nearest collider under it.</summary>
+		public static void PointAt(Vector3 worldPoint) { Input.mousePosition = worldPoint; SetPointed(Hit(worldPoint)); }
+		/// <summary>Points the mouse at an object: at its collider if it has one, else at its position.</summary>
+		public static void PointAt(GameObject target) {
+			Collider own = target.GetComponents<Collider>().FirstOrDefault(c => c.enabled);
+			Input.mousePosition = own ? Center(own) : target.transform.position;
+			SetPointed(own ?? Hit(Input.mousePosition));
+		}
 		static void SetPointed(Collider c) {
 			if (pointed == c) return;
 			if (pointed) SendAll(pointed.gameObject, "OnMouseExit");
-			pointed = c; pointingAtWorld = false;
+			pointed = c;
 			if (c) SendAll(c.gameObject, "OnMouseEnter");
+		}
+		static Vector3 Center(Collider c) => c is BoxCollider box ? c.transform.TransformPoint(box.center) : c.transform.position;
+		// The enabled collider whose box holds the point (x, y), nearest to the camera.
+		internal static Collider Hit(Vector3 point) => AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider>()
+			.Where(c => c.enabled && Holds(c, point)).OrderBy(c => Center(c).z).FirstOrDefault();
+		static bool Holds(Collider c, Vector3 p) {
+			Vector3 center = Center(c), size = c is BoxCollider box ? box.size : Vector3.one, scale = c.transform.localScale;
+			return System.Math.Abs(p.x - center.x) <= System.Math.Abs(size.x * scale.x) / 2 && System.Math.Abs(p.y - center.y) <= System.Math.Abs(size.y * scale.y) / 2;
 		}
 		/// <summary>The player clicks: the mouse button goes down on the next frame, over the pointed object or point.</summary>
 		public static void Click(int button = 0) { Input.mouseDown[button] = Input.mouseHeld[button] = true; clickTarget = button == 0 && pointed ? pointed.gameObject : null; }
@@ -293,6 +304,8 @@ namespace UnityEngine {
 			if (typeof(Component).IsAssignableFrom(type) && !IsEngine(type))
 				return owner.gameObject.components.FirstOrDefault(c => type.IsInstanceOfType(c))
 					?? objects.Where(g => !g.destroyed).SelectMany(g => g.components).FirstOrDefault(c => type.IsInstanceOfType(c));
+			Component own = owner.gameObject.components.FirstOrDefault(c => type.IsInstanceOfType(c) && !(c is Transform));
+			if (own != null && IsEngine(type)) return own;
 			if (type == typeof(GameObject) || IsEngineComponent(type) || typeof(Transform).IsAssignableFrom(type)) {
 				GameObject holder = new GameObject(name + "Parent"), blank = new GameObject(name);
 				blank.transform.SetParent(holder.transform, false);

@@ -10,6 +10,8 @@ public sealed class Game : IDisposable {
 
 	// The commands that take a new player from the title screen into the city, as the chosen story.
 	public const string NewRun = "wait 7\nmouse Manager\nwait 2\nclick Manager.BeginGame\nwait 2\nclick CharacterSelectorMenu.SelectPoverty\nclick Manager.BeginGame\nwait 3\n";
+	// The commands that continue the saved run from the title screen.
+	public const string Continue = "wait 7\nmouse Manager\nwait 2\nclick Manager.BeginGame\nwait 10\n";
 	// Skips the intro story texts with a click, and waits for the first day to start.
 	public const string SkipIntro = "mouse StartText\nwait 6\nmouse StartText\nwait 6\nmouse StartText\nwait 6\nmouse StartText\nwait 40\n";
 
