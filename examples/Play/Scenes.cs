@@ -49,7 +49,7 @@ public static class Scenes {
 			progression.playerDataList[i].unlockedBuildings.Add(progression.lockedBuildings[i]);
 			progression.playerDataList[i].unlockedItems.Add(progression.lockedItems[i]);
 		}
-		Blanks(Obj<MusicManager>()).gameObject.AddComponent<DontDestroy>();
+		Blanks(Obj<MusicManager>(), 6).gameObject.AddComponent<DontDestroy>();
 		Obj<SunbeamManager>();
 		Obj<Tooltip>();
 		Obj<InventoryManager>().itemSprites = Enum.GetValues(typeof(ITEM_TYPES)).Cast<ITEM_TYPES>().Select(_ => new Sprite()).ToArray();
@@ -125,7 +125,9 @@ public static class Scenes {
 			canvas.AddComponent<CanvasGroup>().alpha = 0;
 			GameObject menuObject = new GameObject(menu.Name);
 			menuObject.transform.SetParent(canvas.transform, false);
-			Blanks(menuObject.AddComponent(menu));
+			Component menuComponent = Blanks(menuObject.AddComponent(menu));
+			// What the shops ask: a plain £2 an item.
+			foreach (FieldInfo f in menu.GetFields().Where(f => f.FieldType == typeof(float) && f.Name.EndsWith("Price") && !f.IsStatic)) f.SetValue(menuComponent, 2f);
 		}
 		selector.theShop = Parent<BuildingMenu>(); selector.theShelter = Parent<ShelterMenu>(); selector.theJob = Parent<JobsMenu>();
 		selector.theClinic = Parent<ClinicMenu>(); selector.theLibrary = Parent<LibraryMenu>(); selector.theBar = Parent<BarMenu>();
@@ -143,7 +145,7 @@ public static class Scenes {
 			typeof(SaturationController), typeof(PicnicMenu), typeof(BridgeMenu), typeof(CampMenu), typeof(ParkMapManager), typeof(NightEvent),
 			typeof(NightEventManager), typeof(Dog), typeof(StoryManager), typeof(FloatingTextManager), typeof(TrashFireMenu),
 			typeof(ParkedCarMenu), typeof(MysteryParkEvent), typeof(PrisonEvent), typeof(BarEvent), typeof(EatButton), typeof(MobileMenu),
-			typeof(JobInfoMenu), typeof(CityMenu), typeof(BuskingMenu), typeof(papersCanvas), typeof(SettingsManager), typeof(ResolutionTimer),
+			typeof(JobInfoMenu), typeof(CityMenu), typeof(BuskingMenu), typeof(papersCanvas), typeof(SettingsManager), typeof(ResolutionTimer), typeof(StudyBar), typeof(CrimeBar),
 			typeof(UnityEngine.PostProcessing.PostProcessingBehaviour) })
 			Blanks(Obj<Transform>(manager.Name, Obj<CanvasGroup>(manager.Name + "Canvas").transform).gameObject.AddComponent(manager));
 		Get<PerkManager>().perkPointLevelAmounts = Enumerable.Range(1, PerkManager.GENERAL_PERK_MAX + 1).Select(level => 40 * level).ToArray();
@@ -172,8 +174,8 @@ public static class Scenes {
 
 		// The people of the street: pools of pedestrians, and the policeman, rat, child and dog prefabs.
 		PedestrianManager pedestrians = Get<PedestrianManager>();
-		pedestrians.personPool = Enumerable.Range(0, 6).Select(i => Person("Person" + i, false)).ToList();
-		pedestrians.personWinterPool = Enumerable.Range(0, 6).Select(i => Person("WinterPerson" + i, false)).ToList();
+		pedestrians.personPool = Enumerable.Range(0, 16).Select(i => Person("Person" + i, false)).ToList();
+		pedestrians.personWinterPool = Enumerable.Range(0, 16).Select(i => Person("WinterPerson" + i, false)).ToList();
 		pedestrians.police = UnityHost.Prefab(Person("Police", true));
 		pedestrians.police.GetComponent<Person>().isPolice = true;
 		pedestrians.rat = UnityHost.Prefab(Person("Rat", true));

@@ -422,7 +422,7 @@ public class BuildingMenu : MonoBehaviour
 		allItem3.Clear();
 
 		// Заполняем списки типами товаров по порядку
-		for (int i = 0; i < theShops.Count - 1; i++)
+		for (int i = 0; i < theShops.Count; i++)
 		{
 			itemTypes[] items = GenerateShopLists(i);
 			allItem1.Add(items[0]);
