@@ -6,7 +6,7 @@ public class iTween : MonoBehaviour {
 	TweenTrack track;
 
 	static void Add(GameObject target, string kind, float time, Action<float> apply, Func<float, float> curve = null) {
-		foreach (iTween old in target.GetComponents<iTween>()) if (old.track.kind == kind) Destroy(old);
+		foreach (iTween old in target.GetComponents<iTween>()) if (old.track != null && old.track.kind == kind) Destroy(old);
 		iTween tween = target.AddComponent<iTween>();
 		tween.track = new TweenTrack { target = target, kind = kind, time = time, apply = apply, curve = curve ?? EaseOutExpo };
 	}
