@@ -145,7 +145,7 @@ public static class Scenes {
 			typeof(SaturationController), typeof(PicnicMenu), typeof(BridgeMenu), typeof(CampMenu), typeof(ParkMapManager), typeof(NightEvent),
 			typeof(NightEventManager), typeof(Dog), typeof(StoryManager), typeof(FloatingTextManager), typeof(TrashFireMenu),
 			typeof(ParkedCarMenu), typeof(MysteryParkEvent), typeof(PrisonEvent), typeof(BarEvent), typeof(EatButton), typeof(MobileMenu),
-			typeof(JobInfoMenu), typeof(CityMenu), typeof(BuskingMenu), typeof(papersCanvas), typeof(SettingsManager), typeof(ResolutionTimer), typeof(StudyBar), typeof(CrimeBar),
+			typeof(JobInfoMenu), typeof(CityMenu), typeof(BuskingMenu), typeof(papersCanvas), typeof(SettingsManager), typeof(ResolutionTimer), typeof(StudyBar), typeof(CrimeBar), typeof(TimerTextColourPulse), typeof(Car),
 			typeof(UnityEngine.PostProcessing.PostProcessingBehaviour) })
 			Blanks(Obj<Transform>(manager.Name, Obj<CanvasGroup>(manager.Name + "Canvas").transform).gameObject.AddComponent(manager));
 		Get<PerkManager>().perkPointLevelAmounts = Enumerable.Range(1, PerkManager.GENERAL_PERK_MAX + 1).Select(level => 40 * level).ToArray();
@@ -165,6 +165,13 @@ public static class Scenes {
 		Get<PauseMenu>().jobsMenu = Get<JobInfoMenu>().gameObject;
 		foreach (Type menu in new[] { typeof(NightEvent), typeof(PrisonEvent), typeof(BarEvent), typeof(MobileMenu), typeof(CityMenu), typeof(JobInfoMenu), typeof(ParkMapManager) })
 			((Component)UnityEngine.Object.FindObjectsOfType<Component>().First(c => c.GetType() == menu)).gameObject.SetActive(false);
+
+		// The nights: a quiet night and a cold one in the street, a night in the shelter.
+		NightEventManager nights = Get<NightEventManager>();
+		nights.firstStreetEvents = new[] { Night("QuietNight", NightEventTypes.SAFE, "You sleep through a quiet night.", NightRewardTypes.Happiness, 2) };
+		nights.firstShelterEvents = new[] { Night("ShelterNight", NightEventTypes.SAFE, "The shelter is warm and dry tonight.", NightRewardTypes.Warming, 1) };
+		nights.allNightEvents = nights.firstStreetEvents.Concat(nights.firstShelterEvents)
+			.Append(Night("ColdNight", NightEventTypes.BAD, "The cold wakes you again and again.", NightRewardTypes.Happiness, -4)).ToArray();
 
 		// The bag's button for one item.
 		InventoryButton itemButton = Obj<InventoryButton>("InventoryButton");
@@ -228,6 +235,15 @@ public static class Scenes {
 			building.theColliders[i].size = new Vector3(6.5f, 10, 1);
 		}
 		return UnityHost.Prefab(building.gameObject);
+	}
+
+	static NightEventObject Night(string name, NightEventTypes kind, string text, NightRewardTypes reward, int amount) {
+		NightEventObject night = Obj<NightEventObject>(name);
+		night.identifier = name;
+		night.theType = kind;
+		night.theTexts = new[] { text };
+		night.rewards = new[] { new NightEventReward { theType = reward, rewardMin = amount, rewardMax = amount, awardedItems = new ITEM_TYPES[0], awardedPerk = new GameManager.thePerks[0] } };
+		return night;
 	}
 
 	static GameObject Person(string name, bool active) {

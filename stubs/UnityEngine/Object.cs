@@ -50,13 +50,19 @@ namespace UnityEngine {
 		public Transform transform => (Transform)components[0];
 		public GameObject gameObject => this;
 		public bool activeSelf => active;
-		public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+		public bool activeInHierarchy {
+			get {
+				for (Transform t = (Transform)components[0]; t != null; t = t.parent) if (!t.gameObject.active || t.gameObject.destroyed) return false;
+				return true;
+			}
+		}
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type type) {
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
 			components.Add(c);
+			if (c is MonoBehaviour mb) UnityHost.behaviours.Add(mb);
 			if (UnityHost.live && activeInHierarchy) UnityHost.Wake(c);
 			return c;
 		}

@@ -87,17 +87,18 @@ namespace UnityEngine {
 			Time.deltaTime = deltaTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.timeSinceLevelLoad += Time.deltaTime;
-			foreach (MonoBehaviour b in Running().Where(b => !started.Contains(b))) { started.Add(b); Send(b, "Start"); }
+			List<MonoBehaviour> running = Running();
+			foreach (MonoBehaviour b in running.Where(b => !started.Contains(b))) if (b.isActiveAndEnabled) { started.Add(b); Send(b, "Start"); }
 			if (clickTarget) { GameObject target = clickTarget; clickTarget = null; SendAll(target, "OnMouseDown"); }
 			if (pointed) SendAll(pointed.gameObject, "OnMouseOver");
-			foreach (MonoBehaviour b in Running()) if (started.Contains(b)) Send(b, "FixedUpdate");
-			foreach (MonoBehaviour b in Running()) if (started.Contains(b)) Send(b, "Update");
+			foreach (MonoBehaviour b in running) if (started.Contains(b) && b.isActiveAndEnabled) Send(b, "FixedUpdate");
+			foreach (MonoBehaviour b in running) if (started.Contains(b) && b.isActiveAndEnabled) Send(b, "Update");
 			foreach (var inv in invokes.Where(i => i.at <= Time.time).ToList()) {
 				invokes.Remove(inv);
 				if (inv.owner && inv.owner.gameObject.activeInHierarchy) Send(inv.owner, inv.method);
 			}
 			ResumeRoutines(false);
-			foreach (MonoBehaviour b in Running()) if (started.Contains(b)) Send(b, "LateUpdate");
+			foreach (MonoBehaviour b in running) if (started.Contains(b) && b.isActiveAndEnabled) Send(b, "LateUpdate");
 			ResumeRoutines(true);
 			foreach (KeyCode k in Input.down) Input.held.Remove(k);
 			Input.down.Clear();
@@ -108,8 +109,8 @@ namespace UnityEngine {
 		}
 
 		internal static IEnumerable<GameObject> AllObjects() => objects.Where(g => !g.destroyed).ToList();
-		static List<MonoBehaviour> Running() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>()
-			.Where(b => b.enabled && awoken.Contains(b)).ToList();
+		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+		static List<MonoBehaviour> Running() => behaviours.Where(b => b.enabled && awoken.Contains(b) && b.gameObject.activeInHierarchy).ToList();
 
 		internal static bool IsEngineComponent(Type t) => typeof(Component).IsAssignableFrom(t) && t.Assembly == typeof(Object).Assembly && !t.IsAbstract && !typeof(Transform).IsAssignableFrom(t);
 
@@ -205,6 +206,7 @@ namespace UnityEngine {
 			if (c is MonoBehaviour mb) { routines.RemoveAll(r => r.owner == mb && r.Stop()); invokes.RemoveAll(i => i.owner == mb); }
 			c.destroyed = true;
 			awoken.Remove(c); started.Remove(c);
+			if (c is MonoBehaviour) behaviours.Remove((MonoBehaviour)c);
 		}
 
 		internal static T Clone<T>(T original, Vector3? position, Quaternion? rotation, Transform parent) where T : Object {

@@ -9,4 +9,13 @@ public class TimeTests {
 		string output = game.Play(Game.Continue + "show Tramp");
 		Assert.Equal("£ 19.70", Game.Field(output, "Tramp", "cashText"));
 	}
+
+	[Fact]
+	public void TheDayEndsInANightEventAndTheNextDayBegins() {
+		using Game game = new Game().Saved(("saveExists", 1));
+		string output = game.Play(Game.Continue + "wait 460\nshow NightEvent\nclick NightEvent.resumeButton\nwait 30\nshow TimeManager\nshow GameManager");
+		Assert.Equal("Another  day  is  over...", Game.Field(output, "NightEvent", "titleText"));
+		Assert.Equal("1", Game.Field(output, "GameManager", "dayCount"));
+		Assert.Equal("RUSH HOUR", Game.Field(output, "TimeManager", "theDayTimeText"));
+	}
 }
