@@ -41,7 +41,9 @@ public static class Program {
 				UnityHost.Step(FrameTime);
 				return null;
 			case "mouse":
-				GameObject target = UnityHost.FindComponent(what)?.gameObject ?? GameObject.Find(what);
+				// Of several, the one nearest to the middle of the screen.
+				float middle = Camera.main ? Camera.main.transform.position.x : 0;
+				GameObject target = UnityHost.FindComponents(what).OrderBy(c => Math.Abs(c.transform.position.x - middle)).FirstOrDefault()?.gameObject ?? GameObject.Find(what);
 				if (target == null) return "nothing called " + what;
 				UnityHost.ClickOn(target);
 				UnityHost.Step(FrameTime);

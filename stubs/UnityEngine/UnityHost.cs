@@ -70,8 +70,9 @@ namespace UnityEngine {
 		public static void ClickOn(GameObject target) { PointAt(target); Click(); }
 
 		/// <summary>The active component of the game's type of that name, as a button bound in the scene would reach it.</summary>
-		public static Component FindComponent(string typeName) =>
-			objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).FirstOrDefault(c => c.GetType().Name == typeName);
+		public static Component FindComponent(string typeName) => FindComponents(typeName).FirstOrDefault();
+		public static IEnumerable<Component> FindComponents(string typeName) =>
+			objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(c => c.GetType().Name == typeName);
 		/// <summary>The components of that type in the scene, on active and inactive objects.</summary>
 		public static IEnumerable<T> AllComponents<T>() => AllObjects().SelectMany(g => g.components).OfType<T>();
 		/// <summary>A UI button's click: calls the public method on the target, with the argument the button holds.</summary>

@@ -18,4 +18,11 @@ public class IncomeTests {
 		Assert.Equal("£ 19.70", Game.Field(output, "Tramp", "cashText"));
 		Assert.Equal("Thanks for doing your part", Game.Field(output, "TrashMenu", "theText"));
 	}
+
+	[Fact]
+	public void ClickingAPasserByNearbyMakesThePlayerBegFromThem() {
+		using Game game = new Game();
+		string output = game.Play(Game.NewRun + Game.SkipIntro + "wait 20\nmouse Person\nwait 15\nshow Tramp");
+		Assert.Equal("True", Game.Field(output, "Tramp", "beggedToday"));
+	}
 }

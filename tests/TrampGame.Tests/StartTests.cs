@@ -18,4 +18,12 @@ public class StartTests {
 		Assert.True(float.Parse(Game.Field(output, "Tramp", "hunger")) < 100);
 		Assert.NotEqual("7:00AM", Game.Field(output, "TimeManager", "timeText"));
 	}
+
+	[Fact]
+	public void ALockedStoryCannotBeChosenAndTheGenderCycles() {
+		using Game game = new Game();
+		string output = game.Play("wait 7\nmouse Manager\nwait 2\nclick Manager.BeginGame\nwait 2\nclick CharacterSelectorMenu.SelectVeteran\nclick CharacterSelectorMenu.ToggleGender\nclick CharacterSelectorMenu.ToggleGender\nwait 1\nshow ProgressionManager");
+		Assert.Equal("POVERTY", Game.Field(output, "ProgressionManager", "currentCharacterClass"));
+		Assert.Equal("TRANS", Game.Field(output, "ProgressionManager", "currentGender"));
+	}
 }
