@@ -26,4 +26,19 @@ public class StartTests {
 		Assert.Equal("POVERTY", Game.Field(output, "ProgressionManager", "currentCharacterClass"));
 		Assert.Equal("TRANS", Game.Field(output, "ProgressionManager", "currentGender"));
 	}
+
+	[Fact]
+	public void TheRealityLevelRisesOnlyToTheHighestUnlockedForTheStory() {
+		using Game game = new Game().Saved(("POVERTY_MAX_REALITY_LEVEL", 2));
+		string output = game.Play("wait 7\nmouse Manager\nwait 2\nclick Manager.BeginGame\nwait 2\nclick Manager.RealityUpButton\nclick Manager.RealityUpButton\nclick Manager.RealityUpButton\nshow Manager");
+		Assert.Equal("REALITY LEVEL 2", Game.Field(output, "Manager", "realityLevelNumberText"));
+	}
+
+	[Fact]
+	public void TheMouseModeChosenInTheOptionsIsKeptForTheNextStart() {
+		using Game game = new Game();
+		game.Play("wait 7\nmouse Manager\nwait 2\nclick Manager.OptionsButton\nwait 1\nclick SettingsManager.MouseModeButton\nwait 1\nclick Manager.CloseOptions\nwait 1");
+		string output = game.Play("wait 2\nshow SettingsManager");
+		Assert.Equal("R-CLICK MOVE", Game.Field(output, "SettingsManager", "mouseModeButtonText"));
+	}
 }
