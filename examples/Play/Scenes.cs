@@ -129,6 +129,8 @@ public static class Scenes {
 			// What the shops ask: a plain £2 an item.
 			foreach (FieldInfo f in menu.GetFields().Where(f => f.FieldType == typeof(float) && f.Name.EndsWith("Price") && !f.IsStatic)) f.SetValue(menuComponent, 2f);
 		}
+		// The shelter's charity event panel is part of the shelter menu.
+		Blanks(Obj<CharityEvent>("CharityEvent", Get<ShelterMenu>().transform));
 		selector.theShop = Parent<BuildingMenu>(); selector.theShelter = Parent<ShelterMenu>(); selector.theJob = Parent<JobsMenu>();
 		selector.theClinic = Parent<ClinicMenu>(); selector.theLibrary = Parent<LibraryMenu>(); selector.theBar = Parent<BarMenu>();
 		selector.theHouse = Parent<HouseMenu>(); selector.theTrash = Parent<TrashMenu>(); selector.theToilet = Parent<ToiletMenu>();
@@ -141,7 +143,7 @@ public static class Scenes {
 			typeof(MaladyManager), typeof(PerkManager), typeof(GovEvent), typeof(StatIconManager), typeof(StartText), typeof(TutorialManager),
 			typeof(GPSManager), typeof(PoliceLookController), typeof(PocketManager), typeof(ItemDescription), typeof(MessageBubbleManager),
 			typeof(PayphoneMenu), typeof(SyndicateManager), typeof(SubwayManager), typeof(VendorMenu), typeof(TalkManager),
-			typeof(DayLabourManager), typeof(TradeMenu), typeof(PerkChooser), typeof(PopupInterrupter), typeof(CharityEvent),
+			typeof(DayLabourManager), typeof(TradeMenu), typeof(PerkChooser), typeof(PopupInterrupter),
 			typeof(SaturationController), typeof(PicnicMenu), typeof(BridgeMenu), typeof(CampMenu), typeof(ParkMapManager), typeof(NightEvent),
 			typeof(NightEventManager), typeof(Dog), typeof(StoryManager), typeof(FloatingTextManager), typeof(TrashFireMenu),
 			typeof(ParkedCarMenu), typeof(MysteryParkEvent), typeof(PrisonEvent), typeof(BarEvent), typeof(EatButton), typeof(MobileMenu),

@@ -111,7 +111,7 @@ public class CharityEvent : MonoBehaviour
 		allEvents.Clear ();
 		allEventDays.Clear ();
 
-		for (int n = 0; n < theShelters.Count - 1; n++) {
+		for (int n = 0; n < theShelters.Count; n++) {
 			TYPES tempType = GenerateEvent (n);
 			if (ShelterMenu.instance.closedShelterBuildings.Contains (theShelters [n])) {
 				// make sure closed shelters don't have a charity event

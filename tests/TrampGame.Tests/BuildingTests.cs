@@ -16,4 +16,14 @@ public class BuildingTests {
 		string output = game.Play(Game.Continue + "click BusManager.GoToJob\nwait 14\nmouse Tramp\nwait 6\nclick JobsMenu.applyButtonPressed\nwait 5\nshow JobsMenu");
 		Assert.Equal("Your last application is in progress", Game.Field(output, "JobsMenu", "theDescriptionText"));
 	}
+
+	[Fact]
+	public void RestingAtTheShelterIsOnlyLetInForTheNightAfterMidday() {
+		using Game game = new Game().Saved(("saveExists", 1));
+		string output = game.Play(Game.Continue + "wait 40\nclick BusManager.GoToShelter\nwait 14\nmouse Tramp\nwait 6\nclick ShelterMenu.restButton\nwait 1\nshow Tramp");
+		Assert.Equal("False", Game.Field(output, "Tramp", "isInShelter"));
+		using Game evening = new Game().Saved(("saveExists", 1));
+		output = evening.Play(Game.Continue + "wait 150\nclick BusManager.GoToShelter\nwait 14\nmouse Tramp\nwait 6\nclick ShelterMenu.restButton\nwait 1\nshow Tramp");
+		Assert.Equal("True", Game.Field(output, "Tramp", "isInShelter"));
+	}
 }
