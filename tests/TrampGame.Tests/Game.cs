@@ -15,9 +15,12 @@ public sealed class Game : IDisposable {
 	// Skips the intro story texts with a click, and waits for the first day to start.
 	public const string SkipIntro = "mouse StartText\nwait 6\nmouse StartText\nwait 6\nmouse StartText\nwait 6\nmouse StartText\nwait 40\n";
 
-	/// <summary>Seeds the saved game with these PlayerPrefs keys (name and value).</summary>
-	public Game Saved(params (string key, object value)[] keys) {
-		File.AppendAllLines(prefs, keys.Select(k => k.key + "\t" + Convert.ToString(k.value, System.Globalization.CultureInfo.InvariantCulture)));
+	// Opens the pause menu and quits through its popup, which saves the run.
+	public const string QuitSaving = "click TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.quit\nwait 1\nclick Popup.YesButton\n";
+
+	/// <summary>Plays a new run past the intro and quits saving it, so that the next plays continue it.</summary>
+	public Game Begun() {
+		Play(NewRun + SkipIntro + QuitSaving);
 		return this;
 	}
 

@@ -12,10 +12,10 @@ public class IncomeTests {
 
 	[Fact]
 	public void RecyclingScrapPaysSevenPenceAPiece() {
-		using Game game = new Game().Saved(("saveExists", 1), ("cash", 20), ("ItemTRASH", 10));
-		string output = game.Play(Game.Continue + "click BusManager.GoToRecyclingCentre\nwait 14\nmouse Tramp\nwait 6\nshow TrashMenu\nclick TrashMenu.buy\nwait 2\nshow Tramp\nshow TrashMenu");
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "key H\nkey H\nkey H\nkey H\nkey H\nclick BusManager.GoToRecyclingCentre\nwait 14\nmouse Tramp\nwait 6\nshow TrashMenu\nclick TrashMenu.buy\nwait 2\nshow Tramp\nshow TrashMenu", editor: true);
 		Assert.Equal("You have 10 pieces to recycle, so that's... £0.70", Game.Field(output.Substring(0, output.LastIndexOf("TrashMenu\n")), "TrashMenu", "theText"));
-		Assert.Equal("£ 19.70", Game.Field(output, "Tramp", "cashText"));
+		Assert.Equal("£ 4.70", Game.Field(output, "Tramp", "cashText"));
 		Assert.Equal("Thanks for doing your part", Game.Field(output, "TrashMenu", "theText"));
 	}
 

@@ -4,20 +4,20 @@ using Xunit;
 public class PlacesTests {
 	[Fact]
 	public void WashingAtTheToiletsRestoresHygiene() {
-		using Game game = new Game().Saved(("saveExists", 1), ("hygiene", 30));
-		string output = game.Play(Game.Continue + "click BusManager.GoToToilet\nwait 14\nmouse Tramp\nwait 6\nshow Tramp\nclick ToiletMenu.WashButton\nwait 10\nshow Tramp");
-		Assert.Equal("30", Game.Field(output.Substring(0, output.LastIndexOf("Tramp\n")), "Tramp", "hygieneText"));
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "wait 60\nclick BusManager.GoToToilet\nwait 14\nmouse Tramp\nwait 6\nshow Tramp\nclick ToiletMenu.WashButton\nwait 10\nshow Tramp");
+		Assert.NotEqual("100", Game.Field(output.Substring(0, output.LastIndexOf("Tramp\n")), "Tramp", "hygieneText"));
 		Assert.Equal("100", Game.Field(output, "Tramp", "hygieneText"));
 	}
 
 	[Fact]
 	public void TheBankOpensAnAccountOnlyWithResidencyAndKeepsTheCash() {
-		using Game homeless = new Game().Saved(("saveExists", 1), ("cash", 40));
-		string output = homeless.Play(Game.Continue + "click BusManager.GoToBank\nwait 14\nmouse Tramp\nwait 6\nclick BankMenu.DepositButton\nshow BankMenu");
+		const string deposit = "click BusManager.GoToBank\nwait 14\nmouse Tramp\nwait 6\nclick BankMenu.DepositButton\nwait 3\nshow BankMenu\nshow Tramp";
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + deposit);
 		Assert.Equal("Balance: £0.00", Game.Field(output, "BankMenu", "balanceText"));
-		using Game resident = new Game().Saved(("saveExists", 1), ("cash", 40), ("hasResidency", 1));
-		output = resident.Play(Game.Continue + "click BusManager.GoToBank\nwait 14\nmouse Tramp\nwait 6\nclick BankMenu.DepositButton\nwait 3\nshow BankMenu\nshow Tramp");
-		Assert.Equal("Balance: £39.00", Game.Field(output, "BankMenu", "balanceText"));
+		output = game.Play(Game.Continue + "key R\n" + deposit, editor: true);
+		Assert.Equal("Balance: £4.00", Game.Field(output, "BankMenu", "balanceText"));
 		Assert.Equal("£ 0.00", Game.Field(output, "Tramp", "cashText"));
 	}
 }

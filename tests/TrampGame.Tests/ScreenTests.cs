@@ -5,11 +5,10 @@ public class ScreenTests {
 	[Fact]
 	public void EditorKeysWorkOnlyInTheEditor() {
 		const string keys = Game.Continue + "key R\nkey G\nwait 2\nshow GameManager\nshow Popup";
-		using Game editor = new Game().Saved(("saveExists", 1));
-		string output = editor.Play(keys, editor: true);
+		using Game game = new Game().Begun();
+		Assert.Equal("False", Game.Field(game.Play(keys), "GameManager", "hasResidency"));
+		string output = game.Play(keys, editor: true);
 		Assert.Equal("True", Game.Field(output, "GameManager", "hasResidency"));
 		Assert.Equal("- CITY EVENT -", Game.Field(output, "Popup", "theTitleText").Split('\n')[0]);
-		using Game player = new Game().Saved(("saveExists", 1));
-		Assert.Equal("False", Game.Field(player.Play(keys), "GameManager", "hasResidency"));
 	}
 }

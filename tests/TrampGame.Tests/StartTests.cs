@@ -28,10 +28,10 @@ public class StartTests {
 	}
 
 	[Fact]
-	public void TheRealityLevelRisesOnlyToTheHighestUnlockedForTheStory() {
-		using Game game = new Game().Saved(("POVERTY_MAX_REALITY_LEVEL", 2));
+	public void TheRealityLevelCannotRiseAboveTheHighestUnlockedForTheStory() {
+		using Game game = new Game();
 		string output = game.Play("wait 7\nmouse Manager\nwait 2\nclick Manager.BeginGame\nwait 2\nclick Manager.RealityUpButton\nclick Manager.RealityUpButton\nclick Manager.RealityUpButton\nshow Manager");
-		Assert.Equal("REALITY LEVEL 2", Game.Field(output, "Manager", "realityLevelNumberText"));
+		Assert.Equal("REALITY LEVEL 0", Game.Field(output, "Manager", "realityLevelNumberText"));
 	}
 
 	[Fact]

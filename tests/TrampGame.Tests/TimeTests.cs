@@ -4,15 +4,15 @@ using Xunit;
 public class TimeTests {
 	[Fact]
 	public void QuittingSavesTheRunAndContinuingRestoresIt() {
-		using Game game = new Game().Saved(("saveExists", 1), ("cash", 20), ("ItemTRASH", 10));
-		game.Play(Game.Continue + "click BusManager.GoToRecyclingCentre\nwait 14\nmouse Tramp\nwait 6\nclick TrashMenu.buy\nwait 2\nclick TrashMenu.leaveButton\nwait 2\nclick TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.quit\nwait 1\nclick Popup.YesButton");
+		using Game game = new Game().Begun();
+		game.Play(Game.Continue + "key Q\nwait 2\n" + Game.QuitSaving, editor: true);
 		string output = game.Play(Game.Continue + "show Tramp");
-		Assert.Equal("£ 19.70", Game.Field(output, "Tramp", "cashText"));
+		Assert.Equal("£ 15.00", Game.Field(output, "Tramp", "cashText"));
 	}
 
 	[Fact]
 	public void TheDayEndsInANightEventAndTheNextDayBegins() {
-		using Game game = new Game().Saved(("saveExists", 1));
+		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + "wait 460\nshow NightEvent\nclick NightEvent.resumeButton\nwait 30\nshow TimeManager\nshow GameManager");
 		Assert.Equal("Another  day  is  over...", Game.Field(output, "NightEvent", "titleText"));
 		Assert.Equal("1", Game.Field(output, "GameManager", "dayCount"));
