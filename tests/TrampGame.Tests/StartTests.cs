@@ -41,4 +41,13 @@ public class StartTests {
 		string output = game.Play("wait 2\nshow SettingsManager");
 		Assert.Equal("R-CLICK MOVE", Game.Field(output, "SettingsManager", "mouseModeButtonText"));
 	}
+
+	[Fact]
+	public void TheCityIsGeneratedWithItsBuildingsStreetsAndPeople() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "click BusManager.GoToShelter\nwait 14\nclick BusManager.GoToJob\nwait 14\nclick BusManager.GoToToilet\nwait 14\nshow Trash\nshow Bench\nshow StreetSign\nshow Person");
+		Assert.DoesNotContain("NO BUILDING OF THIS TYPE EXISTS!", output);
+		Assert.DoesNotContain("no active", output);
+		Assert.Matches(@"theText: \w+  (St|Rd)", output);
+	}
 }
