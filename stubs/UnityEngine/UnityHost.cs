@@ -42,7 +42,6 @@ namespace UnityEngine {
 		}
 
 		public static void PressKey(KeyCode key) { Input.down.Add(key); Input.held.Add(key); }
-		public static void HoldKey(KeyCode key, bool held) { if (held) Input.held.Add(key); else Input.held.Remove(key); }
 		/// <summary>Points the mouse at a world point: the ray from the camera hits the nearest collider under it.</summary>
 		public static void PointAt(Vector3 worldPoint) { Input.mousePosition = worldPoint; SetPointed(Hit(worldPoint)); }
 		/// <summary>Points the mouse at an object: at its collider if it has one, else at its position.</summary>
