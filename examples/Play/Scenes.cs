@@ -176,6 +176,13 @@ public static class Scenes {
 		nights.allNightEvents = nights.firstStreetEvents.Concat(nights.firstShelterEvents)
 			.Append(Night("ColdNight", NightEventTypes.BAD, "The cold wakes you again and again.", NightRewardTypes.Happiness, -4)).ToArray();
 
+		// The bag: ordinary items in the normal inventory, permanent ones in the special inventory.
+		PauseMenu pause = Get<PauseMenu>();
+		pause.normalInventoryObject = Obj<Transform>("NormalInventory", pause.transform).gameObject;
+		pause.specialInvenotryObject = Obj<Transform>("SpecialInventory", pause.transform).gameObject;
+		pause.inventoryManagerParent = Obj<Transform>("Items", pause.normalInventoryObject.transform);
+		pause.inventoryManagerSpecialParent = Obj<Transform>("SpecialItems", pause.specialInvenotryObject.transform);
+
 		// The bag's button for one item.
 		InventoryButton itemButton = Obj<InventoryButton>("InventoryButton");
 		Obj<UnityEngine.UI.Text>("Count", itemButton.transform);
@@ -215,7 +222,7 @@ public static class Scenes {
 		game.streetSign = Prefab<StreetSign>();
 		game.streetSign.GetComponent<StreetSign>().namesList = new[] { "Dale", "Market", "Station", "Church", "Mill" };
 		game.trash = Clickable<Trash>();
-		game.fountain = Prefab<SpriteRenderer>("Fountain");
+		game.fountain = Prefab<AnimatedDecor>("Fountain");
 		game.bench = Clickable<Bench>();
 		game.lamp = Prefab<LampSprite>();
 		game.decorations = Enumerable.Range(0, 3).Select(i => UnityHost.Prefab(Blanks(Obj<BoxCollider>("Decor" + i).gameObject.AddComponent<RandomDecor>(), 10).gameObject)).ToArray();

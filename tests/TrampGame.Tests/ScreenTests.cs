@@ -11,4 +11,12 @@ public class ScreenTests {
 		Assert.Equal("True", Game.Field(output, "GameManager", "hasResidency"));
 		Assert.Equal("- CITY EVENT -", Game.Field(output, "Popup", "theTitleText").Split('\n')[0]);
 	}
+
+	[Fact]
+	public void TheBagShowsItsItemsAndTheSpecialInventoryThePermanentOnes() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "key U\nwait 2\nclick TimeManager.activatePauseMenu\nwait 2\nshow InventoryButton\nclick PauseMenu.OpenSpecialInventory\nwait 1\nshow InventoryButton", editor: true);
+		Assert.Equal("SANDWICH", Game.Field(output.Substring(0, output.LastIndexOf("InventoryButton\n")), "InventoryButton", "theItem"));
+		Assert.Equal("NEWCLOTHES", Game.Field(output, "InventoryButton", "theItem"));
+	}
 }
