@@ -9,4 +9,12 @@ public class PlayerTests {
 		Assert.NotEqual("100", Game.Field(output.Substring(0, output.LastIndexOf("Tramp\n")), "Tramp", "hungerText"));
 		Assert.Equal("100", Game.Field(output, "Tramp", "hungerText"));
 	}
+
+	[Fact]
+	public void TheQuickEatButtonEatsTheCheapestFoodInTheBag() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "wait 60\nkey U\nshow Tramp\nclick EatButton.Click\nwait 3\nshow Tramp", editor: true);
+		int before = int.Parse(Game.Field(output.Substring(0, output.LastIndexOf("Tramp\n")), "Tramp", "hungerText"));
+		Assert.Equal(before + 10, int.Parse(Game.Field(output, "Tramp", "hungerText")));
+	}
 }
