@@ -1,0 +1,12 @@
+using Xunit;
+
+// Transport and the people of the city: the bus, new areas, the subway, the phone, other homeless people (J63-J77).
+public class PeopleTests {
+	[Fact]
+	public void TheBusToANewAreaMovesThePlayerToANewlyBuiltCity() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "click BusManager.GotToNewArea\nwait 1\nclick Popup.YesButton\nwait 6\nshow StartText\nwait 30\nclick BusManager.GoToShop\nwait 14\nmouse Tramp\nwait 6\nshow BuildingMenu");
+		Assert.Equal("Moving to a new area...", Game.Field(output, "StartText", "theText"));
+		Assert.Contains("BuildingMenu\n", output);
+	}
+}
