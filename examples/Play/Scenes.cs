@@ -150,6 +150,8 @@ public static class Scenes {
 			typeof(JobInfoMenu), typeof(CityMenu), typeof(BuskingMenu), typeof(papersCanvas), typeof(SettingsManager), typeof(ResolutionTimer), typeof(StudyBar), typeof(CrimeBar), typeof(TimerTextColourPulse), typeof(Car),
 			typeof(UnityEngine.PostProcessing.PostProcessingBehaviour) })
 			Blanks(Obj<Transform>(manager.Name, Obj<CanvasGroup>(manager.Name + "Canvas").transform).gameObject.AddComponent(manager));
+		// The tutorial man stands in the street where the player starts.
+		Get<TutorialManager>().gameObject.AddComponent<BoxCollider>();
 		Get<PerkChooser>().thePerkChoiceParents = Enumerable.Range(0, 3).Select(i => new GameObject("PerkChoice" + i)).ToArray();
 		Get<PerkManager>().perkPointLevelAmounts = Enumerable.Range(1, PerkManager.GENERAL_PERK_MAX + 1).Select(level => 150 * level).ToArray();
 		for (int i = 0; i < icons.Length; i++) typeof(StatIconManager).GetField("stat" + (i + 1)).SetValue(Get<StatIconManager>(), icons[i]);

@@ -50,4 +50,29 @@ public class StartTests {
 		Assert.DoesNotContain("no active", output);
 		Assert.Matches(@"theText: \w+  (St|Rd)", output);
 	}
+
+	[Fact]
+	public void TheManInTheStreetOffersTheTutorialAndGivesItsFirstTip() {
+		using Game game = new Game();
+		string output = game.Play(Game.NewRun + Game.SkipIntro + "mouse TutorialManager\nwait 2\nshow Popup\nclick Popup.YesButton\nwait 2\nshow Popup");
+		Assert.Equal("TUTORIAL?", Game.Field(output.Substring(0, output.LastIndexOf("Popup\n")), "Popup", "theTitleText"));
+		Assert.StartsWith("First off, ya need to know where to get food.", Game.Field(output, "Popup", "theBodyText"));
+	}
+
+	[Fact]
+	public void TheTitleShowsTheLevelAndStartingANewRunTakesTwoClicksAndBeginsAfresh() {
+		using Game game = new Game().Begun();
+		string output = game.Play("wait 7\nmouse Manager\nwait 2\nshow Manager\nclick Manager.BeginGameNew\nshow Manager\nclick Manager.BeginGameNew\nwait 2\nclick CharacterSelectorMenu.SelectPoverty\nclick Manager.BeginGame\nwait 3\nshow GameManager");
+		Assert.Equal("Lv 1", Game.Field(output, "Manager", "playerLevelText"));
+		Assert.Equal("0/100 XP", Game.Field(output, "Manager", "playerXPText"));
+		Assert.Equal("REALLY START A NEW RUN?", Game.Field(output, "Manager", "abandonGameText"));
+		Assert.Equal("True", Game.Field(output, "GameManager", "isFreshSave"));
+	}
+
+	[Fact]
+	public void EscapeOnTheTitleQuitsTheGame() {
+		using Game game = new Game();
+		string output = game.Play("wait 7\nkey Escape\nshow Manager");
+		Assert.DoesNotContain("Manager\n", output);
+	}
 }
