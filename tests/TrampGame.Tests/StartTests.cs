@@ -75,4 +75,15 @@ public class StartTests {
 		string output = game.Play("wait 7\nkey Escape\nshow Manager");
 		Assert.DoesNotContain("Manager\n", output);
 	}
+
+	[Fact]
+	public void SurvivingTwelveDaysUnlocksTheVeteranWhoStartsANewRunWithSevenPounds() {
+		using Game game = new Game().Begun();
+		const string night = "key T\nwait 25\nclick NightEvent.resumeButton\nwait 15\nclick Popup.ResumeButton\nwait 2\nclick Popup.ResumeButton\n";
+		string output = game.Play(Game.Continue + string.Concat(System.Linq.Enumerable.Repeat(night, 17)) + "show ProgressionManager", editor: true);
+		Assert.Equal("True", Game.Field(output, "ProgressionManager", "veteranUnlocked"));
+		output = game.Play("wait 7\nmouse Manager\nwait 2\nclick Manager.BeginGameNew\nclick Manager.BeginGameNew\nwait 2\nclick CharacterSelectorMenu.SelectVeteran\nclick Manager.BeginGame\nwait 5\nshow Tramp\nshow ProgressionManager");
+		Assert.Equal("VETERAN", Game.Field(output, "ProgressionManager", "currentCharacterClass"));
+		Assert.Equal("£ 7.00", Game.Field(output, "Tramp", "cashText"));
+	}
 }
