@@ -150,6 +150,13 @@ public static class Scenes {
 			typeof(JobInfoMenu), typeof(CityMenu), typeof(BuskingMenu), typeof(papersCanvas), typeof(SettingsManager), typeof(ResolutionTimer), typeof(StudyBar), typeof(CrimeBar), typeof(TimerTextColourPulse), typeof(Car),
 			typeof(UnityEngine.PostProcessing.PostProcessingBehaviour) })
 			Blanks(Obj<Transform>(manager.Name, Obj<CanvasGroup>(manager.Name + "Canvas").transform).gameObject.AddComponent(manager));
+		// The speech bubbles, pooled by colour.
+		MessageBubbleManager bubbles = Get<MessageBubbleManager>();
+		bubbles.whiteBubblePool = Bubbles("WhiteBubble", true);
+		bubbles.blackBubblePool = Bubbles("BlackBubble", false);
+		bubbles.phoneBubblePool = Bubbles("PhoneBubble", true);
+		bubbles.leftPointBubblePool = Bubbles("LeftBubble", true);
+
 		// The tutorial man stands in the street where the player starts.
 		Get<TutorialManager>().gameObject.AddComponent<BoxCollider>();
 		Get<PerkChooser>().thePerkChoiceParents = Enumerable.Range(0, 3).Select(i => new GameObject("PerkChoice" + i)).ToArray();
@@ -248,6 +255,14 @@ public static class Scenes {
 		}
 		return UnityHost.Prefab(building.gameObject);
 	}
+
+	static MessageBubble[] Bubbles(string name, bool white) => Enumerable.Range(0, 4).Select(i => {
+		MessageBubble bubble = Obj<MessageBubble>(name + i);
+		bubble.isWhite = white;
+		bubble.theText = Obj<TextMesh>("Text", bubble.transform);
+		bubble.gameObject.SetActive(false);
+		return bubble;
+	}).ToArray();
 
 	static NightEventObject Night(string name, NightEventTypes kind, string text, NightRewardTypes reward, int amount) {
 		NightEventObject night = Obj<NightEventObject>(name);

@@ -19,4 +19,21 @@ public class ScreenTests {
 		Assert.Equal("SANDWICH", Game.Field(output.Substring(0, output.LastIndexOf("InventoryButton\n")), "InventoryButton", "theItem"));
 		Assert.Equal("NEWCLOTHES", Game.Field(output, "InventoryButton", "theItem"));
 	}
+
+	[Fact]
+	public void TheEatReminderOptionCyclesAndTheMainMenuButtonReturnsToTheTitle() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "click TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.EatReminderButton\nshow PauseMenu\nclick PauseMenu.MenuButton\nwait 1\nshow Popup\nclick Popup.YesButton\nwait 5\nshow Manager");
+		Assert.Equal("HIGHEST VALUE FOOD", Game.Field(output, "PauseMenu", "eatReminderButtonText"));
+		Assert.Equal("RETURN TO MAIN MENU?", Game.Field(output, "Popup", "theTitleText"));
+		Assert.Equal("Lv 1", Game.Field(output, "Manager", "playerLevelText"));
+	}
+
+	[Fact]
+	public void PeopleSpeakInBubblesThatGoAway() {
+		using Game game = new Game();
+		string output = game.Play(Game.NewRun + "mouse StartText\nwait 6\nmouse StartText\nwait 6\nmouse StartText\nwait 6\nmouse StartText\nwait 20\nshow MessageBubble\nwait 20\nshow MessageBubble");
+		Assert.Equal("Hey, you new out here?", Game.Field(output, "MessageBubble", "theText"));
+		Assert.EndsWith("no active MessageBubble\n", output.Replace("\r", ""));
+	}
 }
