@@ -170,14 +170,14 @@ namespace UnityEngine {
 		public void SetParent(Transform newParent, bool worldPositionStays = true) {
 			Vector3 world = position;
 			bool was = gameObject.activeInHierarchy;
-			parentTransform?.children.Remove(this);
+			parentTransform?.children.RemoveAll(t => ReferenceEquals(t, this));
 			parentTransform = newParent;
 			newParent?.children.Add(this);
 			if (worldPositionStays) position = world;
 			if (was != gameObject.activeInHierarchy) UnityHost.ActiveChanged(gameObject, !was);
 		}
-		public void SetAsFirstSibling() { if (parentTransform != null) { parentTransform.children.Remove(this); parentTransform.children.Insert(0, this); } }
-		public void SetAsLastSibling() { if (parentTransform != null) { parentTransform.children.Remove(this); parentTransform.children.Add(this); } }
+		public void SetAsFirstSibling() { if (parentTransform != null) { parentTransform.children.RemoveAll(t => ReferenceEquals(t, this)); parentTransform.children.Insert(0, this); } }
+		public void SetAsLastSibling() { if (parentTransform != null) { parentTransform.children.RemoveAll(t => ReferenceEquals(t, this)); parentTransform.children.Add(this); } }
 		public void Rotate(float x, float y, float z) { Vector3 e = localEulerAngles; localEulerAngles = new Vector3(e.x + x, e.y + y, e.z + z); }
 
 		internal IEnumerable<Transform> Descendants(bool self) {

@@ -9,8 +9,8 @@ using System.Reflection;
 namespace UnityEngine {
 	public static class UnityHost {
 		internal static readonly List<GameObject> objects = new List<GameObject>();
-		internal static readonly HashSet<Component> awoken = new HashSet<Component>();
-		internal static readonly HashSet<Component> started = new HashSet<Component>();
+		internal static readonly HashSet<Component> awoken = new HashSet<Component>(ReferenceEqualityComparer.Instance);
+		internal static readonly HashSet<Component> started = new HashSet<Component>(ReferenceEqualityComparer.Instance);
 		internal static readonly List<Coroutine> routines = new List<Coroutine>();
 		internal static readonly List<(MonoBehaviour owner, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
 		internal static readonly List<Object> toDestroy = new List<Object>();
@@ -32,7 +32,7 @@ namespace UnityEngine {
 
 		/// <summary>Marks a built object as a prefab: out of the scene, never updated, copied by Instantiate.</summary>
 		public static GameObject Prefab(GameObject go) {
-			foreach (Transform t in go.transform.Descendants(true)) { objects.Remove(t.gameObject); t.gameObject.keepOnLoad = true; }
+			foreach (Transform t in go.transform.Descendants(true)) { objects.RemoveAll(g => ReferenceEquals(g, t.gameObject)); t.gameObject.keepOnLoad = true; }
 			return go;
 		}
 
@@ -192,12 +192,12 @@ namespace UnityEngine {
 				foreach (Transform t in go.transform.Descendants(true).Reverse().ToList()) {
 					foreach (Component c in t.gameObject.components.ToList()) DestroyComponent(c, t.gameObject.activeInHierarchy);
 					t.gameObject.destroyed = true;
-					objects.Remove(t.gameObject);
+					objects.RemoveAll(g => ReferenceEquals(g, t.gameObject));
 				}
 				go.transform.SetParent(null, true);
-			} else if (o is Component c) {
+			} else if (o is Component c && !(o is Transform)) { // Unity refuses to destroy a Transform
 				DestroyComponent(c, c.gameObject.activeInHierarchy);
-				c.gameObject.components.Remove(c);
+				c.gameObject.components.RemoveAll(x => ReferenceEquals(x, c)); // destroyed objects all equal null
 			}
 		}
 		static void DestroyComponent(Component c, bool active) {
@@ -206,7 +206,7 @@ namespace UnityEngine {
 			if (c is MonoBehaviour mb) { routines.RemoveAll(r => r.owner == mb && r.Stop()); invokes.RemoveAll(i => i.owner == mb); }
 			c.destroyed = true;
 			awoken.Remove(c); started.Remove(c);
-			if (c is MonoBehaviour) behaviours.Remove((MonoBehaviour)c);
+			if (c is MonoBehaviour) behaviours.RemoveAll(b => ReferenceEquals(b, c));
 		}
 
 		internal static T Clone<T>(T original, Vector3? position, Quaternion? rotation, Transform parent) where T : Object {
