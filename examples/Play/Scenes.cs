@@ -238,7 +238,7 @@ public static class Scenes {
 		selector.parkedCars = Enumerable.Range(0, 4).Select(i => Obj<BoxCollider>("ParkedCar" + i).gameObject.AddComponent<Interactable>().gameObject.AddComponent<ParkedCar>()).Select(car => Blanks(car).gameObject).ToArray();
 	}
 
-	// A block of the street: a Building with three facades, each with its door and its collider.
+	// A block of the street: a Building with three facades, each with its door and its collider, and a payphone.
 	static GameObject Block(string name, GameObject enterIcon) {
 		Building building = Obj<Building>(name);
 		building.enterIconPrefab = enterIcon;
@@ -253,6 +253,9 @@ public static class Scenes {
 			building.theColliders[i].center = new Vector3(i * 7 - 7, 0, 0);
 			building.theColliders[i].size = new Vector3(6.5f, 10, 1);
 		}
+		PayPhone phone = Obj<BoxCollider>("PayPhone", building.theBuildings[0].transform).gameObject.AddComponent<PayPhone>();
+		phone.transform.localPosition = new Vector3(0, -4, -26); // on the pavement, in front of the block
+		building.thePayphones = new[] { phone };
 		return UnityHost.Prefab(building.gameObject);
 	}
 
