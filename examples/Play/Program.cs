@@ -41,9 +41,7 @@ public static class Program {
 				UnityHost.Step(FrameTime);
 				return null;
 			case "mouse":
-				// Of several, the one nearest to the middle of the screen.
-				float middle = Camera.main ? Camera.main.transform.position.x : 0;
-				GameObject target = UnityHost.FindComponents(what).OrderBy(c => Math.Abs(c.transform.position.x - middle)).FirstOrDefault()?.gameObject ?? GameObject.Find(what);
+				GameObject target = OnScreen(what)?.gameObject ?? GameObject.Find(what);
 				if (target == null) return "nothing called " + what;
 				UnityHost.ClickOn(target);
 				UnityHost.Step(FrameTime);
@@ -53,7 +51,7 @@ public static class Program {
 				UnityHost.Step(FrameTime);
 				return null;
 			case "show":
-				Component shown = UnityHost.FindComponent(what);
+				Component shown = OnScreen(what);
 				if (shown == null) return "no active " + what;
 				Console.WriteLine(Describe(shown));
 				return null;
@@ -62,6 +60,12 @@ public static class Program {
 				return null;
 		}
 		return "unknown command " + command;
+	}
+
+	// Of several active components of that type, the one nearest to the middle of the screen.
+	static Component OnScreen(string typeName) {
+		float middle = Camera.main ? Camera.main.transform.position.x : 0;
+		return UnityHost.FindComponents(typeName).OrderBy(c => Math.Abs(c.transform.position.x - middle)).FirstOrDefault();
 	}
 
 	// The component's texts and its public fields of plain types.

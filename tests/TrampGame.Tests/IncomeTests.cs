@@ -25,4 +25,13 @@ public class IncomeTests {
 		string output = game.Play(Game.NewRun + Game.SkipIntro + "wait 20\nmouse Person\nwait 15\nshow Tramp");
 		Assert.Equal("True", Game.Field(output, "Tramp", "beggedToday"));
 	}
+
+	[Fact]
+	public void SearchingAPayphoneTakesWhatChangeItHoldsOnce() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "mouse PayPhone\nwait 5\nshow PayPhone\nclick PayphoneMenu.SearchPhone\nwait 3\nshow Tramp\nshow PayPhone");
+		float change = float.Parse(Game.Field(output.Substring(0, output.LastIndexOf("PayPhone\n")), "PayPhone", "currentChangeAmount"), System.Globalization.CultureInfo.InvariantCulture);
+		Assert.Equal("£ " + (5 + change).ToString("F2"), Game.Field(output, "Tramp", "cashText"));
+		Assert.Equal("0", Game.Field(output, "PayPhone", "currentChangeAmount"));
+	}
 }
