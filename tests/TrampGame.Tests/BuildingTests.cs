@@ -28,4 +28,13 @@ public class BuildingTests {
 		Assert.Equal("PM_RUSHHOUR", Game.Field(output, "TimeManager", "currentTimeState"));
 		Assert.Equal("True", Game.Field(output, "Tramp", "isInShelter"));
 	}
+
+	[Fact]
+	public void AShiftAtTheCafeStartsOnlyFromAnHourBeforeNine() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "key J\nwait 10\nclick BusManager.GoToJob\nwait 14\nmouse Tramp\nwait 6\nclick JobsMenu.applyButtonPressed\nshow JobsMenu\nclick JobsMenu.leaveButton\nwait 15\nmouse Tramp\nwait 6\nclick JobsMenu.applyButtonPressed\nwait 60\nshow Popup", editor: true);
+		Assert.Equal("It's too early for your shift, you can only be up to an hour early...", Game.Field(output, "JobsMenu", "theDescriptionText"));
+		Assert.Equal("JOB", Game.Field(output, "Popup", "theType"));
+		Assert.StartsWith("You ", Game.Field(output, "Popup", "theBodyText"));
+	}
 }
