@@ -37,7 +37,7 @@ public static class Program {
 				int dot = what.LastIndexOf('.');
 				Component button = UnityHost.FindComponent(what.Substring(0, dot));
 				if (button == null) return "no active " + what.Substring(0, dot);
-				UnityHost.PressButton(button, what.Substring(dot + 1), arg);
+				try { UnityHost.PressButton(button, what.Substring(dot + 1), arg); } catch (MissingMethodException e) { return e.Message; }
 				UnityHost.Step(FrameTime);
 				return null;
 			case "mouse":

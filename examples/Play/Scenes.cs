@@ -150,6 +150,16 @@ public static class Scenes {
 			typeof(JobInfoMenu), typeof(CityMenu), typeof(BuskingMenu), typeof(papersCanvas), typeof(SettingsManager), typeof(ResolutionTimer), typeof(StudyBar), typeof(CrimeBar), typeof(TimerTextColourPulse), typeof(Car),
 			typeof(UnityEngine.PostProcessing.PostProcessingBehaviour) })
 			Blanks(Obj<Transform>(manager.Name, Obj<CanvasGroup>(manager.Name + "Canvas").transform).gameObject.AddComponent(manager));
+		// The park's map: the way out, the picnic area, the bridge, the camp, and three places where mysteries happen.
+		ParkMapManager map = Get<ParkMapManager>();
+		ParkMapNode exit = MapNode(map, MapIDs.EXIT), picnic = MapNode(map, MapIDs.PICNIC), bridge = MapNode(map, MapIDs.BRIDGE), camp = MapNode(map, MapIDs.CAMP);
+		map.topMysteryNode = MapNode(map, MapIDs.MYSTERY);
+		map.midMysteryNode = MapNode(map, MapIDs.MYSTERY);
+		map.botMysteryNode = MapNode(map, MapIDs.MYSTERY);
+		map.startNode = exit;
+		Path(exit, picnic); Path(picnic, bridge); Path(bridge, camp);
+		Path(picnic, map.topMysteryNode); Path(bridge, map.midMysteryNode); Path(camp, map.botMysteryNode);
+
 		// The speech bubbles, pooled by colour.
 		MessageBubbleManager bubbles = Get<MessageBubbleManager>();
 		bubbles.whiteBubblePool = Bubbles("WhiteBubble", true);
@@ -175,7 +185,7 @@ public static class Scenes {
 		Get<PauseMenu>().mobileMenuObject = Get<MobileMenu>().gameObject;
 		Get<PauseMenu>().cityMenu = Get<CityMenu>().gameObject;
 		Get<PauseMenu>().jobsMenu = Get<JobInfoMenu>().gameObject;
-		foreach (Type menu in new[] { typeof(NightEvent), typeof(PrisonEvent), typeof(BarEvent), typeof(MobileMenu), typeof(CityMenu), typeof(JobInfoMenu), typeof(ParkMapManager) })
+		foreach (Type menu in new[] { typeof(NightEvent), typeof(PrisonEvent), typeof(BarEvent), typeof(MobileMenu), typeof(CityMenu), typeof(JobInfoMenu) })
 			((Component)UnityEngine.Object.FindObjectsOfType<Component>().First(c => c.GetType() == menu)).gameObject.SetActive(false);
 
 		// The nights: a quiet night and a cold one in the street, a night in the shelter.
@@ -216,9 +226,11 @@ public static class Scenes {
 		BoxCollider street = Obj<BoxCollider>("Street");
 		street.transform.position = new Vector3(0, 0, 900);
 		street.size = new Vector3(100000, 100, 1);
-		game.parkObject = Prefab<Building>("Park");
-		game.parkObject.GetComponent<Building>().isPark = true;
-		game.parkObject.GetComponent<Building>().enterIconPrefab = enterIcon;
+		// The park: one facade, of the park type.
+		game.parkObject = Block("Park", enterIcon);
+		Building park = game.parkObject.GetComponent<Building>();
+		park.isPark = true;
+		park.theTypes = new[] { Building.buildingTypes.PARK, Building.buildingTypes.PARK, Building.buildingTypes.PARK };
 		game.perkCollection = new bool[Enum.GetValues(typeof(GameManager.thePerks)).Length];
 		game.backgroundBuildings = new[] { Prefab<SpriteRenderer>("BackgroundBuilding") };
 		game.theSmallBackgroundBuildingsLight = new[] { Prefab<SpriteRenderer>("SmallBuildingLight") };
@@ -257,6 +269,21 @@ public static class Scenes {
 		phone.transform.localPosition = new Vector3(0, -4, -26); // on the pavement, in front of the block
 		building.thePayphones = new[] { phone };
 		return UnityHost.Prefab(building.gameObject);
+	}
+
+	static ParkMapNode MapNode(ParkMapManager map, MapIDs id) {
+		ParkMapNode node = Obj<ParkMapNode>(id.ToString(), map.transform);
+		node.mapType = id;
+		node.nodeConnections = new ParkMapNode[0];
+		node.minutesToTravel = new int[0];
+		map.nodes.Add(node);
+		return node;
+	}
+
+	// Two places of the park a 20-minute walk apart.
+	static void Path(ParkMapNode a, ParkMapNode b) {
+		a.nodeConnections = a.nodeConnections.Append(b).ToArray(); a.minutesToTravel = a.minutesToTravel.Append(20).ToArray();
+		b.nodeConnections = b.nodeConnections.Append(a).ToArray(); b.minutesToTravel = b.minutesToTravel.Append(20).ToArray();
 	}
 
 	static MessageBubble[] Bubbles(string name, bool white) => Enumerable.Range(0, 4).Select(i => {

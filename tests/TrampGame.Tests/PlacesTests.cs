@@ -20,4 +20,12 @@ public class PlacesTests {
 		Assert.Equal("Balance: £4.00", Game.Field(output, "BankMenu", "balanceText"));
 		Assert.Equal("£ 0.00", Game.Field(output, "Tramp", "cashText"));
 	}
+
+	[Fact]
+	public void TheParkOpensItsMapAtTheWayOutWhoseButtonLeavesIt() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "click BusManager.GoToPark\nwait 14\nmouse Tramp\nwait 6\nclick ParkMenu.SleepButton\nwait 3\nshow ParkMapManager\nclick ParkMapManager.ButtonClick\nwait 5\nshow ParkMapManager");
+		Assert.Equal("EXIT", Game.Field(output, "ParkMapManager", "useButtonText"));
+		Assert.EndsWith("no active ParkMapManager\n", output);
+	}
 }
