@@ -18,4 +18,13 @@ public class TimeTests {
 		Assert.Equal("1", Game.Field(output, "GameManager", "dayCount"));
 		Assert.Equal("RUSH HOUR", Game.Field(output, "TimeManager", "theDayTimeText"));
 	}
+
+	[Fact]
+	public void ACityEventRaisesItsLevelOnTheCityTab() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "key G\nwait 2\nclick Popup.ResumeButton\nwait 1\nclick TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.SwitchToCityMenu\nwait 1\nshow CityMenu", editor: true);
+		string[] levels = { "policeFundingLevelText", "welfareLevelText", "antiBenchesLevelText", "wasteDisposalLevelText", "inflationLevelText", "tabloidSlurLevelText", "pestLevelText" };
+		Assert.Single(levels, level => Game.Field(output, "CityMenu", level) == "Lv 1");
+		Assert.All(levels, level => Assert.Contains(Game.Field(output, "CityMenu", level), new[] { "Lv 0", "Lv 1" }));
+	}
 }
