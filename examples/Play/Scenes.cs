@@ -127,7 +127,7 @@ public static class Scenes {
 			menuObject.transform.SetParent(canvas.transform, false);
 			Component menuComponent = Blanks(menuObject.AddComponent(menu));
 			// What the shops ask: a plain £2 an item.
-			foreach (FieldInfo f in menu.GetFields().Where(f => f.FieldType == typeof(float) && f.Name.EndsWith("Price") && !f.IsStatic)) f.SetValue(menuComponent, 2f);
+			foreach (FieldInfo f in menu.GetFields().Where(f => f.FieldType == typeof(float) && (f.Name.EndsWith("Price") || f.Name == "price") && !f.IsStatic)) f.SetValue(menuComponent, 2f);
 		}
 		// The shelter's charity event panel is part of the shelter menu.
 		Blanks(Obj<CharityEvent>("CharityEvent", Get<ShelterMenu>().transform));

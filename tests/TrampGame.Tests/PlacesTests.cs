@@ -28,4 +28,13 @@ public class PlacesTests {
 		Assert.Equal("EXIT", Game.Field(output, "ParkMapManager", "useButtonText"));
 		Assert.EndsWith("no active ParkMapManager\n", output);
 	}
+
+	[Fact]
+	public void TheLaundretteWashesOnlyClothesThatNeedItForItsPrice() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "click BusManager.GoToLaundrette\nwait 14\nmouse Tramp\nwait 6\nclick LaundretteMenu.WashButton\nwait 2\nshow Tramp\nclick LaundretteMenu.leaveButton\nwait 60\nmouse Tramp\nwait 6\nclick LaundretteMenu.WashButton\nwait 2\nshow Popup\nshow Tramp");
+		Assert.Equal("£ 4.00", Game.Field(output.Substring(0, output.LastIndexOf("Tramp\n")), "Tramp", "cashText"));
+		Assert.Equal("WASHING_CLOTHES", Game.Field(output, "Popup", "theType"));
+		Assert.Equal("£ 2.00", Game.Field(output, "Tramp", "cashText"));
+	}
 }
