@@ -9,4 +9,12 @@ public class PeopleTests {
 		Assert.Equal("Moving to a new area...", Game.Field(output, "StartText", "theText"));
 		Assert.Contains("BuildingMenu\n", output);
 	}
+
+	[Fact]
+	public void ThePhonesMapPointsTheWayToTheNearestShop() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "key U\nclick TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.OpenMobile\nwait 1\nshow MobileMenu\nclick MobileMenu.OpenMapMenu\nclick MobileMenu.MapShop\nwait 3\nshow GPSManager", editor: true);
+		Assert.Equal("You have no phone numbers", Game.Field(output, "MobileMenu", "callMenuText"));
+		Assert.True(float.Parse(Game.Field(output, "GPSManager", "leftText"), System.Globalization.CultureInfo.InvariantCulture) > 0);
+	}
 }
