@@ -179,7 +179,11 @@ public static class Scenes {
 			return UnityHost.Prefab(other.gameObject);
 		}).ToArray();
 		Get<JobsMenu>().currentWorkBuffs = new List<WORK_BUFFS> { WORK_BUFFS.NOTHING, WORK_BUFFS.NOTHING, WORK_BUFFS.NOTHING, WORK_BUFFS.NOTHING, WORK_BUFFS.NOTHING };
-		foreach (GameObject character in characters) character.GetComponent<Tramp>().prisonEvent = Get<PrisonEvent>().gameObject;
+		GameObject note = Clickable<MusicNote>();
+		foreach (GameObject character in characters) {
+			character.GetComponent<Tramp>().prisonEvent = Get<PrisonEvent>().gameObject;
+			character.GetComponent<Tramp>().theNote = note;
+		}
 		Get<BarMenu>().barEvent = Get<BarEvent>().gameObject;
 		Get<TimeManager>().nightEvent = Get<NightEvent>().gameObject;
 		Get<PauseMenu>().mobileMenuObject = Get<MobileMenu>().gameObject;
