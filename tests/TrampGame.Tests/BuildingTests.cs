@@ -37,4 +37,11 @@ public class BuildingTests {
 		Assert.Equal("JOB", Game.Field(output, "Popup", "theType"));
 		Assert.StartsWith("You ", Game.Field(output, "Popup", "theBodyText"));
 	}
+
+	[Fact]
+	public void WalkingToTheDayLabourPickUpPointOffersTheWaitOrSaysItIsTooLate() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "mouse DayLabourBillboard\nwait 200\nshow Popup");
+		Assert.Contains(Game.Field(output, "Popup", "theType"), new[] { "DAY_LABOUR_PROMPT", "DAY_LABOUR_TOO_LATE" });
+	}
 }
