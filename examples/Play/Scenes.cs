@@ -167,6 +167,9 @@ public static class Scenes {
 		bubbles.phoneBubblePool = Bubbles("PhoneBubble", true);
 		bubbles.leftPointBubblePool = Bubbles("LeftBubble", true);
 
+		// The Jobs tab's five work buff icons.
+		Get<JobInfoMenu>().workBuffIcons = Enumerable.Range(0, 5).Select(i => Blanks(Obj<WorkBuffIcon>("WorkBuff" + i, Get<JobInfoMenu>().transform), 7)).ToArray();
+
 		// The tutorial man stands in the street where the player starts.
 		Get<TutorialManager>().gameObject.AddComponent<BoxCollider>();
 		Get<PerkChooser>().thePerkChoiceParents = Enumerable.Range(0, 3).Select(i => new GameObject("PerkChoice" + i)).ToArray();

@@ -36,4 +36,12 @@ public class ScreenTests {
 		Assert.Equal("Hey, you new out here?", Game.Field(output, "MessageBubble", "theText"));
 		Assert.EndsWith("no active MessageBubble\n", output.Replace("\r", ""));
 	}
+
+	[Fact]
+	public void TheJobsTabShowsThePlayersJob() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "key J\nclick TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.SwitchToJobsMenu\nwait 1\nshow JobInfoMenu", editor: true);
+		Assert.Equal("CAFE ASSISTANT", Game.Field(output, "JobInfoMenu", "jobTitleText"));
+		Assert.Equal("£3.00 per hour", Game.Field(output, "JobInfoMenu", "cashPerHourText"));
+	}
 }
