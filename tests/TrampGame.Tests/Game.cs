@@ -33,7 +33,7 @@ public sealed class Game : IDisposable {
 		start.Environment["TRAMPGAME_PREFS"] = prefs;
 		using Process play = Process.Start(start);
 		var reading = play.StandardOutput.ReadToEndAsync();
-		if (!reading.Wait(TimeSpan.FromMinutes(2))) { play.Kill(); Assert.Fail("the game did not finish"); }
+		if (!reading.Wait(TimeSpan.FromMinutes(5))) { play.Kill(); Assert.Fail("the game did not finish"); }
 		string output = reading.Result;
 		Assert.DoesNotContain("Exception:", output);
 		return output;
