@@ -12,6 +12,7 @@ public static class Program {
 	public const float FrameTime = 0.05f;
 
 	public static int Main(string[] args) {
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		if (args.Contains("--editor")) Application.platform = RuntimePlatform.WindowsEditor;
 		string file = args.FirstOrDefault(a => !a.StartsWith("--"));
 		TextReader input = file == null ? Console.In : new StreamReader(file);
