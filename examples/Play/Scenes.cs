@@ -193,7 +193,7 @@ public static class Scenes {
 		Get<PauseMenu>().cityMenu = Get<CityMenu>().gameObject;
 		Get<PauseMenu>().jobsMenu = Get<JobInfoMenu>().gameObject;
 		foreach (Type menu in new[] { typeof(NightEvent), typeof(PrisonEvent), typeof(BarEvent), typeof(MobileMenu), typeof(CityMenu), typeof(JobInfoMenu) })
-			((Component)UnityEngine.Object.FindObjectsOfType<Component>().First(c => c.GetType() == menu)).gameObject.SetActive(false);
+			UnityHost.FindComponent(menu.Name).gameObject.SetActive(false);
 
 		// The nights: a quiet night and a cold one in the street, a night in the shelter.
 		NightEventManager nights = Get<NightEventManager>();
@@ -319,8 +319,7 @@ public static class Scenes {
 
 	static T Get<T>() where T : Component => UnityHost.AllComponents<T>().First();
 
-	static CanvasGroup Parent<T>() where T : Component => UnityEngine.Object.FindObjectsOfType<T>().Length > 0
-		? UnityEngine.Object.FindObjectsOfType<T>()[0].transform.parent.GetComponent<CanvasGroup>() : null;
+	static CanvasGroup Parent<T>() where T : Component => Get<T>().transform.parent.GetComponent<CanvasGroup>();
 
 	static void Death() {
 		Common();

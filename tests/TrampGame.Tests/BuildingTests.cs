@@ -6,7 +6,7 @@ public class BuildingTests {
 	public void BuyingAtTheShopTakesThePriceFromTheCash() {
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + "click BusManager.GoToShop\nwait 14\nmouse Tramp\nwait 6\nshow Tramp\nclick BuildingMenu.buyItem1\nwait 2\nshow Tramp");
-		Assert.Equal("£ 4.00", Game.Field(output.Substring(0, output.LastIndexOf("Tramp\n")), "Tramp", "cashText"));
+		Assert.Equal("£ 4.00", Game.Field(Game.Before(output, "Tramp"), "Tramp", "cashText"));
 		Assert.Equal("£ 2.00", Game.Field(output, "Tramp", "cashText"));
 	}
 

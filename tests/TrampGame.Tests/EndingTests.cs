@@ -5,9 +5,8 @@ public class EndingTests {
 	[Fact]
 	public void LosingAllHappinessAfterTheFirstDaysShowsTheDeathScreenAndAClickGoesBackToTheTitle() {
 		using Game game = new Game().Begun();
-		const string night = "key T\nwait 25\nclick NightEvent.resumeButton\nwait 15\nclick Popup.ResumeButton\nwait 2\nclick Popup.ResumeButton\n";
-		string output = game.Play(Game.Continue + night + night + night + night + "key Y\nwait 3\nclick Popup.ResumeButton\nwait 40\nshow Manager\nwait 4\nmouse Manager\nwait 8\nshow Manager", editor: true);
-		Assert.Equal("True", Game.Field(output.Substring(0, output.LastIndexOf("Manager\n")), "Manager", "deathsceneShowing"));
+		string output = game.Play(Game.Continue + Game.Night + Game.Night + Game.Night + Game.Night + "key Y\nwait 3\nclick Popup.ResumeButton\nwait 40\nshow Manager\nwait 4\nmouse Manager\nwait 8\nshow Manager", editor: true);
+		Assert.Equal("True", Game.Field(Game.Before(output, "Manager"), "Manager", "deathsceneShowing"));
 		Assert.Equal("False", Game.Field(output, "Manager", "deathsceneShowing"));
 	}
 

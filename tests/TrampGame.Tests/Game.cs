@@ -15,6 +15,8 @@ public sealed class Game : IDisposable {
 	// Skips the intro story texts with a click, and waits for the first day to start.
 	public const string SkipIntro = "mouse StartText\nwait 6\nmouse StartText\nwait 6\nmouse StartText\nwait 6\nmouse StartText\nwait 40\n";
 
+	// Skips to the end of the day with the editor's key T, sleeps the night and dismisses the morning's popups.
+	public const string Night = "key T\nwait 25\nclick NightEvent.resumeButton\nwait 15\nclick Popup.ResumeButton\nwait 2\nclick Popup.ResumeButton\n";
 	// Opens the pause menu and quits through its popup, which saves the run.
 	public const string QuitSaving = "click TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.quit\nwait 1\nclick Popup.YesButton\n";
 
@@ -47,6 +49,9 @@ public sealed class Game : IDisposable {
 		Assert.True(line != null, component + "." + field + " was not shown");
 		return line.Substring(("  " + field).Length).TrimStart(' ', '=', ':').Trim();
 	}
+
+	/// <summary>What was printed before the last "show" of that component.</summary>
+	public static string Before(string output, string component) => output.Substring(0, output.LastIndexOf(component + "\n"));
 
 	public void Dispose() => File.Delete(prefs);
 }

@@ -14,7 +14,7 @@ public class IncomeTests {
 	public void RecyclingScrapPaysSevenPenceAPiece() {
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + "key H\nkey H\nkey H\nkey H\nkey H\nclick BusManager.GoToRecyclingCentre\nwait 14\nmouse Tramp\nwait 6\nshow TrashMenu\nclick TrashMenu.buy\nwait 2\nshow Tramp\nshow TrashMenu", editor: true);
-		Assert.Equal("You have 10 pieces to recycle, so that's... £0.70", Game.Field(output.Substring(0, output.LastIndexOf("TrashMenu\n")), "TrashMenu", "theText"));
+		Assert.Equal("You have 10 pieces to recycle, so that's... £0.70", Game.Field(Game.Before(output, "TrashMenu"), "TrashMenu", "theText"));
 		Assert.Equal("£ 4.70", Game.Field(output, "Tramp", "cashText"));
 		Assert.Equal("Thanks for doing your part", Game.Field(output, "TrashMenu", "theText"));
 	}
@@ -30,7 +30,7 @@ public class IncomeTests {
 	public void SearchingAPayphoneTakesWhatChangeItHoldsOnce() {
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + "mouse PayPhone\nwait 5\nshow PayPhone\nclick PayphoneMenu.SearchPhone\nwait 3\nshow Tramp\nshow PayPhone");
-		float change = float.Parse(Game.Field(output.Substring(0, output.LastIndexOf("PayPhone\n")), "PayPhone", "currentChangeAmount"), System.Globalization.CultureInfo.InvariantCulture);
+		float change = float.Parse(Game.Field(Game.Before(output, "PayPhone"), "PayPhone", "currentChangeAmount"), System.Globalization.CultureInfo.InvariantCulture);
 		Assert.Equal("£ " + (5 + change).ToString("F2"), Game.Field(output, "Tramp", "cashText"));
 		Assert.Equal("0", Game.Field(output, "PayPhone", "currentChangeAmount"));
 	}

@@ -6,7 +6,7 @@ public class PlacesTests {
 	public void WashingAtTheToiletsRestoresHygiene() {
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + "wait 60\nclick BusManager.GoToToilet\nwait 14\nmouse Tramp\nwait 6\nshow Tramp\nclick ToiletMenu.WashButton\nwait 10\nshow Tramp");
-		Assert.NotEqual("100", Game.Field(output.Substring(0, output.LastIndexOf("Tramp\n")), "Tramp", "hygieneText"));
+		Assert.NotEqual("100", Game.Field(Game.Before(output, "Tramp"), "Tramp", "hygieneText"));
 		Assert.Equal("100", Game.Field(output, "Tramp", "hygieneText"));
 	}
 
@@ -33,7 +33,7 @@ public class PlacesTests {
 	public void TheLaundretteWashesOnlyClothesThatNeedItForItsPrice() {
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + "click BusManager.GoToLaundrette\nwait 14\nmouse Tramp\nwait 6\nclick LaundretteMenu.WashButton\nwait 2\nshow Tramp\nclick LaundretteMenu.leaveButton\nwait 60\nmouse Tramp\nwait 6\nclick LaundretteMenu.WashButton\nwait 2\nshow Popup\nshow Tramp");
-		Assert.Equal("£ 4.00", Game.Field(output.Substring(0, output.LastIndexOf("Tramp\n")), "Tramp", "cashText"));
+		Assert.Equal("£ 4.00", Game.Field(Game.Before(output, "Tramp"), "Tramp", "cashText"));
 		Assert.Equal("WASHING_CLOTHES", Game.Field(output, "Popup", "theType"));
 		Assert.Equal("£ 2.00", Game.Field(output, "Tramp", "cashText"));
 	}

@@ -6,7 +6,7 @@ public class PlayerTests {
 	public void EatingASandwichFromTheBagRestoresHunger() {
 		using Game game = new Game();
 		string output = game.Play(Game.NewRun + Game.SkipIntro + "key U\nwait 30\nclick TimeManager.activatePauseMenu\nwait 2\nshow Tramp\nclick InventoryButton.Click\nwait 3\nshow Tramp", editor: true);
-		Assert.NotEqual("100", Game.Field(output.Substring(0, output.LastIndexOf("Tramp\n")), "Tramp", "hungerText"));
+		Assert.NotEqual("100", Game.Field(Game.Before(output, "Tramp"), "Tramp", "hungerText"));
 		Assert.Equal("100", Game.Field(output, "Tramp", "hungerText"));
 	}
 
@@ -14,7 +14,7 @@ public class PlayerTests {
 	public void TheQuickEatButtonEatsTheCheapestFoodInTheBag() {
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + "wait 60\nkey U\nshow Tramp\nclick EatButton.Click\nwait 3\nshow Tramp", editor: true);
-		int before = int.Parse(Game.Field(output.Substring(0, output.LastIndexOf("Tramp\n")), "Tramp", "hungerText"));
+		int before = int.Parse(Game.Field(Game.Before(output, "Tramp"), "Tramp", "hungerText"));
 		Assert.Equal(before + 10, int.Parse(Game.Field(output, "Tramp", "hungerText")));
 	}
 }

@@ -16,7 +16,7 @@ public class ScreenTests {
 	public void TheBagShowsItsItemsAndTheSpecialInventoryThePermanentOnes() {
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + "key U\nwait 2\nclick TimeManager.activatePauseMenu\nwait 2\nshow InventoryButton\nclick PauseMenu.OpenSpecialInventory\nwait 1\nshow InventoryButton", editor: true);
-		Assert.Equal("SANDWICH", Game.Field(output.Substring(0, output.LastIndexOf("InventoryButton\n")), "InventoryButton", "theItem"));
+		Assert.Equal("SANDWICH", Game.Field(Game.Before(output, "InventoryButton"), "InventoryButton", "theItem"));
 		Assert.Equal("NEWCLOTHES", Game.Field(output, "InventoryButton", "theItem"));
 	}
 

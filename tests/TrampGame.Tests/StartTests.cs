@@ -55,7 +55,7 @@ public class StartTests {
 	public void TheManInTheStreetOffersTheTutorialAndGivesItsFirstTip() {
 		using Game game = new Game();
 		string output = game.Play(Game.NewRun + Game.SkipIntro + "mouse TutorialManager\nwait 2\nshow Popup\nclick Popup.YesButton\nwait 2\nshow Popup");
-		Assert.Equal("TUTORIAL?", Game.Field(output.Substring(0, output.LastIndexOf("Popup\n")), "Popup", "theTitleText"));
+		Assert.Equal("TUTORIAL?", Game.Field(Game.Before(output, "Popup"), "Popup", "theTitleText"));
 		Assert.StartsWith("First off, ya need to know where to get food.", Game.Field(output, "Popup", "theBodyText"));
 	}
 
@@ -79,8 +79,7 @@ public class StartTests {
 	[Fact]
 	public void SurvivingTwelveDaysUnlocksTheVeteranWhoStartsANewRunWithSevenPounds() {
 		using Game game = new Game().Begun();
-		const string night = "key T\nwait 25\nclick NightEvent.resumeButton\nwait 15\nclick Popup.ResumeButton\nwait 2\nclick Popup.ResumeButton\n";
-		string output = game.Play(Game.Continue + string.Concat(System.Linq.Enumerable.Repeat(night, 17)) + "show ProgressionManager", editor: true);
+		string output = game.Play(Game.Continue + string.Concat(System.Linq.Enumerable.Repeat(Game.Night, 17)) + "show ProgressionManager", editor: true);
 		Assert.Equal("True", Game.Field(output, "ProgressionManager", "veteranUnlocked"));
 		output = game.Play("wait 7\nmouse Manager\nwait 2\nclick Manager.BeginGameNew\nclick Manager.BeginGameNew\nwait 2\nclick CharacterSelectorMenu.SelectVeteran\nclick Manager.BeginGame\nwait 5\nshow Tramp\nshow ProgressionManager");
 		Assert.Equal("VETERAN", Game.Field(output, "ProgressionManager", "currentCharacterClass"));

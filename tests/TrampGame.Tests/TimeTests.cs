@@ -31,10 +31,9 @@ public class TimeTests {
 	[Fact]
 	public void AWomansPeriodStartsOnTheFifthDay() {
 		using Game game = new Game();
-		const string night = "key T\nwait 25\nclick NightEvent.resumeButton\nwait 15\nclick Popup.ResumeButton\nwait 2\nclick Popup.ResumeButton\n";
 		string output = game.Play(Game.NewRun.Replace("click CharacterSelectorMenu.SelectPoverty\n", "click CharacterSelectorMenu.ToggleGender\nclick CharacterSelectorMenu.SelectPoverty\n")
-			+ Game.SkipIntro + "show GameManager\n" + string.Concat(System.Linq.Enumerable.Repeat(night, 7)) + "show GameManager", editor: true);
-		Assert.Equal("False", Game.Field(output.Substring(0, output.LastIndexOf("GameManager\n")), "GameManager", "periodNeedsHandling"));
+			+ Game.SkipIntro + "show GameManager\n" + string.Concat(System.Linq.Enumerable.Repeat(Game.Night, 7)) + "show GameManager", editor: true);
+		Assert.Equal("False", Game.Field(Game.Before(output, "GameManager"), "GameManager", "periodNeedsHandling"));
 		Assert.Equal("True", Game.Field(output, "GameManager", "periodNeedsHandling"));
 	}
 }
