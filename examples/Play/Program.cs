@@ -42,7 +42,7 @@ public static class Program {
 				UnityHost.Step(FrameTime);
 				return null;
 			case "mouse":
-				GameObject target = OnScreen(what)?.gameObject ?? GameObject.Find(what);
+				GameObject target = OnScreen(what, true)?.gameObject ?? GameObject.Find(what);
 				if (target == null) return "nothing called " + what;
 				UnityHost.ClickOn(target);
 				UnityHost.Step(FrameTime);
@@ -63,18 +63,20 @@ public static class Program {
 		return "unknown command " + command;
 	}
 
-	// Of several active components of that type, the one nearest to the middle of the screen.
-	static Component OnScreen(string typeName) {
+	// Of several active components of that type, the one nearest to the middle of the screen (for a click, first of those
+	// whose collider takes clicks).
+	static Component OnScreen(string typeName, bool clicked = false) {
 		float middle = Camera.main ? Camera.main.transform.position.x : 0;
-		return UnityHost.FindComponents(typeName).OrderBy(c => Math.Abs(c.transform.position.x - middle)).FirstOrDefault();
+		return UnityHost.FindComponents(typeName).ToList().OrderBy(c => clicked && c.GetComponents<Collider>().Any(b => !b.enabled))
+			.ThenBy(c => Math.Abs(c.transform.position.x - middle)).FirstOrDefault();
 	}
 
-	// The component's texts and its public fields of plain types.
+	// The component's texts (their further lines indented) and its public fields of plain types.
 	public static string Describe(Component c) {
 		var lines = c.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Select(f => {
 			object v = f.GetValue(c);
-			if (v is UnityEngine.UI.Text t && t) return f.Name + ": " + t.text;
-			if (v is TextMesh m && m) return f.Name + ": " + m.text;
+			if (v is UnityEngine.UI.Text t && t) return f.Name + ": " + t.text.Replace("\n", "\n    ");
+			if (v is TextMesh m && m) return f.Name + ": " + m.text.Replace("\n", "\n    ");
 			if (f.IsPublic && (v is string || v is bool || v is Enum || v != null && v.GetType().IsPrimitive)) return f.Name + " = " + v;
 			return null;
 		}).Where(l => l != null);

@@ -221,7 +221,7 @@ public static class Scenes {
 		pedestrians.personWinterPool = Enumerable.Range(0, 16).Select(i => Person("WinterPerson" + i, false)).ToList();
 		pedestrians.police = UnityHost.Prefab(Person("Police", true));
 		pedestrians.police.GetComponent<Person>().isPolice = true;
-		pedestrians.rat = UnityHost.Prefab(Person("Rat", true));
+		pedestrians.rat = Prefab<SpriteRenderer>("Rat");
 		pedestrians.child = UnityHost.Prefab(Person("Child", true));
 		pedestrians.dog = UnityHost.Prefab(Person("Dog", true));
 		pedestrians.dog.GetComponent<Person>().isDog = true;
@@ -275,6 +275,14 @@ public static class Scenes {
 		PayPhone phone = Obj<BoxCollider>("PayPhone", building.theBuildings[0].transform).gameObject.AddComponent<PayPhone>();
 		phone.transform.localPosition = new Vector3(0, -4, -26); // on the pavement, in front of the block
 		building.thePayphones = new[] { phone };
+		// Street vendors (food, drinks vending machine, clothing) on the pavement, beside the doors.
+		StreetVendor[] vendors = Enumerable.Range(0, 3).Select(i => Obj<BoxCollider>("Vendor" + i, building.theBuildings[(i + 1) % 3].transform).gameObject.AddComponent<StreetVendor>()).ToArray();
+		for (int i = 0; i < 3; i++) {
+			vendors[i].vendorType = (STREET_VENDOR_TYPES)i;
+			vendors[i].transform.localPosition = new Vector3(2.5f, -4, -26);
+		}
+		building.streetVendors = new[] { vendors[0], vendors[2] };
+		building.vendingMachine = vendors[1];
 		return UnityHost.Prefab(building.gameObject);
 	}
 
@@ -313,6 +321,8 @@ public static class Scenes {
 	static GameObject Person(string name, bool active) {
 		Person person = Blanks(Obj<BoxCollider>(name).gameObject.AddComponent<Interactable>().gameObject.AddComponent<Person>());
 		person.gameObject.AddComponent<TheAnimator>();
+		person.theActualSizeUpSprite = Obj<SpriteRenderer>("SizeUp", person.transform).gameObject.AddComponent<SizeUpSprite>();
+		person.sizeUpSprite = person.theActualSizeUpSprite.gameObject;
 		person.gameObject.SetActive(active);
 		return person.gameObject;
 	}

@@ -44,4 +44,22 @@ public class BuildingTests {
 		string output = game.Play(Game.Continue + "mouse DayLabourBillboard\nwait 200\nshow Popup");
 		Assert.Contains(Game.Field(output, "Popup", "theType"), new[] { "DAY_LABOUR_PROMPT", "DAY_LABOUR_TOO_LATE" });
 	}
+
+	[Fact]
+	public void AVendingMachineSellsItsDrinkForItsPrice() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "mouse StreetVendor\nwait 20\nshow VendorMenu\nclick VendorMenu.buy\nwait 2\nshow Tramp\nclick VendorMenu.leaveButton\nwait 3\nclick TimeManager.activatePauseMenu\nwait 2\nshow InventoryButton");
+		float price = float.Parse(Game.Field(output, "VendorMenu", "price"), System.Globalization.CultureInfo.InvariantCulture);
+		Assert.Equal("£ " + (5 - price).ToString("F2"), Game.Field(output, "Tramp", "cashText"));
+		Assert.Equal(Game.Field(output, "VendorMenu", "itemText").Replace(' ', '_'), Game.Field(output, "InventoryButton", "theItem"));
+	}
+
+	[Fact]
+	public void AGoodWorkerIsGivenAPayRiseThatTheJobsTabShows() {
+		const string shift = "click BusManager.GoToJob\nwait 14\nmouse Tramp\nwait 6\nclick JobsMenu.leaveButton\nwait 15\nmouse Tramp\nwait 6\nclick JobsMenu.applyButtonPressed\nwait 60\nclick Popup.ResumeButton\nwait 3\nclick Popup.ResumeButton\nwait 2\nclick JobsMenu.leaveButton\nwait 5\n";
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "key J\nwait 11\n" + string.Concat(System.Linq.Enumerable.Repeat(shift + Game.Night + "key Q\n", 3))
+			+ "click TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.SwitchToJobsMenu\nwait 1\nshow WorkBuffIcon", editor: true);
+		Assert.Equal("PAY RISE", Game.Field(output, "WorkBuffIcon", "theText"));
+	}
 }

@@ -34,4 +34,28 @@ public class IncomeTests {
 		Assert.Equal("£ " + (5 + change).ToString("F2"), Game.Field(output, "Tramp", "cashText"));
 		Assert.Equal("0", Game.Field(output, "PayPhone", "currentChangeAmount"));
 	}
+
+	[Fact]
+	public void HittingEveryBuskingNoteRaisesTheMultiplierAndPays() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "key B\nwait 2\n" + string.Concat(System.Linq.Enumerable.Repeat("mouse MusicNote\nwait 0.5\n", 50)) + "show Tramp", editor: true);
+		Assert.Equal("X 2", Game.Field(output, "Tramp", "buskingMultiText"));
+		Assert.NotEqual("£ 5.00", Game.Field(output, "Tramp", "cashText"));
+	}
+
+	[Fact]
+	public void ClickingLitterThatIsScrapPutsItInTheBag() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "mouse RandomDecor\nwait 30\nclick TimeManager.activatePauseMenu\nwait 2\nshow InventoryButton");
+		Assert.Equal("TRASH", Game.Field(output, "InventoryButton", "theItem"));
+	}
+
+	[Fact]
+	public void LyingOnABenchPassesTheHoursThere() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "mouse Bench\nwait 30\nshow Popup\nclick Popup.YesButton\nwait 5\nshow Tramp\nwait 30\nshow Tramp");
+		Assert.Equal("BENCH", Game.Field(output, "Popup", "theType"));
+		Assert.Equal("True", Game.Field(output, "Tramp", "isOnBench"));
+		Assert.True(int.Parse(Game.Field(output, "Tramp", "benchHours")) > int.Parse(Game.Field(Game.Before(output, "Tramp"), "Tramp", "benchHours")));
+	}
 }
