@@ -1,5 +1,5 @@
 // The start: does Unity's part for the game. It registers the scene builders, loads scene 0 and steps frames, and reads
-// a player's commands from a file or standard input: wait SECONDS, click TYPE.METHOD [ARG], mouse TYPE|NAME, key KEYCODE,
+// a player's commands from a file or standard input: wait SECONDS, click TYPE|NAME.METHOD [ARG], mouse TYPE|NAME, key KEYCODE,
 // show TYPE, quit. Option --editor runs as in the Unity editor (Application.platform WindowsEditor).
 using System;
 using System.Globalization;
@@ -36,9 +36,11 @@ public static class Program {
 				return null;
 			case "click":
 				int dot = what.LastIndexOf('.');
-				Component button = UnityHost.FindComponent(what.Substring(0, dot));
+				string method = what.Substring(dot + 1);
+				Component button = UnityHost.FindComponent(what.Substring(0, dot))
+					?? GameObject.Find(what.Substring(0, dot))?.GetComponents<MonoBehaviour>().FirstOrDefault(c => c.GetType().GetMethod(method) != null);
 				if (button == null) return "no active " + what.Substring(0, dot);
-				try { UnityHost.PressButton(button, what.Substring(dot + 1), arg); } catch (MissingMethodException e) { return e.Message; }
+				try { UnityHost.PressButton(button, method, arg); } catch (MissingMethodException e) { return e.Message; }
 				UnityHost.Step(FrameTime);
 				return null;
 			case "mouse":

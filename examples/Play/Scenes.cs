@@ -85,9 +85,11 @@ public static class Scenes {
 	static GameObject Clickable<T>(string name = null) where T : Component => UnityHost.Prefab(Obj<BoxCollider>(name ?? typeof(T).Name).gameObject.AddComponent<T>().gameObject);
 
 	static void City() {
-		// Script execution order: the bus before the GameManager, which hands it the city's buildings, before the rest.
+		// Script execution order: the bus before the GameManager, which hands it the city's buildings, and the story,
+		// which the speech bubbles read, before the rest.
 		Obj<BusManager>("BusManager", Obj<CanvasGroup>("BusManagerCanvas").transform);
 		GameManager game = Obj<GameManager>();
+		Obj<StoryManager>();
 		Common();
 		Obj<Camera>("orthoCam", Obj<Transform>("orthoCamParent"));
 		Tagged("UICANVAS").AddComponent<Canvas>();
@@ -145,7 +147,7 @@ public static class Scenes {
 			typeof(PayphoneMenu), typeof(SyndicateManager), typeof(SubwayManager), typeof(VendorMenu), typeof(TalkManager),
 			typeof(DayLabourManager), typeof(TradeMenu), typeof(PerkChooser), typeof(PopupInterrupter),
 			typeof(SaturationController), typeof(PicnicMenu), typeof(BridgeMenu), typeof(CampMenu), typeof(ParkMapManager), typeof(NightEvent),
-			typeof(NightEventManager), typeof(Dog), typeof(StoryManager), typeof(FloatingTextManager), typeof(TrashFireMenu),
+			typeof(NightEventManager), typeof(Dog), typeof(FloatingTextManager), typeof(TrashFireMenu),
 			typeof(ParkedCarMenu), typeof(MysteryParkEvent), typeof(PrisonEvent), typeof(BarEvent), typeof(EatButton), typeof(MobileMenu),
 			typeof(JobInfoMenu), typeof(CityMenu), typeof(BuskingMenu), typeof(papersCanvas), typeof(SettingsManager), typeof(ResolutionTimer), typeof(StudyBar), typeof(CrimeBar), typeof(TimerTextColourPulse), typeof(Car),
 			typeof(UnityEngine.PostProcessing.PostProcessingBehaviour) })
@@ -170,13 +172,24 @@ public static class Scenes {
 		// The Jobs tab's five work buff icons.
 		Get<JobInfoMenu>().workBuffIcons = Enumerable.Range(0, 5).Select(i => Blanks(Obj<WorkBuffIcon>("WorkBuff" + i, Get<JobInfoMenu>().transform), 7)).ToArray();
 
+		// The speech bubbles of Bill, Maggie and Joe in their places of the park, and the librarian's: a text in a bubble.
+		BuildingTextScript[] speech = new[] { (BuildingTexts.Types.BILL, (Component)Get<BridgeMenu>()), (BuildingTexts.Types.MAGGIE, Get<CampMenu>()),
+			(BuildingTexts.Types.JOE, Get<CampMenu>()), (BuildingTexts.Types.LIBRARY, Get<LibraryMenu>()) }.Select(who => {
+			BuildingTextScript text = Obj<UnityEngine.UI.Text>(who.Item1 + "Speech", Obj<UnityEngine.UI.Image>(who.Item1 + "Bubble", who.Item2.transform).transform).gameObject.AddComponent<BuildingTextScript>();
+			text.theType = who.Item1;
+			return text;
+		}).ToArray();
+		Get<BridgeMenu>().billBuildingText = Get<TradeMenu>().bridgeSpeech = speech[0];
+		Get<CampMenu>().maggieBuildingText = Get<TradeMenu>().campSpeech = speech[1];
+		Get<CampMenu>().joeBuildingText = speech[2];
+		Get<LibraryMenu>().theBuildingSpeech = speech[3];
 		// The tutorial man stands in the street where the player starts.
 		Get<TutorialManager>().gameObject.AddComponent<BoxCollider>();
 		Get<PerkChooser>().thePerkChoiceParents = Enumerable.Range(0, 3).Select(i => new GameObject("PerkChoice" + i)).ToArray();
 		Get<PerkManager>().perkPointLevelAmounts = Enumerable.Range(1, PerkManager.GENERAL_PERK_MAX + 1).Select(level => 150 * level).ToArray();
 		for (int i = 0; i < icons.Length; i++) typeof(StatIconManager).GetField("stat" + (i + 1)).SetValue(Get<StatIconManager>(), icons[i]);
 		Get<HomelessManager>().TrampPrefabs = new[] { TRAMP_TYPES.BILL, TRAMP_TYPES.MAGGIE, TRAMP_TYPES.JOE, TRAMP_TYPES.STRANGER }.Select(who => {
-			OtherTramp other = Obj<OtherTramp>(who.ToString());
+			OtherTramp other = Obj<BoxCollider>(who.ToString()).gameObject.AddComponent<OtherTramp>();
 			other.characterType = who;
 			other.gameObject.AddComponent<TheAnimator>();
 			return UnityHost.Prefab(other.gameObject);

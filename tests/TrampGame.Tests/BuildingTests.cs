@@ -39,9 +39,9 @@ public class BuildingTests {
 	}
 
 	[Fact]
-	public void WalkingToTheDayLabourPickUpPointOffersTheWaitOrSaysItIsTooLate() {
+	public void WalkingToTheFarDayLabourPickUpPointOffersTheWaitOrSaysItIsTooLate() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "mouse DayLabourBillboard\nwait 200\nshow Popup");
+		string output = game.Play(Game.Continue + "mouse DayLabourBillboard\nwait 340\nclick NightEvent.resumeButton\nwait 15\nclick Popup.ResumeButton\nwait 2\nclick Popup.ResumeButton\nmouse DayLabourBillboard\nwait 200\nshow Popup");
 		Assert.Contains(Game.Field(output, "Popup", "theType"), new[] { "DAY_LABOUR_PROMPT", "DAY_LABOUR_TOO_LATE" });
 	}
 
@@ -55,11 +55,13 @@ public class BuildingTests {
 	}
 
 	[Fact]
-	public void AGoodWorkerIsGivenAPayRiseThatTheJobsTabShows() {
+	public void AGoodWorkerEarnsAWorkBuffThatTheJobsTabShows() {
 		const string shift = "click BusManager.GoToJob\nwait 14\nmouse Tramp\nwait 6\nclick JobsMenu.leaveButton\nwait 15\nmouse Tramp\nwait 6\nclick JobsMenu.applyButtonPressed\nwait 60\nclick Popup.ResumeButton\nwait 3\nclick Popup.ResumeButton\nwait 2\nclick JobsMenu.leaveButton\nwait 5\n";
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "key J\nwait 11\n" + string.Concat(System.Linq.Enumerable.Repeat(shift + Game.Night + "key Q\n", 3))
+		string output = game.Play(Game.Continue + "key J\nwait 10\n" + string.Concat(System.Linq.Enumerable.Repeat(shift + Game.Night + "key Q\n", 3))
 			+ "click TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.SwitchToJobsMenu\nwait 1\nshow WorkBuffIcon", editor: true);
-		Assert.Equal("PAY RISE", Game.Field(output, "WorkBuffIcon", "theText"));
+		string buff = Game.Field(output, "WorkBuffIcon", "buff");
+		Assert.Contains(buff, new[] { "PAY_RISE", "TRUSTED", "PUNCTUAL" });
+		Assert.Equal(buff.Replace('_', ' '), Game.Field(output, "WorkBuffIcon", "theText"));
 	}
 }

@@ -46,7 +46,7 @@ public class IncomeTests {
 	[Fact]
 	public void ClickingLitterThatIsScrapPutsItInTheBag() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "mouse RandomDecor\nwait 30\nclick TimeManager.activatePauseMenu\nwait 2\nshow InventoryButton");
+		string output = game.Play(Game.Continue + "mouse RandomDecor\nwait 50\nclick TimeManager.activatePauseMenu\nwait 2\nshow InventoryButton");
 		Assert.Equal("TRASH", Game.Field(output, "InventoryButton", "theItem"));
 	}
 

@@ -15,6 +15,19 @@ public class PeopleTests {
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + "key U\nclick TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.OpenMobile\nwait 1\nshow MobileMenu\nclick MobileMenu.OpenMapMenu\nclick MobileMenu.MapShop\nwait 3\nshow GPSManager", editor: true);
 		Assert.Equal("You have no phone numbers", Game.Field(output, "MobileMenu", "callMenuText"));
-		Assert.True(float.Parse(Game.Field(output, "GPSManager", "leftText"), System.Globalization.CultureInfo.InvariantCulture) > 0);
+		string distance = Game.Field(output, "GPSManager", "leftText") + Game.Field(output, "GPSManager", "rightText");
+		Assert.True(float.Parse(distance, System.Globalization.CultureInfo.InvariantCulture) > 0);
+	}
+
+	[Fact]
+	public void AnotherHomelessPersonTakesAPoundAndRaisesTheStreetReputationOrTalks() {
+		string reach = Game.Continue + "wait 30\n" + string.Concat(System.Linq.Enumerable.Repeat("mouse OtherTramp\nwait 5\n", 8));
+		using Game game = new Game().Begun();
+		string output = game.Play(reach + "show Popup\nclick Popup.YesButton\nwait 3\nshow Tramp");
+		Assert.Equal("GIVE £1", Game.Field(output, "Popup", "yesButtonText"));
+		Assert.Equal("£ 4.00", Game.Field(output, "Tramp", "cashText"));
+		Assert.NotEqual("0", Game.Field(output, "Tramp", "repText"));
+		output = game.Play(reach + "click Popup.NoButton\nwait 1\nshow MessageBubble");
+		Assert.NotEqual("", Game.Field(output, "MessageBubble", "theText"));
 	}
 }

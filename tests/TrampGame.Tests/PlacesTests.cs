@@ -37,4 +37,33 @@ public class PlacesTests {
 		Assert.Equal("WASHING_CLOTHES", Game.Field(output, "Popup", "theType"));
 		Assert.Equal("£ 2.00", Game.Field(output, "Tramp", "cashText"));
 	}
+
+	// Takes the bus to the park, opens its map and walks to the picnic area, 20 minutes away.
+	const string ToPicnic = Game.Continue + "click BusManager.GoToPark\nwait 14\nmouse Tramp\nwait 6\nclick ParkMenu.SleepButton\nwait 3\nclick PICNIC.OnClick\nwait 20\n";
+
+	[Fact]
+	public void WalkingTheParkMapToThePicnicAreaLetsThePlayerBegThere() {
+		using Game game = new Game().Begun();
+		string output = game.Play(ToPicnic + "show ParkMapManager\nclick ParkMapManager.ButtonClick\nwait 5\nshow PicnicMenu\nclick PicnicMenu.BegForFood\nwait 30\nshow Popup");
+		Assert.Equal("ENTER", Game.Field(output, "ParkMapManager", "useButtonText"));
+		Assert.Equal("BEG", Game.Field(output, "PicnicMenu", "theButtonText"));
+		Assert.Equal("PARK_PICNIC_BEG", Game.Field(output, "Popup", "theType"));
+	}
+
+	[Fact]
+	public void BillAtTheBridgeAnswersInHisBubble() {
+		using Game game = new Game().Begun();
+		string output = game.Play(ToPicnic + "click BRIDGE.OnClick\nwait 20\nclick ParkMapManager.ButtonClick\nwait 5\nclick BridgeMenu.TalkButton\nwait 3\nshow TalkManager\nshow BuildingTextScript");
+		Assert.Equal("BILL", Game.Field(output, "TalkManager", "titleText"));
+		Assert.Equal("BILL", Game.Field(output, "BuildingTextScript", "theType"));
+		Assert.NotEqual("", Game.Field(output, "BuildingTextScript", "theText"));
+	}
+
+	[Fact]
+	public void SearchingTheEmptyCampIsDoneOnceAndWeighsOnTheReputation() {
+		using Game game = new Game().Begun();
+		string output = game.Play(ToPicnic + "click BRIDGE.OnClick\nwait 20\nclick CAMP.OnClick\nwait 20\nclick ParkMapManager.ButtonClick\nwait 5\nclick CampMenu.StealButton\nwait 3\nshow Popup\nshow CampMenu");
+		Assert.StartsWith("CAMP_STEAL_", Game.Field(output, "Popup", "theType"));
+		Assert.Equal("True", Game.Field(output, "CampMenu", "isDone"));
+	}
 }

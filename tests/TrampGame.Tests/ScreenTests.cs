@@ -44,4 +44,21 @@ public class ScreenTests {
 		Assert.Equal("CAFE ASSISTANT", Game.Field(output, "JobInfoMenu", "jobTitleText"));
 		Assert.Equal("£3.00 per hour", Game.Field(output, "JobInfoMenu", "cashPerHourText"));
 	}
+
+	[Fact]
+	public void TheMouseModeChosenInThePauseMenuIsKeptForTheContinuedRun() {
+		using Game game = new Game().Begun();
+		game.Play(Game.Continue + "click TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.OptionsButton\nwait 2\nclick PauseMenu.MouseModeButton\nclick PauseMenu.BackButton\nwait 2\nclick PauseMenu.leaveButton\nwait 2\n" + Game.QuitSaving);
+		string output = game.Play(Game.Continue + "click TimeManager.activatePauseMenu\nwait 2\nshow PauseMenu");
+		Assert.Equal("R-CLICK MOVE", Game.Field(output, "PauseMenu", "mouseModeButtonText"));
+	}
+
+	[Fact]
+	public void ResettingFromThePauseMenuAsksTwiceAndLeavesNoRunToContinue() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "click TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.OptionsButton\nwait 1\nclick PauseMenu.ResetButton\nshow PauseMenu\nclick PauseMenu.ResetButton\nwait 1\nshow Popup\nclick Popup.YesButton\nwait 8\nshow Manager");
+		Assert.Equal("REALLY RESET?!", Game.Field(output, "PauseMenu", "theResetText"));
+		Assert.Equal("RESET", Game.Field(output, "Popup", "theType"));
+		Assert.Equal("BEGIN", Game.Field(output, "Manager", "startGameText"));
+	}
 }

@@ -36,4 +36,13 @@ public class TimeTests {
 		Assert.Equal("False", Game.Field(Game.Before(output, "GameManager"), "GameManager", "periodNeedsHandling"));
 		Assert.Equal("True", Game.Field(output, "GameManager", "periodNeedsHandling"));
 	}
+
+	[Fact]
+	public void BeggingPointsOfferAChoiceOfPerksAndTheChosenOneCounts() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "key R\nkey R\nkey R\nkey R\nkey R\nwait 3\nshow Popup\nshow PerkChooser\nclick PerkChooser.Choice1\nwait 3\nclick TimeManager.activatePauseMenu\nwait 2\nshow PauseMenu", editor: true);
+		Assert.Equal("PERK_CHOICE", Game.Field(output, "Popup", "theType"));
+		Assert.Equal("BEGGING - 1/10", Game.Field(output, "PerkChooser", "categoryText"));
+		Assert.Equal("1/129", Game.Field(output, "PauseMenu", "perkCountText"));
+	}
 }
