@@ -58,4 +58,12 @@ public class IncomeTests {
 		Assert.Equal("True", Game.Field(output, "Tramp", "isOnBench"));
 		Assert.True(int.Parse(Game.Field(output, "Tramp", "benchHours")) > int.Parse(Game.Field(Game.Before(output, "Tramp"), "Tramp", "benchHours")));
 	}
+
+	[Fact]
+	public void ReadingAMagazineFromTheBagTeachesSomethingAboutLife() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "key Q\nwait 2\nclick TimeManager.activatePauseMenu\nwait 2\nshow InventoryButton\nclick InventoryButton.Click\nwait 3\nshow Popup", editor: true);
+		Assert.Equal("MAGAZINE", Game.Field(output, "InventoryButton", "theItem"));
+		Assert.Equal("MAGAZINE_REWARD", Game.Field(output, "Popup", "theType"));
+	}
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 // Time, nights, saving and loading, health, perks, progression and city events (jobs J78-J95).
@@ -32,7 +33,7 @@ public class TimeTests {
 	public void AWomansPeriodStartsOnTheFifthDay() {
 		using Game game = new Game();
 		string output = game.Play(Game.NewRun.Replace("click CharacterSelectorMenu.SelectPoverty\n", "click CharacterSelectorMenu.ToggleGender\nclick CharacterSelectorMenu.SelectPoverty\n")
-			+ Game.SkipIntro + "show GameManager\n" + string.Concat(System.Linq.Enumerable.Repeat(Game.Night, 7)) + "show GameManager", editor: true);
+			+ Game.SkipIntro + "show GameManager\n" + string.Concat(Enumerable.Repeat(Game.Night, 7)) + "show GameManager", editor: true);
 		Assert.Equal("False", Game.Field(Game.Before(output, "GameManager"), "GameManager", "periodNeedsHandling"));
 		Assert.Equal("True", Game.Field(output, "GameManager", "periodNeedsHandling"));
 	}
@@ -44,5 +45,14 @@ public class TimeTests {
 		Assert.Equal("PERK_CHOICE", Game.Field(output, "Popup", "theType"));
 		Assert.Equal("BEGGING - 1/10", Game.Field(output, "PerkChooser", "categoryText"));
 		Assert.Equal("1/129", Game.Field(output, "PauseMenu", "perkCountText"));
+	}
+
+	[Fact]
+	public void FastForwardingRunsTheClockFasterUntilSlowedAgain() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "show TimeManager\nclick TimeManager.FastForwardTime\nwait 3\nshow TimeManager\nclick TimeManager.SlowTime\nwait 3\nshow TimeManager");
+		string[] shows = output.Split("TimeManager\n").Skip(1).Select(show => Game.Field("TimeManager\n" + show, "TimeManager", "timeText")).ToArray();
+		int[] minutes = shows.Select(time => System.DateTime.Parse(time, System.Globalization.CultureInfo.InvariantCulture)).Select(t => t.Hour * 60 + t.Minute).ToArray();
+		Assert.True(minutes[1] - minutes[0] > 3 * (minutes[2] - minutes[1]), string.Join(", ", shows));
 	}
 }
