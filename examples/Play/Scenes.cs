@@ -183,6 +183,11 @@ public static class Scenes {
 		Get<CampMenu>().maggieBuildingText = Get<TradeMenu>().campSpeech = speech[1];
 		Get<CampMenu>().joeBuildingText = speech[2];
 		Get<LibraryMenu>().theBuildingSpeech = speech[3];
+		// The start bonus's three choices, which the popup shows.
+		StartBonus bonus = Blanks(Obj<StartBonus>("StartBonus", Get<Popup>().transform));
+		bonus.buttonObjects = bonus.buttonTexts.Select(text => text.gameObject).ToArray();
+		bonus.gameObject.SetActive(false);
+		Get<Popup>().startBonusObject = bonus.gameObject;
 		// The tutorial man stands in the street where the player starts.
 		Get<TutorialManager>().gameObject.AddComponent<BoxCollider>();
 		Get<PerkChooser>().thePerkChoiceParents = Enumerable.Range(0, 3).Select(i => new GameObject("PerkChoice" + i)).ToArray();

@@ -85,4 +85,13 @@ public class StartTests {
 		Assert.Equal("VETERAN", Game.Field(output, "ProgressionManager", "currentCharacterClass"));
 		Assert.Equal("£ 7.00", Game.Field(output, "Tramp", "cashText"));
 	}
+
+	[Fact]
+	public void AfterARunOfMoreThanFiveDaysTheManInTheStreetGivesAStartBonus() {
+		using Game game = new Game().Begun();
+		game.Play(Game.Continue + string.Concat(System.Linq.Enumerable.Repeat(Game.Night, 7)) + Game.QuitSaving, editor: true);
+		string output = game.Play("wait 7\nmouse Manager\nwait 2\nclick Manager.BeginGameNew\nclick Manager.BeginGameNew\nwait 2\nclick CharacterSelectorMenu.SelectPoverty\nclick Manager.BeginGame\nwait 3\n" + Game.SkipIntro + "mouse TutorialManager\nwait 2\nshow Popup\nclick StartBonus.ButtonPress 0\nwait 2\nclick TimeManager.activatePauseMenu\nwait 2\nshow InventoryButton\nshow GameManager");
+		Assert.Equal("START_BONUS", Game.Field(output, "Popup", "theType"));
+		Assert.Equal("True", Game.Field(output, "GameManager", "startBonusDone"));
+	}
 }
