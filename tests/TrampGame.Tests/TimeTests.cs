@@ -55,4 +55,15 @@ public class TimeTests {
 		int[] minutes = shows.Select(time => System.DateTime.Parse(time, System.Globalization.CultureInfo.InvariantCulture)).Select(t => t.Hour * 60 + t.Minute).ToArray();
 		Assert.True(minutes[1] - minutes[0] > 3 * (minutes[2] - minutes[1]), string.Join(", ", shows));
 	}
+
+	[Fact]
+	public void WinterComesAfterTheFourthDayAndNightsOutInTheColdMakeThePlayerIll() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + string.Concat(Enumerable.Repeat(Game.Night, 4)) + "show GameManager\n" + Game.Night + "show GameManager\n"
+			+ string.Concat(Enumerable.Repeat(Game.Night, 3)) + "wait 30\nshow StatIcon\nshow Popup", editor: true);
+		Assert.Equal("True", Game.Field(output, "GameManager", "isWinter"));
+		Assert.Equal("False", Game.Field(Game.Before(output, "GameManager"), "GameManager", "isWinter"));
+		Assert.Equal("SICK", Game.Field(output, "StatIcon", "thisType"));
+		Assert.Equal("Sleeping outside in the cold weather has made you ill.", Game.Field(output, "Popup", "theBodyText"));
+	}
 }
