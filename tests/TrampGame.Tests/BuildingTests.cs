@@ -64,4 +64,14 @@ public class BuildingTests {
 		Assert.Contains(buff, new[] { "PAY_RISE", "TRUSTED", "PUNCTUAL" });
 		Assert.Equal(buff.Replace('_', ' '), Game.Field(output, "WorkBuffIcon", "theText"));
 	}
+
+	[Fact]
+	public void TheShelterAnnouncesItsNextCharityEventAndIsClosedInTheMorning() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + Game.Night + "wait 10\nclick BusManager.GoToShelter\nwait 14\nmouse Tramp\nwait 6\nshow ShelterMenu\nshow CharityEvent\nshow GameManager", editor: true);
+		Assert.Equal("Sorry, we don't open", Game.Field(output, "ShelterMenu", "theText"));
+		int days = int.Parse(Game.Field(output, "CharityEvent", "theEventDay")) - int.Parse(Game.Field(output, "GameManager", "dayCount"));
+		Assert.Equal(days + " DAYS", Game.Field(output, "CharityEvent", "m_dayCountText"));
+		Assert.EndsWith("if you rest here in:", Game.Field(output, "CharityEvent", "m_descriptionText"));
+	}
 }

@@ -11,12 +11,13 @@ public class EndingTests {
 	}
 
 	[Fact]
-	public void RentingAHomeWithAJobPlaysTheEndingUnlocksARealityLevelAndReturnsToTheTitle() {
+	public void RentingAHomeWithAJobPlaysTheEndingGivesXpUnlocksARealityLevelAndReturnsToTheTitle() {
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + "key J\nwait 1\nclick BusManager.GoToRealEstate\nwait 14\nmouse Tramp\nwait 6\nshow HouseMenu\nclick HouseMenu.buy\nwait 30\nshow EndingDirector\nwait 150\nshow Manager\nshow ProgressionManager", editor: true);
 		Assert.Contains("HouseMenu\n", output);
 		Assert.Equal("OPENING", Game.Field(output, "EndingDirector", "currentState"));
 		Assert.Equal("False", Game.Field(output, "Manager", "deathsceneShowing"));
 		Assert.Equal("1", Game.Field(output, "ProgressionManager", "POVERTY_MAX_REALITY_LEVEL"));
+		Assert.NotEqual("0/100 XP", Game.Field(output, "Manager", "playerXPText"));
 	}
 }
