@@ -226,6 +226,14 @@ public static class Scenes {
 		pause.specialInvenotryObject = Obj<Transform>("SpecialInventory", pause.transform).gameObject;
 		pause.inventoryManagerParent = Obj<Transform>("Items", pause.normalInventoryObject.transform);
 		pause.inventoryManagerSpecialParent = Obj<Transform>("SpecialItems", pause.specialInvenotryObject.transform);
+		// The malady tab: an icon for each malady, shown when the player has it.
+		pause.maladyMenu = Obj<Transform>("MaladyMenu", pause.transform).gameObject;
+		foreach (MaladyTypes type in Enum.GetValues(typeof(MaladyTypes))) {
+			MaladyIcon icon = Obj<UnityEngine.UI.Image>(type.ToString(), pause.maladyMenu.transform).gameObject.AddComponent<MaladyIcon>();
+			icon.theImage = icon.GetComponent<UnityEngine.UI.Image>();
+			icon.type = type;
+		}
+		pause.maladyMenu.SetActive(false);
 
 		// The bag's button for one item.
 		InventoryButton itemButton = Obj<InventoryButton>("InventoryButton");

@@ -77,13 +77,16 @@ public class StartTests {
 	}
 
 	[Fact]
-	public void SurvivingTwelveDaysUnlocksTheVeteranWhoStartsANewRunWithSevenPounds() {
+	public void SurvivingTwelveDaysUnlocksTheVeteranWhoStartsANewRunWithSevenPoundsAndHisMaladies() {
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + string.Concat(System.Linq.Enumerable.Repeat(Game.Night, 17)) + "show ProgressionManager", editor: true);
 		Assert.Equal("True", Game.Field(output, "ProgressionManager", "veteranUnlocked"));
-		output = game.Play("wait 7\nmouse Manager\nwait 2\nclick Manager.BeginGameNew\nclick Manager.BeginGameNew\nwait 2\nclick CharacterSelectorMenu.SelectVeteran\nclick Manager.BeginGame\nwait 5\nshow Tramp\nshow ProgressionManager");
+		output = game.Play("wait 7\nmouse Manager\nwait 2\nclick Manager.BeginGameNew\nclick Manager.BeginGameNew\nwait 2\nclick CharacterSelectorMenu.SelectVeteran\nclick Manager.BeginGame\nwait 5\nshow Tramp\nshow ProgressionManager\n"
+			+ Game.SkipIntro + "click TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.SwitchToMaladyMenu\nclick PTSD.SetText\nshow MaladyManager\nclick PTSD.ResetText\nshow MaladyManager");
 		Assert.Equal("VETERAN", Game.Field(output, "ProgressionManager", "currentCharacterClass"));
 		Assert.Equal("£ 7.00", Game.Field(output, "Tramp", "cashText"));
+		Assert.StartsWith("PTSD: ", Game.Field(Game.Before(output, "MaladyManager"), "MaladyManager", "descriptionText"));
+		Assert.Equal("Hover over a malady for info", Game.Field(output, "MaladyManager", "descriptionText"));
 	}
 
 	[Fact]
