@@ -74,4 +74,11 @@ public class PlacesTests {
 		Assert.Equal("PARK_MYSTERY", Game.Field(output, "Popup", "theType"));
 		Assert.Equal(Game.Field(output, "MysteryParkEvent", "currentEventText"), Game.Field(output, "Popup", "theBodyText"));
 	}
+
+	[Fact]
+	public void BillTradesWithAPlayerWhoHasWhatHeWants() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "key U\nwait 15\n" + ToPicnic.Replace(Game.Continue, "") + "click BRIDGE.OnClick\nwait 20\nclick ParkMapManager.ButtonClick\nwait 5\nclick BridgeMenu.TradeButton\nwait 3\nclick TradeMenu.DoTrade\nwait 2\nshow BuildingTextScript", editor: true);
+		Assert.Contains(Game.Field(output, "BuildingTextScript", "theText"), new[] { "You've got a deal!", "Cheers! I'll probably have something new tomorrow...", "Deal! Come back tomorrow to see what else I have!", "Thanks, I could really use one of these..." });
+	}
 }
