@@ -92,7 +92,9 @@ public static class Scenes {
 		Obj<StoryManager>();
 		Common();
 		Obj<Camera>("orthoCam", Obj<Transform>("orthoCamParent"));
-		Tagged("UICANVAS").AddComponent<Canvas>();
+		// The HUD's canvas, with the row where reward icons pop up on their way to the bag.
+		Obj<UnityEngine.UI.HorizontalLayoutGroup>("RewardIcons", Tagged("UICANVAS").AddComponent<Canvas>().transform);
+		game.theRewardPopIcon = Prefab<UnityEngine.UI.Image>("RewardPopIcon").AddComponent<RewardPopIcon>();
 		foreach (string bar in new[] { "hungerBar", "happinessBar", "hygieneBar", "buskingBar" }) Obj<UnityEngine.UI.Image>(bar);
 		Obj<UnityEngine.UI.Text>("CashText");
 		Obj<CanvasGroup>("BlackOverlay");

@@ -74,4 +74,13 @@ public class BuildingTests {
 		Assert.Equal(days + " DAYS", Game.Field(output, "CharityEvent", "m_dayCountText"));
 		Assert.EndsWith("if you rest here in:", Game.Field(output, "CharityEvent", "m_descriptionText"));
 	}
+
+	[Fact]
+	public void StudyingAtTheLibraryRaisesStudyButACardNeedsAnAddress() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "wait 30\nclick BusManager.GoToRecycling\nwait 14\nmouse Tramp\nwait 6\nclick LibraryMenu.RentBook\nshow LibraryMenu\nclick LibraryMenu.buy\nwait 40\nshow LibraryMenu\nshow Tramp");
+		Assert.Equal("You need an address before you can get a library card", Game.Field(Game.Before(output, "LibraryMenu"), "LibraryMenu", "theText"));
+		Assert.Equal("2", Game.Field(output, "Tramp", "studyText"));
+		Assert.Equal("Sorry, you'll need a library card to stay in here longer...", Game.Field(output, "LibraryMenu", "theText"));
+	}
 }
