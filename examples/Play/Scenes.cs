@@ -247,6 +247,12 @@ public static class Scenes {
 		PedestrianManager pedestrians = Get<PedestrianManager>();
 		pedestrians.personPool = Enumerable.Range(0, 16).Select(i => Person("Person" + i, false)).ToList();
 		pedestrians.personWinterPool = Enumerable.Range(0, 16).Select(i => Person("WinterPerson" + i, false)).ToList();
+		// The begging choice a passer-by may offer: their question and answer, and the player's two answers to click.
+		ChoiceBubbles choice = Obj<ChoiceBubbles>("ChoiceBubbles");
+		choice.thePersonMessageBubble = UnityHost.Prefab(Bubble("PersonBubble").gameObject);
+		choice.theMessageBubble = UnityHost.Prefab(Bubble("ChoiceBubble").gameObject.AddComponent<BoxCollider>().gameObject);
+		UnityHost.Prefab(choice.gameObject);
+		foreach (GameObject person in pedestrians.personPool.Concat(pedestrians.personWinterPool)) person.GetComponent<Person>().theChoiceBubbles = choice.gameObject;
 		pedestrians.police = UnityHost.Prefab(Person("Police", true));
 		pedestrians.police.GetComponent<Person>().isPolice = true;
 		pedestrians.rat = Prefab<SpriteRenderer>("Rat");
@@ -330,12 +336,17 @@ public static class Scenes {
 	}
 
 	static MessageBubble[] Bubbles(string name, bool white) => Enumerable.Range(0, 4).Select(i => {
-		MessageBubble bubble = Obj<MessageBubble>(name + i);
+		MessageBubble bubble = Bubble(name + i);
 		bubble.isWhite = white;
-		bubble.theText = Obj<TextMesh>("Text", bubble.transform);
 		bubble.gameObject.SetActive(false);
 		return bubble;
 	}).ToArray();
+
+	static MessageBubble Bubble(string name) {
+		MessageBubble bubble = Obj<MessageBubble>(name);
+		bubble.theText = Obj<TextMesh>("Text", bubble.transform);
+		return bubble;
+	}
 
 	static NightEventObject Night(string name, NightEventTypes kind, string text, NightRewardTypes reward, int amount) {
 		NightEventObject night = Obj<NightEventObject>(name);
