@@ -20,4 +20,15 @@ public class EndingTests {
 		Assert.Equal("1", Game.Field(output, "ProgressionManager", "POVERTY_MAX_REALITY_LEVEL"));
 		Assert.NotEqual("0/100 XP", Game.Field(output, "Manager", "playerXPText"));
 	}
+
+	[Fact]
+	public void ALongerRunEndingInAHomeReachesLevelTwoWhichOpensTheBar() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + string.Concat(System.Linq.Enumerable.Repeat(Game.Night, 8)) + "wait 30\nclick NightEvent.resumeButton\nwait 10\nclick Popup.ResumeButton\nwait 3\nclick Popup.ResumeButton\nwait 3\n"
+			+ "key J\nwait 1\nclick BusManager.GoToRealEstate\nwait 14\nmouse Tramp\nwait 6\nclick HouseMenu.buy\nwait 180\nshow Manager", editor: true);
+		Assert.Equal("Lv 2", Game.Field(output, "Manager", "playerLevelText"));
+		output = game.Play(Game.NewRun + Game.SkipIntro + "wait 80\nclick BusManager.GoToBar\nwait 14\nmouse Tramp\nwait 6\nclick BarMenu.buy\nwait 5\nshow Tramp");
+		Assert.Equal("True", Game.Field(output, "Tramp", "isInBar"));
+		Assert.Equal("£ 2.00", Game.Field(output, "Tramp", "cashText"));
+	}
 }
