@@ -185,11 +185,13 @@ public static class Scenes {
 		Get<CampMenu>().maggieBuildingText = Get<TradeMenu>().campSpeech = speech[1];
 		Get<CampMenu>().joeBuildingText = speech[2];
 		Get<LibraryMenu>().theBuildingSpeech = speech[3];
+
 		// The start bonus's three choices, which the popup shows.
 		StartBonus bonus = Blanks(Obj<StartBonus>("StartBonus", Get<Popup>().transform));
 		bonus.buttonObjects = bonus.buttonTexts.Select(text => text.gameObject).ToArray();
 		bonus.gameObject.SetActive(false);
 		Get<Popup>().startBonusObject = bonus.gameObject;
+
 		// The tutorial man stands in the street where the player starts.
 		Get<TutorialManager>().gameObject.AddComponent<BoxCollider>();
 		Get<PerkChooser>().thePerkChoiceParents = Enumerable.Range(0, 3).Select(i => new GameObject("PerkChoice" + i)).ToArray();
@@ -228,6 +230,7 @@ public static class Scenes {
 		pause.specialInvenotryObject = Obj<Transform>("SpecialInventory", pause.transform).gameObject;
 		pause.inventoryManagerParent = Obj<Transform>("Items", pause.normalInventoryObject.transform);
 		pause.inventoryManagerSpecialParent = Obj<Transform>("SpecialItems", pause.specialInvenotryObject.transform);
+
 		// The malady tab: an icon for each malady, shown when the player has it.
 		pause.maladyMenu = Obj<Transform>("MaladyMenu", pause.transform).gameObject;
 		foreach (MaladyTypes type in Enum.GetValues(typeof(MaladyTypes))) {
