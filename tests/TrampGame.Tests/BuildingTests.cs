@@ -83,4 +83,24 @@ public class BuildingTests {
 		Assert.Equal("2", Game.Field(output, "Tramp", "studyText"));
 		Assert.Equal("Sorry, you'll need a library card to stay in here longer...", Game.Field(output, "LibraryMenu", "theText"));
 	}
+
+	// With a cafe job (key J), waits, goes to the job centre, leaves and comes back to start the shift.
+	static string ToShift(int wait) => Game.Continue + "key J\nwait " + wait + "\nclick BusManager.GoToJob\nwait 14\nmouse Tramp\nwait 6\nclick JobsMenu.leaveButton\nwait 15\nmouse Tramp\nwait 6\nclick JobsMenu.applyButtonPressed\n";
+
+	[Fact]
+	public void AJobEventCanSendThePlayerHomeEarlyWithoutPay() {
+		using Game game = new Game().Begun();
+		string output = game.Play(ToShift(13) + "wait 30\nclick Popup.YesButton\nwait 30\nshow Popup\nshow JobsMenu\nshow Tramp", editor: true);
+		Assert.Equal("JOB_EVENT", Game.Field(output, "Popup", "theType"));
+		Assert.Equal("CAFE_LEAVE_EARLY", Game.Field(output, "JobsMenu", "currentJobEvent"));
+		Assert.Equal("£ 204.00", Game.Field(output, "Tramp", "cashText"));
+	}
+
+	[Fact]
+	public void ArrivingLateForTheShiftEarnsAWarning() {
+		using Game game = new Game().Begun();
+		string output = game.Play(ToShift(11) + "wait 60\nshow Popup\nshow GameManager", editor: true);
+		Assert.Equal("You failed to arrive to work on time.", Game.Field(output, "Popup", "theBodyText"));
+		Assert.Equal("1", Game.Field(output, "GameManager", "workWarningsRecieved"));
+	}
 }
