@@ -69,7 +69,7 @@ public static class Program {
 	// whose collider takes clicks).
 	static Component OnScreen(string typeName, bool clicked = false) {
 		float middle = Camera.main ? Camera.main.transform.position.x : 0;
-		return UnityHost.FindComponents(typeName).ToList().OrderBy(c => clicked && c.GetComponents<Collider>().Any(b => !b.enabled))
+		return UnityHost.FindComponents(typeName).OrderBy(c => clicked && c.GetComponents<Collider>().Any(b => !b.enabled))
 			.ThenBy(c => Math.Abs(c.transform.position.x - middle)).FirstOrDefault();
 	}
 

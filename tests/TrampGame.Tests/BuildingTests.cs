@@ -56,7 +56,7 @@ public class BuildingTests {
 
 	[Fact]
 	public void AGoodWorkerEarnsAWorkBuffThatTheJobsTabShows() {
-		const string shift = "click BusManager.GoToJob\nwait 14\nmouse Tramp\nwait 6\nclick JobsMenu.leaveButton\nwait 15\nmouse Tramp\nwait 6\nclick JobsMenu.applyButtonPressed\nwait 60\nclick Popup.ResumeButton\nwait 3\nclick Popup.ResumeButton\nwait 2\nclick JobsMenu.leaveButton\nwait 5\n";
+		const string shift = StartShift + "wait 60\nclick Popup.ResumeButton\nwait 3\nclick Popup.ResumeButton\nwait 2\nclick JobsMenu.leaveButton\nwait 5\n";
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + "key J\nwait 10\n" + string.Concat(System.Linq.Enumerable.Repeat(shift + Game.Night + "key Q\n", 3))
 			+ "click TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.SwitchToJobsMenu\nwait 1\nshow WorkBuffIcon", editor: true);
@@ -84,8 +84,11 @@ public class BuildingTests {
 		Assert.Equal("Sorry, you'll need a library card to stay in here longer...", Game.Field(output, "LibraryMenu", "theText"));
 	}
 
-	// With a cafe job (key J), waits, goes to the job centre, leaves and comes back to start the shift.
-	static string ToShift(int wait) => Game.Continue + "key J\nwait " + wait + "\nclick BusManager.GoToJob\nwait 14\nmouse Tramp\nwait 6\nclick JobsMenu.leaveButton\nwait 15\nmouse Tramp\nwait 6\nclick JobsMenu.applyButtonPressed\n";
+	// Goes to the job centre, leaves and comes back to start the shift.
+	const string StartShift = "click BusManager.GoToJob\nwait 14\nmouse Tramp\nwait 6\nclick JobsMenu.leaveButton\nwait 15\nmouse Tramp\nwait 6\nclick JobsMenu.applyButtonPressed\n";
+
+	// With a cafe job (key J), waits, then starts the shift.
+	static string ToShift(int wait) => Game.Continue + "key J\nwait " + wait + "\n" + StartShift;
 
 	[Fact]
 	public void AJobEventCanSendThePlayerHomeEarlyWithoutPay() {

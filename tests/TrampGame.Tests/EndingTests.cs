@@ -24,7 +24,7 @@ public class EndingTests {
 	[Fact]
 	public void ALongerRunEndingInAHomeReachesLevelTwoWhichOpensTheBarWhereADrinkMakesThePlayerDrunk() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + string.Concat(System.Linq.Enumerable.Repeat(Game.Night, 8)) + "wait 30\nclick NightEvent.resumeButton\nwait 10\nclick Popup.ResumeButton\nwait 3\nclick Popup.ResumeButton\nwait 3\n"
+		string output = game.Play(Game.Continue + string.Concat(System.Linq.Enumerable.Repeat(Game.Night, 8)) + Game.WinterMorning
 			+ "key J\nwait 1\nclick BusManager.GoToRealEstate\nwait 14\nmouse Tramp\nwait 6\nclick HouseMenu.buy\nwait 180\nshow Manager", editor: true);
 		Assert.Equal("Lv 2", Game.Field(output, "Manager", "playerLevelText"));
 		output = game.Play(Game.NewRun + Game.SkipIntro + "wait 80\nclick BusManager.GoToBar\nwait 14\nmouse Tramp\nwait 6\nclick BarMenu.buy\nwait 5\nshow Tramp\nwait 30\nshow BarEvent\nclick BarEvent.resumeButton\nwait 5\nshow Tramp");
