@@ -1,7 +1,10 @@
 // The start: does Unity's part for the game. It registers the scene builders, loads scene 0 and steps frames, and reads
-// a player's commands from a file or standard input: wait SECONDS, click TYPE|NAME.METHOD [ARG], mouse TYPE|NAME, key KEYCODE,
-// show TYPE, quit. Option --editor runs as in the Unity editor (Application.platform WindowsEditor).
+// a player's commands from a file or standard input: wait SECONDS, click TYPE|NAME.METHOD [ARG], mouse TYPE|NAME [BUTTON],
+// key KEYCODE, show TYPE [VALUE], quit. For a METHOD that takes no argument, ARG picks the TYPE that shows it, as VALUE
+// does for show (the bag's button of an item); BUTTON 1 is the right mouse button; of several objects of that NAME, mouse
+// takes the nearest. Option --editor runs as in the Unity editor (Application.platform WindowsEditor).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -37,16 +40,19 @@ public static class Program {
 			case "click":
 				int dot = what.LastIndexOf('.');
 				string method = what.Substring(dot + 1);
-				Component button = UnityHost.FindComponent(what.Substring(0, dot))
+				Component[] found = UnityHost.FindComponents(what.Substring(0, dot)).ToArray();
+				bool picks = arg != null && found.Length > 0 && !found.Any(c => c.GetType().GetMethods().Any(m => m.Name == method && m.GetParameters().Length == 1));
+				Component button = picks ? Showing(found, arg) : found.FirstOrDefault()
 					?? GameObject.Find(what.Substring(0, dot))?.GetComponents<MonoBehaviour>().FirstOrDefault(c => c.GetType().GetMethod(method) != null);
 				if (button == null) return "no active " + what.Substring(0, dot);
-				try { UnityHost.PressButton(button, method, arg); } catch (MissingMethodException e) { return e.Message; }
+				try { UnityHost.PressButton(button, method, picks ? null : arg); } catch (MissingMethodException e) { return e.Message; }
 				UnityHost.Step(FrameTime);
 				return null;
 			case "mouse":
-				GameObject target = OnScreen(what, true)?.gameObject ?? GameObject.Find(what);
+				GameObject target = (OnScreen(what, true) ?? Nearest(UnityHost.AllComponents<Transform>().Where(t => t.name == what && t.gameObject.activeInHierarchy)))?.gameObject;
 				if (target == null) return "nothing called " + what;
-				UnityHost.ClickOn(target);
+				UnityHost.PointAt(target);
+				UnityHost.Click(arg == null ? 0 : int.Parse(arg));
 				UnityHost.Step(FrameTime);
 				return null;
 			case "key":
@@ -54,7 +60,7 @@ public static class Program {
 				UnityHost.Step(FrameTime);
 				return null;
 			case "show":
-				Component shown = OnScreen(what);
+				Component shown = arg == null ? OnScreen(what) : Showing(UnityHost.FindComponents(what), arg);
 				if (shown == null) return "no active " + what;
 				Console.WriteLine(Describe(shown));
 				return null;
@@ -67,11 +73,17 @@ public static class Program {
 
 	// Of several active components of that type, the one nearest to the middle of the screen (for a click, first of those
 	// whose collider takes clicks).
-	static Component OnScreen(string typeName, bool clicked = false) {
+	static Component OnScreen(string typeName, bool clicked = false) => Nearest(UnityHost.FindComponents(typeName), clicked);
+
+	static Component Nearest(IEnumerable<Component> components, bool clicked = false) {
 		float middle = Camera.main ? Camera.main.transform.position.x : 0;
-		return UnityHost.FindComponents(typeName).OrderBy(c => clicked && c.GetComponents<Collider>().Any(b => !b.enabled))
+		return components.OrderBy(c => clicked && c.GetComponents<Collider>().Any(b => !b.enabled))
 			.ThenBy(c => Math.Abs(c.transform.position.x - middle)).FirstOrDefault();
 	}
+
+	// The first of the components that shows that value in a field.
+	static Component Showing(IEnumerable<Component> components, string value) =>
+		components.FirstOrDefault(c => Describe(c).Split('\n').Any(l => l.EndsWith(" = " + value)));
 
 	// The component's texts (their further lines indented) and its public fields of plain types.
 	public static string Describe(Component c) {

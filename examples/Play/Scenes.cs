@@ -245,6 +245,12 @@ public static class Scenes {
 		Obj<UnityEngine.UI.Text>("Count", itemButton.transform);
 		UnityHost.Prefab(itemButton.gameObject);
 		UnityHost.AllComponents<InventoryManager>().First().inventoryButtonPrefab = itemButton.gameObject;
+		// The pocket's quick slots, which a right click empties to choose their item.
+		Get<PocketManager>().theQuickBarSlots = Enumerable.Range(0, 3).Select(i => {
+			QuickBarSlot slot = Obj<BoxCollider>("QuickSlot" + i, Get<PocketManager>().transform).gameObject.AddComponent<UnityEngine.UI.Image>().gameObject.AddComponent<QuickBarSlot>();
+			Obj<UnityEngine.UI.Text>("Count", slot.transform);
+			return slot;
+		}).ToArray();
 
 		// The people of the street: pools of pedestrians, and the policeman, rat, child and dog prefabs.
 		PedestrianManager pedestrians = Get<PedestrianManager>();
@@ -258,6 +264,9 @@ public static class Scenes {
 		foreach (GameObject person in pedestrians.personPool.Concat(pedestrians.personWinterPool)) person.GetComponent<Person>().theChoiceBubbles = choice.gameObject;
 		pedestrians.police = UnityHost.Prefab(Person("Police", true));
 		pedestrians.police.GetComponent<Person>().isPolice = true;
+		// The street's one policeman, off duty until the manager sends him out.
+		pedestrians.theCurrentPoliceman = UnityEngine.Object.Instantiate(pedestrians.police).GetComponent<Person>();
+		pedestrians.theCurrentPoliceman.gameObject.SetActive(false);
 		pedestrians.rat = Prefab<SpriteRenderer>("Rat");
 		pedestrians.child = UnityHost.Prefab(Person("Child", true));
 		pedestrians.dog = UnityHost.Prefab(Person("Dog", true));

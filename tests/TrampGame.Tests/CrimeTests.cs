@@ -9,4 +9,44 @@ public class CrimeTests {
 		Assert.Contains(Game.Field(output, "Popup", "theType"), new[] { "STEAL_SUCCESS", "STEAL_FAIL" });
 		Assert.Equal("STEALING", Game.Field(output, "Popup", "theTitleText"));
 	}
+
+	[Fact]
+	public void BreakingIntoAParkedCarFindsSomethingInside() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "mouse ParkedCar\nwait 60\nshow Popup\nclick Popup.YesButton\nwait 20\nshow Popup");
+		Assert.Equal("PARKED_CAR_PROMPT", Game.Field(Game.Before(output, "Popup"), "Popup", "theType"));
+		Assert.Equal("PARKED_CAR_REWARD", Game.Field(output, "Popup", "theType"));
+		Assert.StartsWith("You found", Game.Field(output, "Popup", "theBodyText"));
+	}
+
+	[Fact]
+	public void ALighterFromTheBagSetsTheClickedBinOnFire() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "key U\nclick TimeManager.activatePauseMenu\nwait 1\nclick PauseMenu.OpenSpecialInventory\nwait 1\n"
+			+ "click InventoryButton.Click LIGHTER\nwait 1\nmouse Trash\nwait 40\nshow Trash", editor: true);
+		Assert.Equal("True", Game.Field(output, "Trash", "onFire"));
+	}
+
+	// The policeman passes the start at about half past nine; the nearest car stands some fifty steps to the left, with
+	// the police station on the way back.
+	const string ToCar = "mouse ParkedCar\nwait 60\nclick Popup.NoButton\n";
+
+	[Fact]
+	public void BeggingInSightOfThePoliceEarnsAWarningThatThePoliceStationCountsAsCrime() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "wait 28\nmouse Person\nwait 15\nshow Tramp\n" + ToCar
+			+ "wait 1\nmouse Block0\nwait 40\nshow PoliceMenu\nclick PoliceMenu.WaitButton\nwait 2\nshow PrisonEvent");
+		Assert.Equal("1", Game.Field(output, "Tramp", "policeWarningCount"));
+		Assert.Equal("10", Game.Field(output, "PoliceMenu", "crimeBarText"));
+		Assert.EndsWith("no active PrisonEvent\n", output);
+	}
+
+	[Fact]
+	public void BreakingIntoACarInSightOfThePoliceEndsInANightInJail() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + ToCar + "wait 58\nmouse ParkedCar\nwait 1\nclick Popup.YesButton\nwait 16\nshow PrisonEvent\n"
+			+ "click PrisonEvent.resumeButton\nwait 15\nshow TimeManager");
+		Assert.Equal("A NIGHT IN JAIL", Game.Field(output, "PrisonEvent", "titleText"));
+		Assert.Equal("Dawn", Game.Field(output, "TimeManager", "theDayTimeText"));
+	}
 }

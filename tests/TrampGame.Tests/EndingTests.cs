@@ -27,7 +27,7 @@ public class EndingTests {
 		string output = game.Play(Game.Continue + string.Concat(System.Linq.Enumerable.Repeat(Game.Night, 8)) + Game.WinterMorning
 			+ "key J\nwait 1\nclick BusManager.GoToRealEstate\nwait 14\nmouse Tramp\nwait 6\nclick HouseMenu.buy\nwait 180\nshow Manager", editor: true);
 		Assert.Equal("Lv 2", Game.Field(output, "Manager", "playerLevelText"));
-		output = game.Play(Game.NewRun + Game.SkipIntro + "wait 80\nclick BusManager.GoToBar\nwait 14\nmouse Tramp\nwait 6\nclick BarMenu.buy\nwait 5\nshow Tramp\nwait 30\nshow BarEvent\nclick BarEvent.resumeButton\nwait 5\nshow Tramp");
+		output = game.Play(Game.NewRun + Game.SkipIntro + "wait 90\nclick BusManager.GoToBar\nwait 14\nmouse Tramp\nwait 6\nclick BarMenu.buy\nwait 5\nshow Tramp\nwait 30\nshow BarEvent\nclick BarEvent.resumeButton\nwait 5\nshow Tramp");
 		Assert.Equal("True", Game.Field(Game.Before(output, "Tramp"), "Tramp", "isInBar"));
 		Assert.Equal("£ 2.00", Game.Field(Game.Before(output, "Tramp"), "Tramp", "cashText"));
 		Assert.Equal("You spend time at the bar...", Game.Field(output, "BarEvent", "titleText"));

@@ -1,3 +1,4 @@
+using System;
 using Xunit;
 
 // The player: stats, items and the bag (jobs J15-J22).
@@ -26,5 +27,26 @@ public class PlayerTests {
 		Assert.Equal("EXPOSED", Game.Field(Game.Before(output, "StatIcon"), "StatIcon", "thisType"));
 		Assert.Equal("True", Game.Field(output, "Tramp", "isWarmed"));
 		Assert.Equal("WARMED", Game.Field(output, "StatIcon", "thisType"));
+	}
+
+	[Fact]
+	public void APocketSlotChosenByRightClickUsesItsItemAndIsKept() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "key U\nclick PocketManager.ToggleMenu\nwait 1\nmouse QuickBarSlot 1\nwait 1\nshow PauseMenu\n"
+			+ "click InventoryButton.Click SANDWICH\nwait 30\nshow Tramp\nclick QuickBarSlot.Click\nwait 1\nshow Tramp\n" + Game.QuitSaving, editor: true);
+		Assert.Equal("Select an item for your pocket slot", Game.Field(output, "PauseMenu", "theItemDescriptionText"));
+		int before = int.Parse(Game.Field(Game.Before(output, "Tramp"), "Tramp", "hungerText"));
+		Assert.Equal(Math.Min(100, before + 30), int.Parse(Game.Field(output, "Tramp", "hungerText")));
+		Assert.Equal("SANDWICH", Game.Field(game.Play(Game.Continue + "show QuickBarSlot"), "QuickBarSlot", "theItem"));
+	}
+
+	[Fact]
+	public void AMarkerPenMakesABeggingSignOnlyFromEnoughScrap() {
+		using Game game = new Game().Begun();
+		string open = "click TimeManager.activatePauseMenu\nwait 1\n", pen = open + "click PauseMenu.OpenSpecialInventory\nwait 1\nclick InventoryButton.Click MARKER_PEN\n";
+		string output = game.Play(Game.Continue + "key U\n" + pen + "show PauseMenu\nclick PauseMenu.leaveButton\nwait 1\nkey H\nkey H\nkey H\nkey H\nkey H\n"
+			+ pen + "click PauseMenu.leaveButton\nwait 1\n" + open + "show InventoryButton TRASH", editor: true);
+		Assert.Equal("You don't have enough scrap to make a sign", Game.Field(output, "PauseMenu", "theItemDescriptionText"));
+		Assert.Equal("1", Game.Field(output, "InventoryButton", "questionMarkText"));
 	}
 }

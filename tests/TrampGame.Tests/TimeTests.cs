@@ -66,4 +66,22 @@ public class TimeTests {
 		Assert.Equal("SICK", Game.Field(output, "StatIcon", "thisType"));
 		Assert.Equal("Sleeping outside in the cold weather has made you ill.", Game.Field(output, "Popup", "theBodyText"));
 	}
+
+	[Fact]
+	public void AShowerInTheAfternoonShowsTheRainIconAndSaddensThePlayerOutside() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "wait 125\nshow Tramp\nwait 40\nshow StatIcon RAIN\nshow Tramp");
+		Assert.Equal("RAIN", Game.Field(output, "StatIcon", "thisType"));
+		Assert.True(int.Parse(Game.Field(output, "Tramp", "happyText")) < int.Parse(Game.Field(Game.Before(output, "Tramp"), "Tramp", "happyText")));
+	}
+
+	[Fact]
+	public void FiveNightsInARowAtTheShelterGiveResidency() {
+		const string shelterNight = "wait 140\nclick BusManager.GoToShelter\nwait 14\nmouse Tramp\nwait 6\nclick ShelterMenu.restButton\nwait 41\n"
+			+ "click NightEvent.resumeButton\nwait 15\nclick Popup.ResumeButton\nwait 2\nclick Popup.ResumeButton\nwait 2\nclick Popup.ResumeButton\nwait 2\n";
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + string.Concat(Enumerable.Repeat(shelterNight, 5)) + "show GameManager");
+		Assert.Equal("5", Game.Field(output, "GameManager", "residencyDayCount"));
+		Assert.Equal("True", Game.Field(output, "GameManager", "hasResidency"));
+	}
 }
