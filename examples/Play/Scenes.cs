@@ -192,8 +192,9 @@ public static class Scenes {
 		bonus.gameObject.SetActive(false);
 		Get<Popup>().startBonusObject = bonus.gameObject;
 
-		// The tutorial man stands in the street where the player starts.
+		// The tutorial man stands in the street where the player starts; the dog, once the player has one, follows him.
 		Get<TutorialManager>().gameObject.AddComponent<BoxCollider>();
+		Get<Dog>().gameObject.AddComponent<BoxCollider>();
 		Get<PerkChooser>().thePerkChoiceParents = Enumerable.Range(0, 3).Select(i => new GameObject("PerkChoice" + i)).ToArray();
 		Get<PerkManager>().perkPointLevelAmounts = Enumerable.Range(1, PerkManager.GENERAL_PERK_MAX + 1).Select(level => 150 * level).ToArray();
 		for (int i = 0; i < icons.Length; i++) typeof(StatIconManager).GetField("stat" + (i + 1)).SetValue(Get<StatIconManager>(), icons[i]);
@@ -223,6 +224,10 @@ public static class Scenes {
 		nights.firstShelterEvents = new[] { Night("ShelterNight", NightEventTypes.SAFE, "The shelter is warm and dry tonight.", NightRewardTypes.Warming, 1) };
 		nights.allNightEvents = nights.firstStreetEvents.Concat(nights.firstShelterEvents)
 			.Append(Night("ColdNight", NightEventTypes.BAD, "The cold wakes you again and again.", NightRewardTypes.Happiness, -4)).ToArray();
+		// The nights that come of the player's state: a stray dog that shares the food, the hungry dog that leaves, drugs.
+		nights.getDogEvent = Night("DogNight", NightEventTypes.SAFE, "A stray dog shares your food, and stays by your side.", NightRewardTypes.GetDog, 1);
+		nights.loseDogEvent = Night("DogLostNight", NightEventTypes.BAD, "Your dog was too hungry to stay. In the morning it's gone.", NightRewardTypes.GetDog, 0);
+		nights.drugsEvent = Night("DrugsNight", NightEventTypes.BAD, "Someone offers you something to take the edge off.", NightRewardTypes.HadDrugs, 1);
 
 		// The bag: ordinary items in the normal inventory, permanent ones in the special inventory.
 		PauseMenu pause = Get<PauseMenu>();
@@ -374,6 +379,7 @@ public static class Scenes {
 		person.gameObject.AddComponent<TheAnimator>();
 		person.theActualSizeUpSprite = Obj<SpriteRenderer>("SizeUp", person.transform).gameObject.AddComponent<SizeUpSprite>();
 		person.sizeUpSprite = person.theActualSizeUpSprite.gameObject;
+		person.theMessageBubble = UnityHost.Prefab(Bubble(name + "Bubble").gameObject).GetComponent<MessageBubble>();
 		person.gameObject.SetActive(active);
 		return person.gameObject;
 	}
@@ -400,6 +406,7 @@ public static class Scenes {
 		// The characters of each story and look, each with its animator.
 		foreach (FieldInfo f in typeof(EndingDirector).GetFields().Where(f => f.FieldType == typeof(GameObject) && (f.Name.Contains("haracter") || f.Name.Contains("Tramp"))))
 			f.SetValue(director, Obj<TheAnimator>(f.Name).gameObject);
+		foreach (FieldInfo f in typeof(EndingDirector).GetFields().Where(f => f.FieldType == typeof(TheAnimator))) f.SetValue(director, Obj<TheAnimator>(f.Name));
 		director.trampCharacters = Enumerable.Range(0, 5).Select(i => Obj<TheAnimator>("trampCharacter" + i).gameObject).ToArray();
 	}
 }

@@ -299,13 +299,17 @@ namespace UnityEngine {
 					if (v is Object o ? !o : v == null) f.SetValue(target, Placeholder(f.FieldType, f.Name, owner, depth));
 				}
 		}
+		// The scene's one component of that type, which the editor would have dragged in; none where there are several.
+		static Component TheOnly(Type type) {
+			List<Component> found = objects.Where(g => !g.destroyed).SelectMany(g => g.components).Where(type.IsInstanceOfType).Take(2).ToList();
+			return found.Count == 1 ? found[0] : null;
+		}
 		static object Placeholder(Type type, string name, Component owner, int depth) {
 			if (type == typeof(string)) return "";
 			if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
 			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
 			if (typeof(Component).IsAssignableFrom(type) && !IsEngine(type))
-				return owner.gameObject.components.FirstOrDefault(c => type.IsInstanceOfType(c))
-					?? objects.Where(g => !g.destroyed).SelectMany(g => g.components).FirstOrDefault(c => type.IsInstanceOfType(c));
+				return owner.gameObject.components.FirstOrDefault(c => type.IsInstanceOfType(c)) ?? TheOnly(type);
 			Component own = owner.gameObject.components.FirstOrDefault(c => type.IsInstanceOfType(c) && !(c is Transform));
 			if (own != null && IsEngine(type)) return own;
 			if (type == typeof(GameObject) || IsEngineComponent(type) || typeof(Transform).IsAssignableFrom(type)) {

@@ -19,6 +19,7 @@ public class EndingTests {
 		Assert.Equal("False", Game.Field(output, "Manager", "deathsceneShowing"));
 		Assert.Equal("1", Game.Field(output, "ProgressionManager", "POVERTY_MAX_REALITY_LEVEL"));
 		Assert.NotEqual("0/100 XP", Game.Field(output, "Manager", "playerXPText"));
+		Assert.Contains("Steam achievement: RENTAHOME", output);
 	}
 
 	[Fact]

@@ -60,7 +60,7 @@ public class TimeTests {
 	public void WinterComesAfterTheFourthDayAndNightsOutInTheColdMakeThePlayerIll() {
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + string.Concat(Enumerable.Repeat(Game.Night, 4)) + "show GameManager\n" + Game.Night + "show GameManager\n"
-			+ string.Concat(Enumerable.Repeat(Game.Night, 3)) + "wait 30\nshow StatIcon\nshow Popup", editor: true);
+			+ string.Concat(Enumerable.Repeat("key T\n" + Game.WinterMorning, 2)) + "show StatIcon SICK\nshow Popup", editor: true);
 		Assert.Equal("True", Game.Field(output, "GameManager", "isWinter"));
 		Assert.Equal("False", Game.Field(Game.Before(output, "GameManager"), "GameManager", "isWinter"));
 		Assert.Equal("SICK", Game.Field(output, "StatIcon", "thisType"));
