@@ -269,9 +269,6 @@ public static class Scenes {
 		foreach (GameObject person in pedestrians.personPool.Concat(pedestrians.personWinterPool)) person.GetComponent<Person>().theChoiceBubbles = choice.gameObject;
 		pedestrians.police = UnityHost.Prefab(Person("Police", true));
 		pedestrians.police.GetComponent<Person>().isPolice = true;
-		// The street's one policeman, off duty until the manager sends him out.
-		pedestrians.theCurrentPoliceman = UnityEngine.Object.Instantiate(pedestrians.police).GetComponent<Person>();
-		pedestrians.theCurrentPoliceman.gameObject.SetActive(false);
 		pedestrians.rat = Prefab<SpriteRenderer>("Rat");
 		pedestrians.child = UnityHost.Prefab(Person("Child", true));
 		pedestrians.dog = UnityHost.Prefab(Person("Dog", true));
