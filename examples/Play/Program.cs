@@ -51,8 +51,7 @@ public static class Program {
 			case "mouse":
 				GameObject target = (OnScreen(what, true) ?? Nearest(UnityHost.AllComponents<Transform>().Where(t => t.name == what && t.gameObject.activeInHierarchy)))?.gameObject;
 				if (target == null) return "nothing called " + what;
-				UnityHost.PointAt(target);
-				UnityHost.Click(arg == null ? 0 : int.Parse(arg));
+				UnityHost.ClickOn(target, arg == null ? 0 : int.Parse(arg));
 				UnityHost.Step(FrameTime);
 				return null;
 			case "key":

@@ -66,7 +66,7 @@ namespace UnityEngine {
 		}
 		/// <summary>The player clicks: the mouse button goes down on the next frame, over the pointed object or point.</summary>
 		public static void Click(int button = 0) { Input.mouseDown[button] = Input.mouseHeld[button] = true; clickTarget = button == 0 && pointed ? pointed.gameObject : null; }
-		public static void ClickOn(GameObject target) { PointAt(target); Click(); }
+		public static void ClickOn(GameObject target, int button = 0) { PointAt(target); Click(button); }
 
 		/// <summary>The active component of the game's type of that name, as a button bound in the scene would reach it.</summary>
 		public static Component FindComponent(string typeName) => FindComponents(typeName).FirstOrDefault();

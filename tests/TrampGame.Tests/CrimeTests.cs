@@ -22,8 +22,7 @@ public class CrimeTests {
 	[Fact]
 	public void ALighterFromTheBagSetsTheClickedBinOnFire() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "key U\nclick TimeManager.activatePauseMenu\nwait 1\nclick PauseMenu.OpenSpecialInventory\nwait 1\n"
-			+ "click InventoryButton.Click LIGHTER\nwait 1\nmouse Trash\nwait 40\nshow Trash", editor: true);
+		string output = game.Play(Game.Continue + "key U\n" + Game.SpecialBag + "click InventoryButton.Click LIGHTER\nwait 1\nmouse Trash\nwait 40\nshow Trash", editor: true);
 		Assert.Equal("True", Game.Field(output, "Trash", "onFire"));
 	}
 

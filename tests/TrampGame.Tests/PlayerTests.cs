@@ -43,7 +43,7 @@ public class PlayerTests {
 	[Fact]
 	public void AMarkerPenMakesABeggingSignOnlyFromEnoughScrap() {
 		using Game game = new Game().Begun();
-		string open = "click TimeManager.activatePauseMenu\nwait 1\n", pen = open + "click PauseMenu.OpenSpecialInventory\nwait 1\nclick InventoryButton.Click MARKER_PEN\n";
+		string open = "click TimeManager.activatePauseMenu\nwait 1\n", pen = Game.SpecialBag + "click InventoryButton.Click MARKER_PEN\n";
 		string output = game.Play(Game.Continue + "key U\n" + pen + "show PauseMenu\nclick PauseMenu.leaveButton\nwait 1\nkey H\nkey H\nkey H\nkey H\nkey H\n"
 			+ pen + "click PauseMenu.leaveButton\nwait 1\n" + open + "show InventoryButton TRASH", editor: true);
 		Assert.Equal("You don't have enough scrap to make a sign", Game.Field(output, "PauseMenu", "theItemDescriptionText"));
