@@ -59,7 +59,8 @@ public static class Program {
 				UnityHost.Step(FrameTime);
 				return null;
 			case "show":
-				Component shown = arg == null ? OnScreen(what) : Showing(UnityHost.FindComponents(what), arg);
+				Component shown = (arg == null ? OnScreen(what) : Showing(UnityHost.FindComponents(what), arg))
+					?? GameObject.Find(what)?.GetComponents<Component>().FirstOrDefault(c => !(c is Transform));
 				if (shown == null) return "no active " + what;
 				Console.WriteLine(Describe(shown));
 				return null;
@@ -90,6 +91,7 @@ public static class Program {
 			object v = f.GetValue(c);
 			if (v is UnityEngine.UI.Text t && t) return f.Name + ": " + t.text.Replace("\n", "\n    ");
 			if (v is TextMesh m && m) return f.Name + ": " + m.text.Replace("\n", "\n    ");
+			if (v is AudioClip clip && clip) return f.Name + " = " + clip.name;
 			if (f.IsPublic && (v is string || v is bool || v is Enum || v != null && v.GetType().IsPrimitive)) return f.Name + " = " + v;
 			return null;
 		}).Where(l => l != null);

@@ -50,7 +50,6 @@ public static class Scenes {
 			progression.playerDataList[i].unlockedItems.Add(progression.lockedItems[i]);
 		}
 		Blanks(Obj<MusicManager>(), 6).gameObject.AddComponent<DontDestroy>();
-		Obj<SunbeamManager>();
 		Obj<Tooltip>();
 		Obj<InventoryManager>().itemSprites = Enum.GetValues(typeof(ITEM_TYPES)).Cast<ITEM_TYPES>().Select(_ => new Sprite()).ToArray();
 	}
@@ -91,6 +90,7 @@ public static class Scenes {
 		GameManager game = Obj<GameManager>();
 		Obj<StoryManager>();
 		Common();
+		Sunbeams();
 		Obj<Camera>("orthoCam", Obj<Transform>("orthoCamParent"));
 		// The HUD's canvas, with the row where reward icons pop up on their way to the bag.
 		Obj<UnityEngine.UI.HorizontalLayoutGroup>("RewardIcons", Tagged("UICANVAS").AddComponent<Canvas>().transform);
@@ -154,6 +154,7 @@ public static class Scenes {
 			typeof(JobInfoMenu), typeof(CityMenu), typeof(BuskingMenu), typeof(papersCanvas), typeof(SettingsManager), typeof(ResolutionTimer), typeof(StudyBar), typeof(CrimeBar), typeof(TimerTextColourPulse), typeof(Car),
 			typeof(UnityEngine.PostProcessing.PostProcessingBehaviour) })
 			Blanks(Obj<Transform>(manager.Name, Obj<CanvasGroup>(manager.Name + "Canvas").transform).gameObject.AddComponent(manager));
+		Obj<AudioSource>("CarSound", Get<Car>().transform);
 		// The park's map: the way out, the picnic area, the bridge, the camp, and three places where mysteries happen.
 		ParkMapManager map = Get<ParkMapManager>();
 		ParkMapNode exit = MapNode(map, MapIDs.EXIT), picnic = MapNode(map, MapIDs.PICNIC), bridge = MapNode(map, MapIDs.BRIDGE), camp = MapNode(map, MapIDs.CAMP);
@@ -170,6 +171,16 @@ public static class Scenes {
 		bubbles.blackBubblePool = Bubbles("BlackBubble", false);
 		bubbles.phoneBubblePool = Bubbles("PhoneBubble", true);
 		bubbles.leftPointBubblePool = Bubbles("LeftBubble", true);
+
+		// The subway's train, below the street: three cars, each with the place where the player stands, the next car's, and four passengers.
+		SubwayManager subway = Get<SubwayManager>();
+		subway.theTrainCars = Enumerable.Range(0, 3).Select(i => Obj<TrainCar>("TrainCar" + i, subway.transform)).ToArray();
+		for (int i = 0; i < 3; i++) {
+			subway.theTrainCars[i].transform.position = new Vector3(i * 10, -200, 0);
+			subway.theTrainCars[i].startPositionObject = Obj<Transform>("StandPoint", subway.theTrainCars[i].transform).gameObject;
+			subway.theTrainCars[i].peopleObjects = Many<Transform>(4, "Passenger").Select(p => { p.SetParent(subway.theTrainCars[i].transform, false); return p.gameObject; }).ToArray();
+		}
+		for (int i = 0; i < 2; i++) subway.theTrainCars[i].nextPositionObject = subway.theTrainCars[i + 1].startPositionObject;
 
 		// The Jobs tab's five work buff icons.
 		Get<JobInfoMenu>().workBuffIcons = Enumerable.Range(0, 5).Select(i => Blanks(Obj<WorkBuffIcon>("WorkBuff" + i, Get<JobInfoMenu>().transform), 7)).ToArray();
@@ -385,6 +396,9 @@ public static class Scenes {
 
 	static CanvasGroup Parent<T>() where T : Component => Get<T>().transform.parent.GetComponent<CanvasGroup>();
 
+	// The manager that keeps the city's and the ending's light shafts coming, from its prefab.
+	static void Sunbeams() => Obj<SunbeamManager>().sunbeam = UnityHost.Prefab(Obj<SpriteRenderer>("Sunbeam").gameObject.AddComponent<Sunbeam>().gameObject);
+
 	static void Death() {
 		Common();
 		Obj<AutoSpriteFade>().sceneToLoad = 0;
@@ -393,6 +407,7 @@ public static class Scenes {
 
 	static void Ending() {
 		Common();
+		Sunbeams();
 		Obj<EndingCam>();
 		Obj<Explodable>("City");
 		Obj<MessageBubble>("Bubble");

@@ -318,7 +318,11 @@ namespace UnityEngine {
 				placeholderOwners[holder] = owner;
 				return type == typeof(GameObject) ? blank : typeof(Transform).IsAssignableFrom(type) ? blank.transform : (object)blank.AddComponent(type);
 			}
-			if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract) return Activator.CreateInstance(type);
+			if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract) {
+				Object asset = (Object)Activator.CreateInstance(type);
+				asset.name = name;
+				return asset;
+			}
 			if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && depth < 3 && type.GetConstructor(Type.EmptyTypes) != null && !typeof(Delegate).IsAssignableFrom(type)) {
 				object plain = Activator.CreateInstance(type);
 				FillPlaceholders(plain, owner, depth + 1);

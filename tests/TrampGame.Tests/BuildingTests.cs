@@ -68,7 +68,7 @@ public class BuildingTests {
 	[Fact]
 	public void TheShelterAnnouncesItsNextCharityEventAndIsClosedInTheMorning() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + Game.Night + "wait 10\nclick BusManager.GoToShelter\nwait 14\nmouse Tramp\nwait 6\nshow ShelterMenu\nshow CharityEvent\nshow GameManager", editor: true);
+		string output = game.Play(Game.Continue + Game.Night + "wait 20\nclick BusManager.GoToShelter\nwait 14\nmouse Tramp\nwait 6\nshow ShelterMenu\nshow CharityEvent\nshow GameManager", editor: true);
 		Assert.Equal("Sorry, we don't open", Game.Field(output, "ShelterMenu", "theText"));
 		int days = int.Parse(Game.Field(output, "CharityEvent", "theEventDay")) - int.Parse(Game.Field(output, "GameManager", "dayCount"));
 		Assert.Equal(days + " DAYS", Game.Field(output, "CharityEvent", "m_dayCountText"));
@@ -93,7 +93,7 @@ public class BuildingTests {
 	[Fact]
 	public void AJobEventCanSendThePlayerHomeEarlyWithoutPay() {
 		using Game game = new Game().Begun();
-		string output = game.Play(ToShift(11) + "wait 30\nclick Popup.YesButton\nwait 30\nshow Popup\nshow JobsMenu\nshow Tramp", editor: true);
+		string output = game.Play(ToShift(18) + "wait 30\nclick Popup.YesButton\nwait 30\nshow Popup\nshow JobsMenu\nshow Tramp", editor: true);
 		Assert.Equal("JOB_EVENT", Game.Field(output, "Popup", "theType"));
 		Assert.Equal("CAFE_LEAVE_EARLY", Game.Field(output, "JobsMenu", "currentJobEvent"));
 		Assert.Equal("£ 204.00", Game.Field(output, "Tramp", "cashText"));

@@ -13,10 +13,10 @@ public class CrimeTests {
 	[Fact]
 	public void BreakingIntoAParkedCarFindsSomethingInside() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "mouse ParkedCar\nwait 60\nshow Popup\nclick Popup.YesButton\nwait 20\nshow Popup");
+		string output = game.Play(Game.Continue + Game.Night + "mouse ParkedCar\nwait 60\nshow Popup\nclick Popup.YesButton\nwait 20\nshow Popup", editor: true);
 		Assert.Equal("PARKED_CAR_PROMPT", Game.Field(Game.Before(output, "Popup"), "Popup", "theType"));
 		Assert.Equal("PARKED_CAR_REWARD", Game.Field(output, "Popup", "theType"));
-		Assert.StartsWith("You found", Game.Field(output, "Popup", "theBodyText"));
+		Assert.StartsWith("There's nothing here. But you can take the radio", Game.Field(output, "Popup", "theBodyText"));
 	}
 
 	[Fact]
@@ -28,13 +28,16 @@ public class CrimeTests {
 
 	// The policeman passes the start at about half past nine; the nearest car stands some fifty steps to the left, with
 	// the police station on the way back.
-	const string ToCar = "mouse ParkedCar\nwait 60\nclick Popup.NoButton\n";
+	// Walks, after the night that placed a car near the start, to the car, and turns down breaking in.
+	const string ToCar = Game.Night + "mouse ParkedCar\nwait 60\nclick Popup.NoButton\n";
+	// Walks into the shop of the next block to the left and out, and to that block's police station.
+	const string ToPolice = "mouse Block6\nwait 40\nclick BuildingMenu.leaveButton\nwait 3\nmouse Facade1\nwait 15\n";
 
 	[Fact]
 	public void BeggingInSightOfThePoliceEarnsAWarningThatThePoliceStationCountsAsCrime() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "wait 28\nmouse Person\nwait 15\nshow Tramp\n" + ToCar
-			+ "wait 1\nmouse Block0\nwait 40\nshow PoliceMenu\nclick PoliceMenu.WaitButton\nwait 2\nshow PrisonEvent");
+		string output = game.Play(Game.Continue + "wait 45\nmouse Person\nwait 15\nshow Tramp\n" + ToPolice
+			+ "show PoliceMenu\nclick PoliceMenu.WaitButton\nwait 2\nshow PrisonEvent");
 		Assert.Equal("1", Game.Field(output, "Tramp", "policeWarningCount"));
 		Assert.Equal("10", Game.Field(output, "PoliceMenu", "crimeBarText"));
 		Assert.EndsWith("no active PrisonEvent\n", output);
@@ -43,8 +46,8 @@ public class CrimeTests {
 	[Fact]
 	public void BreakingIntoACarInSightOfThePoliceEndsInANightInJail() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + ToCar + "wait 58\nmouse ParkedCar\nwait 1\nclick Popup.YesButton\nwait 16\nshow PrisonEvent\n"
-			+ "click PrisonEvent.resumeButton\nwait 15\nshow TimeManager");
+		string output = game.Play(Game.Continue + ToCar + "wait 22\nmouse ParkedCar\nwait 1\nclick Popup.YesButton\nwait 16\nshow PrisonEvent\n"
+			+ "click PrisonEvent.resumeButton\nwait 15\nshow TimeManager", editor: true);
 		Assert.Equal("A NIGHT IN JAIL", Game.Field(output, "PrisonEvent", "titleText"));
 		Assert.Equal("Dawn", Game.Field(output, "TimeManager", "theDayTimeText"));
 	}

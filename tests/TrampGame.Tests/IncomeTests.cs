@@ -53,7 +53,7 @@ public class IncomeTests {
 	[Fact]
 	public void LyingOnABenchPassesTheHoursThere() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "mouse Bench\nwait 30\nshow Popup\nclick Popup.YesButton\nwait 5\nshow Tramp\nwait 30\nshow Tramp");
+		string output = game.Play(Game.Continue + "mouse Bench\nwait 75\nshow Popup\nclick Popup.YesButton\nwait 5\nshow Tramp\nwait 30\nshow Tramp");
 		Assert.Equal("BENCH", Game.Field(output, "Popup", "theType"));
 		Assert.Equal("True", Game.Field(output, "Tramp", "isOnBench"));
 		Assert.True(int.Parse(Game.Field(output, "Tramp", "benchHours")) > int.Parse(Game.Field(Game.Before(output, "Tramp"), "Tramp", "benchHours")));
@@ -65,5 +65,19 @@ public class IncomeTests {
 		string output = game.Play(Game.Continue + "key Q\nwait 2\nclick TimeManager.activatePauseMenu\nwait 2\nshow InventoryButton\nclick InventoryButton.Click\nwait 3\nshow Popup", editor: true);
 		Assert.Equal("MAGAZINE", Game.Field(output, "InventoryButton", "theItem"));
 		Assert.Equal("MAGAZINE_REWARD", Game.Field(output, "Popup", "theType"));
+	}
+
+	const string ToJobCentre = "click BusManager.GoToJob\nwait 14\nmouse Tramp\nwait 6\n";
+
+	[Fact]
+	public void TheDailyIssueVendorBuysPapersAtTheJobCentreAndSellsThemToPeople() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "key Q\nwait 6\n" + ToJobCentre + "click JobsMenu.applyButtonPressed\nwait 2\nclick JobsMenu.leaveButton\nwait 3\n"
+			+ Game.Night + "wait 3\nkey Q\n" + ToJobCentre + "wait 2\nshow JobsMenu\nclick JobsMenu.applyButtonPressed\nclick JobsMenu.applyButtonPressed\nclick JobsMenu.leaveButton\nwait 5\n"
+			+ "click BusManager.GoToShelter\nwait 14\nclick TimeManager.activatePauseMenu\nwait 2\nclick InventoryButton.Click PAPERS\nwait 3\n"
+			+ "mouse Person\nwait 9\nmouse Person\nwait 9\nshow papersCanvas\nshow Tramp", editor: true);
+		Assert.Equal("THE DAILY ISSUE", Game.Field(output, "JobsMenu", "jobTitleText"));
+		Assert.Equal("Papers left: 1", Game.Field(output, "papersCanvas", "paperCountText"));
+		Assert.Equal("£ 22.50", Game.Field(output, "Tramp", "cashText"));
 	}
 }

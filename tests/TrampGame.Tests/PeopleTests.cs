@@ -34,7 +34,7 @@ public class PeopleTests {
 	[Fact]
 	public void AStrayDogJoinsAPlayerWithFoodAtNightAndIsPetted() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "key U\nwait 10\n" + Game.Night + Game.Night + "show GameManager\nwait 5\nmouse Dog\nwait 2\nshow MessageBubble", editor: true);
+		string output = game.Play(Game.Continue + "key U\nwait 14\n" + Game.Night + Game.Night + "show GameManager\nwait 5\nmouse Dog\nwait 2\nshow MessageBubble", editor: true);
 		Assert.Equal("1", Game.Field(output, "GameManager", "hasDog"));
 		Assert.Contains(Game.Field(output, "MessageBubble", "theText"), new[] { "Good boy!", "How's it going buddy?", "Are you hungry boy?",
 			"Who's a good boy?!", "Come on, let's go find some food!" });

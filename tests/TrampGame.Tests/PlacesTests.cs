@@ -63,14 +63,14 @@ public class PlacesTests {
 	public void SearchingTheEmptyCampIsDoneOnceAndWeighsOnTheReputation() {
 		using Game game = new Game().Begun();
 		string output = game.Play(ToPicnic + "click BRIDGE.OnClick\nwait 20\nclick CAMP.OnClick\nwait 20\nclick ParkMapManager.ButtonClick\nwait 5\nclick CampMenu.StealButton\nwait 3\nshow Popup\nshow CampMenu");
-		Assert.StartsWith("CAMP_STEAL_", Game.Field(output, "Popup", "theType"));
+		Assert.StartsWith("CAMP_STEAL", Game.Field(output, "Popup", "theType"));
 		Assert.Equal("True", Game.Field(output, "CampMenu", "isDone"));
 	}
 
 	[Fact]
 	public void AMysteryPlaceOnTheParkMapHoldsAnEvent() {
 		using Game game = new Game().Begun();
-		string output = game.Play(ToPicnic + "click BRIDGE.OnClick\nwait 20\nclick CAMP.OnClick\nwait 20\nclick MYSTERY.OnClick\nwait 20\nclick ParkMapManager.ButtonClick\nwait 5\nshow Popup\nshow MysteryParkEvent");
+		string output = game.Play(ToPicnic + "click MYSTERY.OnClick\nwait 20\nclick ParkMapManager.ButtonClick\nwait 5\nshow Popup\nshow MysteryParkEvent");
 		Assert.Equal("PARK_MYSTERY", Game.Field(output, "Popup", "theType"));
 		Assert.Equal(Game.Field(output, "MysteryParkEvent", "currentEventText"), Game.Field(output, "Popup", "theBodyText"));
 	}

@@ -61,4 +61,26 @@ public class ScreenTests {
 		Assert.Equal("RESET", Game.Field(output, "Popup", "theType"));
 		Assert.Equal("BEGIN", Game.Field(output, "Manager", "startGameText"));
 	}
+
+	[Fact]
+	public void TheTitleMusicFadesInAndTheStreetsSoundsFallInsideABuilding() {
+		using Game game = new Game().Begun();
+		string output = game.Play("wait 6\nshow theAudio\n" + Game.Continue + "show theAmbience\nclick BusManager.GoToRecyclingCentre\nwait 14\nmouse Tramp\nwait 6\nshow theAmbience\nshow CarSound");
+		string title = Game.Before(Game.Before(output, "AudioSource"), "AudioSource");
+		Assert.Equal("menuMusic", Game.Field(Game.Before(title, "AudioSource"), "AudioSource", "clip"));
+		Assert.Equal("True", Game.Field(Game.Before(title, "AudioSource"), "AudioSource", "isPlaying"));
+		Assert.InRange(float.Parse(Game.Field(Game.Before(title, "AudioSource"), "AudioSource", "volume")), 0.01f, 0.37f);
+		Assert.Equal("0.89", Game.Field(title, "AudioSource", "volume"));
+		Assert.InRange(float.Parse(Game.Field(Game.Before(output, "AudioSource"), "AudioSource", "volume")), 0.32f, 0.33f);
+		Assert.Equal("0.1", Game.Field(output, "AudioSource", "volume"));
+	}
+
+	[Fact]
+	public void SunbeamsComeWithTheMorningAndGoAtNight() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "wait 20\nshow SunbeamManager\nkey T\nwait 20\nshow SunbeamManager", editor: true);
+		Assert.Equal("24", Game.Field(Game.Before(output, "SunbeamManager"), "SunbeamManager", "sunbeamCount"));
+		Assert.Equal("0", Game.Field(output, "SunbeamManager", "sunbeamLimit"));
+		Assert.InRange(int.Parse(Game.Field(output, "SunbeamManager", "sunbeamCount")), 1, 23);
+	}
 }

@@ -59,7 +59,7 @@ public class TimeTests {
 	[Fact]
 	public void WinterComesAfterTheFourthDayAndNightsOutInTheColdMakeThePlayerIll() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + string.Concat(Enumerable.Repeat(Game.Night, 4)) + "show GameManager\n" + Game.Night + "show GameManager\n"
+		string output = game.Play(Game.Continue + string.Concat(Enumerable.Repeat(Game.Night, 4)) + "show GameManager\n" + Game.Night + "show GameManager\nwait 17\n"
 			+ string.Concat(Enumerable.Repeat("key T\n" + Game.WinterMorning, 2)) + "show StatIcon SICK\nshow Popup", editor: true);
 		Assert.Equal("True", Game.Field(output, "GameManager", "isWinter"));
 		Assert.Equal("False", Game.Field(Game.Before(output, "GameManager"), "GameManager", "isWinter"));
