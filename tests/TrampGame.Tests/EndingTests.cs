@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Xunit;
 
-// How a run ends: death (J22, J102), renting a home and the ending (J56, J103), the achievements (J104).
+// How a run ends: death (J22, J102), renting a home and the ending (J56, J103) with the story it unlocks (J89, J93), the achievements (J104).
 public class EndingTests {
 	[Fact]
 	public void LosingAllHappinessAfterTheFirstDaysShowsTheDeathScreenAndAClickGoesBackToTheTitle() {
@@ -13,7 +13,7 @@ public class EndingTests {
 	}
 
 	[Fact]
-	public void RentingAHomeWithAJobPlaysTheEndingGivesXpUnlocksARealityLevelAndReturnsToTheTitle() {
+	public void RentingAHomeWithAJobPlaysTheEndingGivesXpUnlocksARealityLevelAndTheStoryOfMentalIllness() {
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + "key J\nwait 1\nclick BusManager.GoToRealEstate\nwait 14\nmouse Tramp\nwait 6\nshow HouseMenu\nclick HouseMenu.buy\nwait 30\nshow EndingDirector\nwait 150\nshow Manager\nshow ProgressionManager", editor: true);
 		Assert.Contains("HouseMenu\n", output);
@@ -22,6 +22,10 @@ public class EndingTests {
 		Assert.Equal("1", Game.Field(output, "ProgressionManager", "POVERTY_MAX_REALITY_LEVEL"));
 		Assert.NotEqual("0/100 XP", Game.Field(output, "Manager", "playerXPText"));
 		Assert.Contains("Steam achievement: RENTAHOME", output);
+		// The ending unlocked the story of mental illness, whose run starts with £12 and two maladies.
+		output = game.Play(Game.NewRun.Replace("SelectPoverty", "SelectMental") + Game.SkipIntro + "show Tramp\nclick TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.SwitchToMaladyMenu\nwait 1\nshow MaladyManager");
+		Assert.Equal("£ 12.00", Game.Field(output, "Tramp", "cashText"));
+		Assert.Equal("Select a malady for info", Game.Field(output, "MaladyManager", "descriptionText"));
 	}
 
 	[Fact]
