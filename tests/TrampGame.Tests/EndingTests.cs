@@ -2,7 +2,8 @@ using System;
 using System.Linq;
 using Xunit;
 
-// How a run ends: death (J22, J102), renting a home and the ending (J56, J103) with the story it unlocks (J89, J93), the achievements (J104).
+// How a run ends: death (J22, J102), renting a home and the ending (J56, J103) with the story it unlocks (J89, J93) and the
+// buildings its level opens (J51, J52, J65, J88), the achievements (J104).
 public class EndingTests {
 	[Fact]
 	public void LosingAllHappinessAfterTheFirstDaysShowsTheDeathScreenAndAClickGoesBackToTheTitle() {
@@ -29,12 +30,14 @@ public class EndingTests {
 	}
 
 	[Fact]
-	public void ALongerRunEndingInAHomeReachesLevelFourWhichOpensTheBarTheSubwayAndTheClinic() {
+	public void ALongerRunEndingInAHomeReachesLevelFourWhichOpensTheBarWhereDrinkingLeadsToWithdrawalTheSubwayAndTheClinic() {
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + string.Concat(System.Linq.Enumerable.Repeat("key T\n" + Game.WinterMorning, 16))
 			+ "key J\nwait 1\nclick BusManager.GoToRealEstate\nwait 14\nmouse Tramp\nwait 6\nclick HouseMenu.buy\nwait 180\nshow Manager", editor: true);
 		Assert.Equal("Lv 4", Game.Field(output, "Manager", "playerLevelText"));
-		output = game.Play(Game.NewRun + Game.SkipIntro + "wait 90\nclick BusManager.GoToBar\nwait 14\nmouse Tramp\nwait 6\nclick BarMenu.buy\nwait 5\nshow Tramp\nwait 30\nshow BarEvent\nclick BarEvent.resumeButton\nwait 5\nshow Tramp");
+		// Five drinks at the bar (key Q pays for four) make the player an alcoholic, whom a night without a drink brings withdrawal.
+		output = game.Play(Game.NewRun + Game.SkipIntro + "wait 90\nclick BusManager.GoToBar\nwait 14\nmouse Tramp\nwait 6\nclick BarMenu.buy\nwait 5\nshow Tramp\nwait 30\nshow BarEvent\nclick BarEvent.resumeButton\nwait 5\nshow Tramp\nkey Q\n"
+			+ string.Concat(Enumerable.Repeat("click BarMenu.buy\nwait 30\nclick BarEvent.resumeButton\nwait 3\n", 4)) + Game.QuitSaving, editor: true);
 		Assert.Equal("True", Game.Field(Game.Before(output, "Tramp"), "Tramp", "isInBar"));
 		Assert.Equal("£ 2.00", Game.Field(Game.Before(output, "Tramp"), "Tramp", "cashText"));
 		Assert.Equal("You spend time at the bar...", Game.Field(output, "BarEvent", "titleText"));
@@ -42,12 +45,14 @@ public class EndingTests {
 
 		output = game.Play(Game.Continue + "click BusManager.GoToClinic\nwait 14\nmouse Tramp\nwait 6\nshow Tramp\nshow ClinicMenu\nclick ClinicMenu.BuyItem\nwait 2\nshow Tramp\n"
 			+ "click ClinicMenu.BuyItem\nwait 2\nshow Tramp\nclick ClinicMenu.leaveButton\nwait 3\nkey Q\nclick BusManager.GoToSubway\nwait 14\nmouse Tramp\nwait 6\nclick SubwayMenu.BuyTicketButton\nwait 5\nshow Tramp\n"
-			+ "click SubwayManager.DoBeg\nwait 6\nclick SubwayManager.MoveToNextCar\nwait 12\nclick SubwayManager.DoBeg\nwait 6\nclick SubwayManager.Finish\nwait 5\nshow Tramp", editor: true);
+			+ "click SubwayManager.DoBeg\nwait 6\nclick SubwayManager.MoveToNextCar\nwait 12\nclick SubwayManager.DoBeg\nwait 6\nclick SubwayManager.Finish\nwait 5\nshow Tramp\n"
+			+ "key T\nwait 25\nclick NightEvent.resumeButton\nwait 15\nshow Popup", editor: true);
 		string[] shown = output.Split("Tramp\n").Skip(1).Select(t => "Tramp\n" + t).ToArray();
 		Func<int, decimal> cash = i => decimal.Parse(Game.Field(shown[i], "Tramp", "cashText").Substring(2));
 		Assert.Equal(cash(0) - decimal.Parse(Game.Field(output, "ClinicMenu", "itemText").Split('£')[1]), cash(1));
 		Assert.Equal(cash(1), cash(2));
 		Assert.Equal(new[] { "True", "False" }, new[] { Game.Field(shown[3], "Tramp", "isInTrain"), Game.Field(shown[4], "Tramp", "isInTrain") });
 		Assert.True(cash(4) > cash(3), "begging in the train's cars earned nothing");
+		Assert.Equal("WITHDRAWAL_DRINK", Game.Field(output, "Popup", "theType"));
 	}
 }
