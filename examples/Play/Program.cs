@@ -1,6 +1,6 @@
 // The start: does Unity's part for the game. It registers the scene builders, loads scene 0 and steps frames, and reads
 // a player's commands from a file or standard input: wait SECONDS, click TYPE|NAME.METHOD [ARG], mouse TYPE|NAME [BUTTON],
-// key KEYCODE, show TYPE [VALUE], quit. For a METHOD that takes no argument, ARG picks the TYPE that shows it, as VALUE
+// key KEYCODE, show TYPE|NAME [VALUE], quit. For a METHOD that takes no argument, ARG picks the TYPE that shows it, as VALUE
 // does for show (the bag's button of an item); BUTTON 1 is the right mouse button; of several objects of that NAME, mouse
 // takes the nearest. Option --editor runs as in the Unity editor (Application.platform WindowsEditor).
 using System;
