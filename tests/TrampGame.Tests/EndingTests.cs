@@ -23,9 +23,12 @@ public class EndingTests {
 		Assert.Equal("1", Game.Field(output, "ProgressionManager", "POVERTY_MAX_REALITY_LEVEL"));
 		Assert.NotEqual("0/100 XP", Game.Field(output, "Manager", "playerXPText"));
 		Assert.Contains("Steam achievement: RENTAHOME", output);
-		// The ending unlocked the story of mental illness, whose run starts with £12 and two maladies.
-		output = game.Play(Game.NewRun.Replace("SelectPoverty", "SelectMental") + Game.SkipIntro + "show Tramp\nclick TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.SwitchToMaladyMenu\nwait 1\nshow MaladyManager");
+		// The ending unlocked the story of mental illness, whose run starts with £12 and two maladies (here autism and
+		// bipolar disorder, which shows the depressive or manic phase of the day).
+		output = game.Play(Game.NewRun.Replace("SelectPoverty", "SelectMental") + Game.SkipIntro + "show Tramp\nshow StatIcon DEPRESSIVE\nclick TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.SwitchToMaladyMenu\nwait 1\nshow MaladyManager");
 		Assert.Equal("£ 12.00", Game.Field(output, "Tramp", "cashText"));
+		Assert.Equal("False", Game.Field(output, "Tramp", "isManic"));
+		Assert.Equal("DEPRESSIVE", Game.Field(output, "StatIcon", "thisType"));
 		Assert.Equal("Select a malady for info", Game.Field(output, "MaladyManager", "descriptionText"));
 	}
 
