@@ -5,7 +5,7 @@ public class CrimeTests {
 	[Fact]
 	public void StealingFromTheShopEitherSucceedsOrGetsThePlayerCaught() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "click BusManager.GoToShop\nwait 14\nmouse Tramp\nwait 6\nclick BuildingMenu.DoSelection 0\nclick BuildingMenu.StealItemNew\nwait 2\nshow Popup");
+		string output = game.Play(Game.Continue + Steal + "show Popup");
 		Assert.Contains(Game.Field(output, "Popup", "theType"), new[] { "STEAL_SUCCESS", "STEAL_FAIL" });
 		Assert.Equal("STEALING", Game.Field(output, "Popup", "theTitleText"));
 	}
@@ -50,5 +50,19 @@ public class CrimeTests {
 			+ "click PrisonEvent.resumeButton\nwait 15\nshow TimeManager", editor: true);
 		Assert.Equal("A NIGHT IN JAIL", Game.Field(output, "PrisonEvent", "titleText"));
 		Assert.Equal("Dawn", Game.Field(output, "TimeManager", "theDayTimeText"));
+	}
+
+	// Takes the bus to the shop and tries to steal its first item.
+	const string Steal = "click BusManager.GoToShop\nwait 14\nmouse Tramp\nwait 6\nclick BuildingMenu.DoSelection 0\nclick BuildingMenu.StealItemNew\nwait 2\n";
+
+	[Fact]
+	public void APlayerWithACrimeLevelOfFiftyOrMoreCanTurnHimselfInAtThePoliceStation() {
+		using Game game = new Game().Begun();
+		const string theft = Steal + "click Popup.ResumeButton\nwait 2\nclick BuildingMenu.leaveButton\nwait 3\n";
+		string output = game.Play(Game.Continue + theft + string.Concat(System.Linq.Enumerable.Repeat(Game.Night + theft, 5))
+			+ "mouse Block9\nwait 5\nclick Popup.NoButton\nwait 1\nmouse Block9\nwait 15\nshow PoliceMenu\nclick PoliceMenu.WaitButton\nwait 2\nshow PrisonEvent", editor: true);
+		Assert.Equal("55", Game.Field(output, "PoliceMenu", "crimeBarText"));
+		Assert.Equal("A NIGHT IN JAIL", Game.Field(output, "PrisonEvent", "titleText"));
+		Assert.StartsWith("What a relief.", Game.Field(output, "PrisonEvent", "bodyText"));
 	}
 }

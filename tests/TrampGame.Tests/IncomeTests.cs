@@ -27,6 +27,16 @@ public class IncomeTests {
 	}
 
 	[Fact]
+	public void AfterSomeBegsAPasserByOffersAChoiceAndTurningTheFoodDownBringsCash() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "wait 40\n" + string.Concat(System.Linq.Enumerable.Repeat("mouse Person\nwait 6\n", 11))
+			+ "show MessageBubble\nshow Tramp\nmouse ChoiceBubble\nwait 2\nshow MessageBubble\nwait 3\nshow Tramp");
+		Assert.Equal("I have these crisps... you can have them.", Game.Field(Game.Before(output, "MessageBubble"), "MessageBubble", "theText"));
+		Assert.Equal("You need money? Ok, here.", Game.Field(output, "MessageBubble", "theText"));
+		Assert.True(decimal.Parse(Game.Field(output, "Tramp", "cashText").Substring(2)) > decimal.Parse(Game.Field(Game.Before(output, "Tramp"), "Tramp", "cashText").Substring(2)));
+	}
+
+	[Fact]
 	public void SearchingAPayphoneTakesWhatChangeItHoldsOnce() {
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + "mouse PayPhone\nwait 5\nshow PayPhone\nclick PayphoneMenu.SearchPhone\nwait 3\nshow Tramp\nshow PayPhone");
