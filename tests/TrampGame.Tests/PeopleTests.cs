@@ -32,6 +32,15 @@ public class PeopleTests {
 	}
 
 	[Fact]
+	public void DrugsFromTheBagBringBlissAndAnAddiction() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "wait 30\nkey U\nwait 2\nclick TimeManager.activatePauseMenu\nwait 2\nclick InventoryButton.Click DRUGS\nwait 1\nclick PauseMenu.leaveButton\nwait 3\nshow Popup\nshow GameManager", editor: true);
+		Assert.Equal("BECAME_ADDICTED", Game.Field(output, "Popup", "theType"));
+		Assert.Equal("You feel at peace. But the pain is coming...", Game.Field(output, "Popup", "theBodyText"));
+		Assert.Equal("True", Game.Field(output, "GameManager", "hasTakenDrugsToday"));
+	}
+
+	[Fact]
 	public void AStrayDogJoinsAPlayerWithFoodAtNightAndIsPetted() {
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + "key U\nwait 14\n" + Game.Night + Game.Night + "show GameManager\nwait 5\nmouse Dog\nwait 2\nshow MessageBubble", editor: true);
