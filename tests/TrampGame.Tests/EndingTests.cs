@@ -3,7 +3,7 @@ using System.Linq;
 using Xunit;
 
 // How a run ends: death (J22, J102), renting a home and the ending (J56, J103) with the story it unlocks (J89, J93) and the
-// buildings its level opens (J51, J52, J65, J88), the achievements (J104).
+// buildings its level opens (J51, J52, J65, J88), the achievements (J104); the ending's birds (J106).
 public class EndingTests {
 	[Fact]
 	public void LosingAllHappinessAfterTheFirstDaysShowsTheDeathScreenAndAClickGoesBackToTheTitle() {
@@ -16,9 +16,11 @@ public class EndingTests {
 	[Fact]
 	public void RentingAHomeWithAJobPlaysTheEndingGivesXpUnlocksARealityLevelAndTheStoryOfMentalIllness() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "key J\nwait 1\nclick BusManager.GoToRealEstate\nwait 14\nmouse Tramp\nwait 6\nshow HouseMenu\nclick HouseMenu.buy\nwait 30\nshow EndingDirector\nwait 150\nshow Manager\nshow ProgressionManager", editor: true);
+		string output = game.Play(Game.Continue + "key J\nwait 1\nclick BusManager.GoToRealEstate\nwait 14\nmouse Tramp\nwait 6\nshow HouseMenu\nclick HouseMenu.buy\nwait 30\nshow EndingDirector\nshow Bird\nwait 10\nshow Bird\nwait 140\nshow Manager\nshow ProgressionManager", editor: true);
 		Assert.Contains("HouseMenu\n", output);
 		Assert.Equal("OPENING", Game.Field(output, "EndingDirector", "currentState"));
+		Assert.Equal("STATE_IN_AIR", Game.Field(Game.Before(output, "Bird"), "Bird", "currentState"));
+		Assert.Equal("STATE_PECKING", Game.Field(output, "Bird", "currentState"));
 		Assert.Equal("False", Game.Field(output, "Manager", "deathsceneShowing"));
 		Assert.Equal("1", Game.Field(output, "ProgressionManager", "POVERTY_MAX_REALITY_LEVEL"));
 		Assert.NotEqual("0/100 XP", Game.Field(output, "Manager", "playerXPText"));
