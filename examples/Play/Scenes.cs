@@ -172,13 +172,15 @@ public static class Scenes {
 		bubbles.phoneBubblePool = Bubbles("PhoneBubble", true);
 		bubbles.leftPointBubblePool = Bubbles("LeftBubble", true);
 
-		// The subway's train, below the street: three cars, each with the place where the player stands, the next car's, and four passengers.
+		// The subway's train, below the street: three cars, each with the place where the player stands, the next car's,
+		// and four passengers.
 		SubwayManager subway = Get<SubwayManager>();
 		subway.theTrainCars = Enumerable.Range(0, 3).Select(i => Obj<TrainCar>("TrainCar" + i, subway.transform)).ToArray();
 		for (int i = 0; i < 3; i++) {
-			subway.theTrainCars[i].transform.position = new Vector3(i * 10, -200, 0);
-			subway.theTrainCars[i].startPositionObject = Obj<Transform>("StandPoint", subway.theTrainCars[i].transform).gameObject;
-			subway.theTrainCars[i].peopleObjects = Many<Transform>(4, "Passenger").Select(p => { p.SetParent(subway.theTrainCars[i].transform, false); return p.gameObject; }).ToArray();
+			TrainCar car = subway.theTrainCars[i];
+			car.transform.position = new Vector3(i * 10, -200, 0);
+			car.startPositionObject = Obj<Transform>("StandPoint", car.transform).gameObject;
+			car.peopleObjects = Enumerable.Range(0, 4).Select(_ => Obj<Transform>("Passenger", car.transform).gameObject).ToArray();
 		}
 		for (int i = 0; i < 2; i++) subway.theTrainCars[i].nextPositionObject = subway.theTrainCars[i + 1].startPositionObject;
 
