@@ -49,7 +49,7 @@ public static class Program {
 				UnityHost.Step(FrameTime);
 				return null;
 			case "mouse":
-				GameObject target = (OnScreen(what, true) ?? Nearest(UnityHost.AllComponents<Transform>().Where(t => t.name == what && t.gameObject.activeInHierarchy)))?.gameObject;
+				GameObject target = OnScreen(what, true)?.gameObject ?? NearestNamed(what);
 				if (target == null) return "nothing called " + what;
 				UnityHost.ClickOn(target, arg == null ? 0 : int.Parse(arg));
 				UnityHost.Step(FrameTime);
@@ -60,7 +60,7 @@ public static class Program {
 				return null;
 			case "show":
 				Component shown = (arg == null ? OnScreen(what) : Showing(UnityHost.FindComponents(what), arg))
-					?? GameObject.Find(what)?.GetComponents<Component>().FirstOrDefault(c => !(c is Transform));
+					?? NearestNamed(what)?.GetComponents<Component>().FirstOrDefault(c => !(c is Transform));
 				if (shown == null) return "no active " + what;
 				Console.WriteLine(Describe(shown));
 				return null;
@@ -80,6 +80,9 @@ public static class Program {
 		return components.OrderBy(c => clicked && c.GetComponents<Collider>().Any(b => !b.enabled))
 			.ThenBy(c => Math.Abs(c.transform.position.x - middle)).FirstOrDefault();
 	}
+
+	// Of the active objects of that name, the one nearest to the middle of the screen.
+	static GameObject NearestNamed(string name) => Nearest(UnityHost.AllComponents<Transform>().Where(t => t.name == name && t.gameObject.activeInHierarchy))?.gameObject;
 
 	// The first of the components that shows that value in a field.
 	static Component Showing(IEnumerable<Component> components, string value) =>
