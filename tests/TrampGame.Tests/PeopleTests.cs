@@ -21,7 +21,7 @@ public class PeopleTests {
 
 	[Fact]
 	public void AnotherHomelessPersonTakesAPoundAndRaisesTheStreetReputationOrTalks() {
-		string reach = Game.Continue + "wait 30\n" + string.Concat(System.Linq.Enumerable.Repeat("mouse OtherTramp\nwait 5\n", 8));
+		string reach = Game.Continue + "wait 30\n" + string.Concat(System.Linq.Enumerable.Repeat("mouse BILL\nwait 5\n", 8));
 		using Game game = new Game().Begun();
 		string output = game.Play(reach + "show Popup\nclick Popup.YesButton\nwait 3\nshow Tramp");
 		Assert.Equal("GIVE £1", Game.Field(output, "Popup", "yesButtonText"));
@@ -32,12 +32,19 @@ public class PeopleTests {
 	}
 
 	[Fact]
-	public void DrugsFromTheBagBringBlissAndAnAddiction() {
+	public void DrugsBringAnAddictionAndTheParkDealerWhoSellsMoreForARadioOrSevenPounds() {
+		const string dealer = "mouse STRANGER\nwait 5\nshow Popup\nclick Popup.YesButton\nwait 2\nshow Tramp\n";
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "wait 30\nkey U\nwait 2\nclick TimeManager.activatePauseMenu\nwait 2\nclick InventoryButton.Click DRUGS\nwait 1\nclick PauseMenu.leaveButton\nwait 3\nshow Popup\nshow GameManager", editor: true);
-		Assert.Equal("BECAME_ADDICTED", Game.Field(output, "Popup", "theType"));
-		Assert.Equal("You feel at peace. But the pain is coming...", Game.Field(output, "Popup", "theBodyText"));
-		Assert.Equal("True", Game.Field(output, "GameManager", "hasTakenDrugsToday"));
+		string output = game.Play(Game.Continue + "wait 30\nkey U\nwait 2\nclick TimeManager.activatePauseMenu\nwait 2\nclick InventoryButton.Click DRUGS\nwait 1\nclick PauseMenu.leaveButton\nwait 3\nshow Popup\nshow GameManager\n"
+			+ "click Popup.ResumeButton\nwait 2\n" + string.Concat(System.Linq.Enumerable.Repeat(Game.Night, 4)) + "wait 2\nclick Popup.ResumeButton\nwait 2\n"
+			+ "mouse STRANGER\nwait 10\nclick Popup.ResumeButton\nwait 2\nmouse STRANGER\nwait 70\n" + dealer + dealer + "key Q\nwait 2\n" + dealer, editor: true);
+		string refused = Game.Before(output, "Popup"), traded = Game.Before(refused, "Popup"), used = Game.Before(traded, "Popup");
+		Assert.Equal("BECAME_ADDICTED", Game.Field(used, "Popup", "theType"));
+		Assert.Equal("You feel at peace. But the pain is coming...", Game.Field(used, "Popup", "theBodyText"));
+		Assert.Equal("True", Game.Field(used, "GameManager", "hasTakenDrugsToday"));
+		Assert.Equal(("TRADE RADIO", "£ 5.00"), (Game.Field(traded, "Popup", "yesButtonText"), Game.Field(traded, "Tramp", "cashText")));
+		Assert.Equal(("BLISS £7", "£ 5.00"), (Game.Field(refused, "Popup", "yesButtonText"), Game.Field(refused, "Tramp", "cashText")));
+		Assert.Equal(("BLISS £7", "£ 8.00"), (Game.Field(output, "Popup", "yesButtonText"), Game.Field(output, "Tramp", "cashText")));
 	}
 
 	[Fact]
