@@ -241,6 +241,13 @@ public static class Scenes {
 		nights.getDogEvent = Night("DogNight", NightEventTypes.SAFE, "A stray dog shares your food, and stays by your side.", NightRewardTypes.GetDog, 1);
 		nights.loseDogEvent = Night("DogLostNight", NightEventTypes.BAD, "Your dog was too hungry to stay. In the morning it's gone.", NightRewardTypes.GetDog, 0);
 		nights.drugsEvent = Night("DrugsNight", NightEventTypes.BAD, "Someone offers you something to take the edge off.", NightRewardTypes.HadDrugs, 1);
+		// The nights of the other homeless people's stories: helped through a bad night, Bill, Maggie or Joe is met and likes
+		// the player after it ("Thanks a bunch for helping me the other night."); Joe is talked into giving up drink.
+		const int liked = StoryManager.LIKED_STANDING;
+		Get<StoryManager>().storyEvents = new[] {
+			Night("BillNight", NightEventTypes.SAFE, "An older man shares his fire with you and the day labour tricks he knows. His name's Bill.", NightRewardTypes.Bill_standing, liked, NightRewardTypes.BillMet),
+			Night("MaggieNight", NightEventTypes.SAFE, "Two drunks hassle a woman sleeping near you. You stand by her until they leave. She's called Maggie.", NightRewardTypes.Maggie_standing, liked, NightRewardTypes.MaggieMet),
+			Night("JoeNight", NightEventTypes.SAFE, "Maggie's friend Joe shakes through the night without a drink. You sit up with him, and he swears to stay off it.", NightRewardTypes.Joe_standing, liked, NightRewardTypes.JoeMet, NightRewardTypes.JoeConvincedNoAlc) };
 
 		// The bag: ordinary items in the normal inventory, permanent ones in the special inventory.
 		PauseMenu pause = Get<PauseMenu>();
@@ -375,12 +382,12 @@ public static class Scenes {
 		return bubble;
 	}
 
-	static NightEventObject Night(string name, NightEventTypes kind, string text, NightRewardTypes reward, int amount) {
+	static NightEventObject Night(string name, NightEventTypes kind, string text, NightRewardTypes reward, int amount, params NightRewardTypes[] more) {
 		NightEventObject night = Obj<NightEventObject>(name);
 		night.identifier = name;
 		night.theType = kind;
 		night.theTexts = new[] { text };
-		night.rewards = new[] { new NightEventReward { theType = reward, rewardMin = amount, rewardMax = amount, awardedItems = new ITEM_TYPES[0], awardedPerk = new GameManager.thePerks[0] } };
+		night.rewards = more.Prepend(reward).Select(type => new NightEventReward { theType = type, rewardMin = amount, rewardMax = amount, awardedItems = new ITEM_TYPES[0], awardedPerk = new GameManager.thePerks[0] }).ToArray();
 		return night;
 	}
 

@@ -1,7 +1,11 @@
+using System.Linq;
 using Xunit;
 
 // Transport and the people of the city: the bus, new areas, the subway, the phone, other homeless people (J63-J77).
 public class PeopleTests {
+	// Takes the drugs that the editor's key U puts in the bag.
+	public const string TakeDrugs = "key U\nwait 2\nclick TimeManager.activatePauseMenu\nwait 2\nclick InventoryButton.Click DRUGS\nwait 1\nclick PauseMenu.leaveButton\nwait 3\n";
+
 	[Fact]
 	public void TheBusToANewAreaMovesThePlayerToANewlyBuiltCity() {
 		using Game game = new Game().Begun();
@@ -21,7 +25,7 @@ public class PeopleTests {
 
 	[Fact]
 	public void AnotherHomelessPersonTakesAPoundAndRaisesTheStreetReputationOrTalks() {
-		string reach = Game.Continue + "wait 30\n" + string.Concat(System.Linq.Enumerable.Repeat("mouse BILL\nwait 5\n", 8));
+		string reach = Game.Continue + "wait 30\n" + string.Concat(Enumerable.Repeat("mouse BILL\nwait 5\n", 8));
 		using Game game = new Game().Begun();
 		string output = game.Play(reach + "show Popup\nclick Popup.YesButton\nwait 3\nshow Tramp");
 		Assert.Equal("GIVE £1", Game.Field(output, "Popup", "yesButtonText"));
@@ -35,8 +39,8 @@ public class PeopleTests {
 	public void DrugsBringAnAddictionAndTheParkDealerWhoSellsMoreForARadioOrSevenPounds() {
 		const string dealer = "mouse STRANGER\nwait 5\nshow Popup\nclick Popup.YesButton\nwait 2\nshow Tramp\n";
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "wait 30\nkey U\nwait 2\nclick TimeManager.activatePauseMenu\nwait 2\nclick InventoryButton.Click DRUGS\nwait 1\nclick PauseMenu.leaveButton\nwait 3\nshow Popup\nshow GameManager\n"
-			+ "click Popup.ResumeButton\nwait 2\n" + string.Concat(System.Linq.Enumerable.Repeat(Game.Night, 4)) + "wait 2\nclick Popup.ResumeButton\nwait 2\n"
+		string output = game.Play(Game.Continue + "wait 30\n" + TakeDrugs + "show Popup\nshow GameManager\n"
+			+ "click Popup.ResumeButton\nwait 2\n" + string.Concat(Enumerable.Repeat(Game.Night, 4)) + "wait 2\nclick Popup.ResumeButton\nwait 2\n"
 			+ "mouse STRANGER\nwait 10\nclick Popup.ResumeButton\nwait 2\nmouse STRANGER\nwait 70\n" + dealer + dealer + "key Q\nwait 2\n" + dealer, editor: true);
 		string refused = Game.Before(output, "Popup"), traded = Game.Before(refused, "Popup"), used = Game.Before(traded, "Popup");
 		Assert.Equal("BECAME_ADDICTED", Game.Field(used, "Popup", "theType"));

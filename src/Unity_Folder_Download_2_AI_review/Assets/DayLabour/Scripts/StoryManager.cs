@@ -49,9 +49,9 @@ public class StoryManager : MonoBehaviour {
 		}
 	}
 
-	// A story event of someone the player knows, or null.
+	// A night of Bill's, Maggie's or Joe's story, or null; NightEventManager checks that it can happen.
 	public NightEventObject ChooseStoryEvent() {
-		if (storyEvents.Length == 0 || !metBill && !metMaggie && !metJoe) return null;
+		if (storyEvents.Length == 0) return null;
 		return storyEvents[Random.Range(0, storyEvents.Length)];
 	}
 
