@@ -241,13 +241,18 @@ public static class Scenes {
 		nights.getDogEvent = Night("DogNight", NightEventTypes.SAFE, "A stray dog shares your food, and stays by your side.", NightRewardTypes.GetDog, 1);
 		nights.loseDogEvent = Night("DogLostNight", NightEventTypes.BAD, "Your dog was too hungry to stay. In the morning it's gone.", NightRewardTypes.GetDog, 0);
 		nights.drugsEvent = Night("DrugsNight", NightEventTypes.BAD, "Someone offers you something to take the edge off.", NightRewardTypes.HadDrugs, 1);
-		// The nights of the other homeless people's stories: helped through a bad night, Bill, Maggie or Joe is met and likes
-		// the player after it ("Thanks a bunch for helping me the other night."); Joe is talked into giving up drink.
+		// The nights of the other homeless people's stories, each until its person is met: helped through a bad night, Bill,
+		// Maggie or Joe is met and likes the player after it ("Thanks a bunch for helping me the other night."); Joe is
+		// talked into giving up drink.
 		const int liked = StoryManager.LIKED_STANDING;
-		Get<StoryManager>().storyEvents = new[] {
+		StoryManager story = Get<StoryManager>();
+		story.storyEvents = new[] {
 			Night("BillNight", NightEventTypes.SAFE, "An older man shares his fire with you and the day labour tricks he knows. His name's Bill.", NightRewardTypes.Bill_standing, liked, NightRewardTypes.BillMet),
 			Night("MaggieNight", NightEventTypes.SAFE, "Two drunks hassle a woman sleeping near you. You stand by her until they leave. She's called Maggie.", NightRewardTypes.Maggie_standing, liked, NightRewardTypes.MaggieMet),
 			Night("JoeNight", NightEventTypes.SAFE, "Maggie's friend Joe shakes through the night without a drink. You sit up with him, and he swears to stay off it.", NightRewardTypes.Joe_standing, liked, NightRewardTypes.JoeMet, NightRewardTypes.JoeConvincedNoAlc) };
+		NightEventRequirements.REQUIREMENTS[] met = { NightEventRequirements.REQUIREMENTS.MetBill, NightEventRequirements.REQUIREMENTS.MetMaggie, NightEventRequirements.REQUIREMENTS.MetJoe };
+		for (int i = 0; i < met.Length; i++)
+			story.storyEvents[i].theRequirements = new[] { new NightEventRequirements { theRequirement = met[i], theCondition = NightEventRequirements.CONDITIONS.EqualTo } };
 
 		// The bag: ordinary items in the normal inventory, permanent ones in the special inventory.
 		PauseMenu pause = Get<PauseMenu>();
