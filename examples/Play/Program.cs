@@ -94,7 +94,7 @@ public static class Program {
 			object v = f.GetValue(c);
 			if (v is UnityEngine.UI.Text t && t) return f.Name + ": " + t.text.Replace("\n", "\n    ");
 			if (v is TextMesh m && m) return f.Name + ": " + m.text.Replace("\n", "\n    ");
-			if (v is AudioClip clip && clip) return f.Name + " = " + clip.name;
+			if (v is AudioClip || v is Sprite) return f.Name + " = " + ((UnityEngine.Object)v).name;
 			if (f.IsPublic && (v is string || v is bool || v is Enum || v != null && v.GetType().IsPrimitive)) return f.Name + " = " + v;
 			return null;
 		}).Where(l => l != null);

@@ -51,7 +51,7 @@ public static class Scenes {
 		}
 		Blanks(Obj<MusicManager>(), 6).gameObject.AddComponent<DontDestroy>();
 		Obj<Tooltip>();
-		Obj<InventoryManager>().itemSprites = Enum.GetValues(typeof(ITEM_TYPES)).Cast<ITEM_TYPES>().Select(_ => new Sprite()).ToArray();
+		Obj<InventoryManager>().itemSprites = Enum.GetValues(typeof(ITEM_TYPES)).Cast<ITEM_TYPES>().Select(item => new Sprite { name = item.ToString() }).ToArray();
 	}
 
 	static T[] Many<T>(int n, string name = null) where T : Component => Enumerable.Range(0, n).Select(i => Obj<T>(name)).ToArray();
@@ -415,7 +415,8 @@ public static class Scenes {
 
 	static void Death() {
 		Common();
-		Obj<AutoSpriteFade>().sceneToLoad = 0;
+		Obj<HopeManager>();
+		Obj<AutoSpriteFade>();
 		MenuManager().deathsceneShowing = true;
 	}
 

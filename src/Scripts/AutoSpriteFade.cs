@@ -1,10 +1,11 @@
 using System.Collections;
 using UnityEngine;
 
-// A full-screen sprite that fades the scene out (coroutine "fade", started by Manager); then it loads sceneToLoad, if set.
+// A full-screen sprite that fades the scene out (coroutine "fade", started by Manager); then the death scene's HopeManager, if
+// set, awards the run's XP and ends the run, as the ending's does.
 public class AutoSpriteFade : MonoBehaviour {
 	public float fadeTime = 1.5f;
-	public int sceneToLoad = -1;
+	public HopeManager theHopeManager;
 
 	IEnumerator fade() {
 		SpriteRenderer theRenderer = GetComponent<SpriteRenderer>();
@@ -14,6 +15,6 @@ public class AutoSpriteFade : MonoBehaviour {
 			yield return null;
 		}
 		theRenderer.color = new Color(from.r, from.g, from.b, 1);
-		if (sceneToLoad >= 0) UnityEngine.SceneManagement.SceneManager.LoadScene(sceneToLoad);
+		if (theHopeManager) theHopeManager.StartCoroutine("BringInProgression");
 	}
 }

@@ -71,6 +71,7 @@ public class CityMenu : MonoBehaviour
 		case 2:new_text = "The city has increased police funding even further, a lot of police will be on the streets...";break;
 		default:new_text = "Police are everywhere... and they're cracking down on vagrancy";break;
 		}
+		descriptionText.text = new_text;
 	}
 
 	public void HoverWelfare()
@@ -81,6 +82,7 @@ public class CityMenu : MonoBehaviour
 		case 2:new_text = "The city has made more cuts to welfare, some shelters have been shut down";break;
 		default:new_text = "Shelters no longer provide food.";break;
 		}
+		descriptionText.text = new_text;
 	}
 
 	public void HoverBenches()
@@ -91,6 +93,7 @@ public class CityMenu : MonoBehaviour
 		case 2:new_text = "Homeless are sometimes turned away from some city buildings";break;
 		default:new_text = "Many anti-homeless benches are now installed throughout the city";break;
 		}
+		descriptionText.text = new_text;
 	}
 
 	public void HoverWaste()
@@ -101,6 +104,7 @@ public class CityMenu : MonoBehaviour
 		case 2:new_text = "Waste disposal is now well funded, many trash cans are empty...";break;
 		default:new_text = "Scrap no longer re-appears each night in an area.";break;
 		}
+		descriptionText.text = new_text;
 	}
 
 	public void HoverInflation()
@@ -111,6 +115,7 @@ public class CityMenu : MonoBehaviour
 		case 2:new_text = "The economy is spiralling, shop prices are high";break;
 		default:new_text = "The economy is tanking, shop prices are very high";break;
 		}
+		descriptionText.text = new_text;
 	}
 
 	public void HoverTabloid()
@@ -121,6 +126,7 @@ public class CityMenu : MonoBehaviour
 		case 2:new_text = "More Anti-homeless articles, some people no longer believe homelessness. Less cash gained from begging.";break;
 		default:new_text = "Lots of Anti-homeless articles printed, many people believe homeless are fake. Pedestrians no longer give items.";break;
 		}
+		descriptionText.text = new_text;
 	}
 
 	public void HoverPest()
@@ -131,6 +137,7 @@ public class CityMenu : MonoBehaviour
 		case 2:new_text = "Even more pests roam the streets... taking even more food.";break;
 		default:new_text = "Pests can now be encountered in shelters";break;
 		}
+		descriptionText.text = new_text;
 	}
 
 	public void ResetText() {

@@ -684,7 +684,6 @@ public class Manager : MonoBehaviour
 				i++;
 			}
 			
-			i = 0;
 			foreach(Building.buildingTypes thisBuilding in ProgressionManager.instance.playerDataList[ProgressionManager.instance.currentLevel - 1].unlockedBuildings) {
 				switch(thisBuilding) {
 					case Building.buildingTypes.BAR:

@@ -11,7 +11,6 @@ public class PrisonEvent : MonoBehaviour
 	{
 		theGroup = GetComponent<CanvasGroup>();
 		theAudio = GetComponent<AudioSource>();
-		PrisonEvent.isTurnedIn = false;
 	}
 
 	private void OnEnable()

@@ -21,8 +21,8 @@ public class BuildingTests {
 	public void TheShelterTakesThePlayerInForTheNightOnlyInTheAfternoonOrEvening() {
 		using Game game = new Game().Begun();
 		const string rest = "click BusManager.GoToShelter\nwait 14\nmouse Tramp\nwait 6\nclick ShelterMenu.restButton\nwait 1\nshow TimeManager\nshow Tramp";
-		string output = game.Play(Game.Continue + "wait 40\n" + rest);
-		Assert.Equal("AM_RUSHHOUR", Game.Field(output, "TimeManager", "currentTimeState"));
+		string output = game.Play(Game.Continue + rest);
+		Assert.Equal("DAWN", Game.Field(output, "TimeManager", "currentTimeState"));
 		Assert.Equal("False", Game.Field(output, "Tramp", "isInShelter"));
 		output = game.Play(Game.Continue + "wait 150\n" + rest);
 		Assert.Equal("PM_RUSHHOUR", Game.Field(output, "TimeManager", "currentTimeState"));

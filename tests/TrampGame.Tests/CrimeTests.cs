@@ -3,11 +3,13 @@ using Xunit;
 // Crime and police: stealing, break-ins, bin fires, warnings and arrest (jobs J33-J38).
 public class CrimeTests {
 	[Fact]
-	public void StealingFromTheShopEitherSucceedsOrGetsThePlayerCaught() {
+	public void AThiefCaughtAtTheShopIsRefusedThereUntilTheNextMorning() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + Steal + "show Popup");
-		Assert.Contains(Game.Field(output, "Popup", "theType"), new[] { "STEAL_SUCCESS", "STEAL_FAIL" });
-		Assert.Equal("STEALING", Game.Field(output, "Popup", "theTitleText"));
+		string output = game.Play(Game.Continue + Steal + "show Popup\nclick Popup.ResumeButton\nwait 3\nmouse Tramp\nwait 6\nshow Popup\nclick Popup.ResumeButton\nwait 2\n"
+			+ Game.Night + "wait 5\nmouse Tramp\nwait 8\nshow BuildingMenu", editor: true);
+		Assert.Equal("STEAL_FAIL", Game.Field(Game.Before(output, "Popup"), "Popup", "theType"));
+		Assert.Equal("NO_SHOP", Game.Field(output, "Popup", "theType"));
+		Assert.Equal("BUY", Game.Field(output, "BuildingMenu", "buyButtonText"));
 	}
 
 	[Fact]

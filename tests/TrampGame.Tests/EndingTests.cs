@@ -6,11 +6,13 @@ using Xunit;
 // buildings its level opens (J51, J52, J65, J88), the achievements (J104); the ending's birds (J106).
 public class EndingTests {
 	[Fact]
-	public void LosingAllHappinessAfterTheFirstDaysShowsTheDeathScreenAndAClickGoesBackToTheTitle() {
+	public void LosingAllHappinessAfterTheFirstDaysShowsTheDeathScreenWhoseClickAwardsTheRunsXpAndEndsTheRun() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + Game.Night + Game.Night + Game.Night + Game.Night + "key Y\nwait 3\nclick Popup.ResumeButton\nwait 40\nshow Manager\nwait 4\nmouse Manager\nwait 8\nshow Manager", editor: true);
+		string output = game.Play(Game.Continue + Game.Night + Game.Night + Game.Night + Game.Night + "key Y\nwait 3\nclick Popup.ResumeButton\nwait 40\nshow Manager\nwait 4\nmouse Manager\nwait 25\nshow Manager", editor: true);
 		Assert.Equal("True", Game.Field(Game.Before(output, "Manager"), "Manager", "deathsceneShowing"));
 		Assert.Equal("False", Game.Field(output, "Manager", "deathsceneShowing"));
+		Assert.Equal("BEGIN AGAIN", Game.Field(output, "Manager", "startGameText"));
+		Assert.NotEqual("0/100 XP", Game.Field(output, "Manager", "playerXPText"));
 	}
 
 	[Fact]

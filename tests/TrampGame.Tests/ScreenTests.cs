@@ -43,14 +43,17 @@ public class ScreenTests {
 		string output = game.Play(Game.Continue + "key J\nclick TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.SwitchToJobsMenu\nwait 1\nshow JobInfoMenu", editor: true);
 		Assert.Equal("CAFE ASSISTANT", Game.Field(output, "JobInfoMenu", "jobTitleText"));
 		Assert.Equal("£3.00 per hour", Game.Field(output, "JobInfoMenu", "cashPerHourText"));
+		Assert.Equal("START TIME: 10AM", Game.Field(output, "JobInfoMenu", "startTimeText"));
 	}
 
 	[Fact]
-	public void TheMouseModeChosenInThePauseMenuIsKeptForTheContinuedRun() {
+	public void TheMouseModeAndEatReminderChosenInThePauseMenuAreKeptForTheContinuedRun() {
 		using Game game = new Game().Begun();
-		game.Play(Game.Continue + "click TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.OptionsButton\nwait 2\nclick PauseMenu.MouseModeButton\nclick PauseMenu.BackButton\nwait 2\nclick PauseMenu.leaveButton\nwait 2\n" + Game.QuitSaving);
+		game.Play(Game.Continue + "click TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.OptionsButton\nwait 2\nclick PauseMenu.MouseModeButton\nclick PauseMenu.EatReminderButton\nclick PauseMenu.EatReminderButton\nclick PauseMenu.EatReminderButton\nclick PauseMenu.BackButton\nwait 2\nclick PauseMenu.leaveButton\nwait 2\n" + Game.QuitSaving);
 		string output = game.Play(Game.Continue + "click TimeManager.activatePauseMenu\nwait 2\nshow PauseMenu");
 		Assert.Equal("R-CLICK MOVE", Game.Field(output, "PauseMenu", "mouseModeButtonText"));
+		// The eat reminder's three settings come round again to the first.
+		Assert.Equal("LOWEST VALUE FOOD", Game.Field(output, "PauseMenu", "eatReminderButtonText"));
 	}
 
 	[Fact]

@@ -62,8 +62,10 @@ public class StartTests {
 	[Fact]
 	public void TheTitleShowsTheLevelAndStartingANewRunTakesTwoClicksAndBeginsAfresh() {
 		using Game game = new Game().Begun();
-		string output = game.Play("wait 7\nmouse Manager\nwait 2\nshow Manager\nclick Manager.BeginGameNew\nshow Manager\nclick Manager.BeginGameNew\nwait 2\nclick CharacterSelectorMenu.SelectPoverty\nclick Manager.BeginGame\nwait 3\nshow GameManager");
+		string output = game.Play("wait 7\nmouse Manager\nwait 2\nshow unlockImage\nshow Manager\nclick Manager.BeginGameNew\nshow Manager\nclick Manager.BeginGameNew\nwait 2\nclick CharacterSelectorMenu.SelectPoverty\nclick Manager.BeginGame\nwait 3\nshow GameManager");
 		Assert.Equal("Lv 1", Game.Field(output, "Manager", "playerLevelText"));
+		// The first of the next level's unlocks is its item, the radio; the bar follows it.
+		Assert.Equal("RADIO", Game.Field(output, "Image", "sprite"));
 		Assert.Equal("0/100 XP", Game.Field(output, "Manager", "playerXPText"));
 		Assert.Equal("REALLY START A NEW RUN?", Game.Field(output, "Manager", "abandonGameText"));
 		Assert.Equal("True", Game.Field(output, "GameManager", "isFreshSave"));

@@ -23,10 +23,10 @@ public class TimeTests {
 	[Fact]
 	public void ACityEventRaisesItsLevelOnTheCityTab() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "key G\nwait 2\nclick Popup.ResumeButton\nwait 1\nclick TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.SwitchToCityMenu\nwait 1\nshow CityMenu", editor: true);
+		string output = game.Play(Game.Continue + "key G\nwait 2\nclick Popup.ResumeButton\nwait 1\nclick TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.SwitchToCityMenu\nwait 1\nshow CityMenu\nclick CityMenu.HoverInflation\nshow CityMenu", editor: true);
 		string[] levels = { "policeFundingLevelText", "welfareLevelText", "antiBenchesLevelText", "wasteDisposalLevelText", "inflationLevelText", "tabloidSlurLevelText", "pestLevelText" };
-		Assert.Single(levels, level => Game.Field(output, "CityMenu", level) == "Lv 1");
-		Assert.All(levels, level => Assert.Contains(Game.Field(output, "CityMenu", level), new[] { "Lv 0", "Lv 1" }));
+		Assert.All(levels, level => Assert.Equal(level == "inflationLevelText" ? "Lv 1" : "Lv 0", Game.Field(output, "CityMenu", level)));
+		Assert.Equal("A bad economy has caused shop prices to increase...", Game.Field(output, "CityMenu", "descriptionText"));
 	}
 
 	[Fact]
@@ -68,9 +68,10 @@ public class TimeTests {
 	}
 
 	[Fact]
-	public void AShowerInTheAfternoonShowsTheRainIconAndSaddensThePlayerOutside() {
+	public void AShowerInTheAfternoonAfterAWaitInTheToiletsShowsTheRainIconAndSaddensThePlayerOutside() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "wait 125\nshow Tramp\nwait 40\nshow StatIcon RAIN\nshow Tramp");
+		string output = game.Play(Game.Continue + "click BusManager.GoToToilet\nwait 14\nmouse Tramp\nwait 6\nclick ToiletMenu.WaitButton\nwait 40\nclick ToiletMenu.leaveButton\nwait 3\n"
+			+ "wait 100\nshow Tramp\nwait 30\nshow StatIcon RAIN\nshow Tramp");
 		Assert.Equal("RAIN", Game.Field(output, "StatIcon", "thisType"));
 		Assert.True(int.Parse(Game.Field(output, "Tramp", "happyText")) < int.Parse(Game.Field(Game.Before(output, "Tramp"), "Tramp", "happyText")));
 	}

@@ -799,6 +799,7 @@ public class Building : MonoBehaviour {
 		while (Vector3.Distance(Tramp.theTramp.transform.position,thePosition)>1.25f) {
 			yield return null;
 		}
+		isWaitingToGoIn = false;
 
 		if (!Tramp.theTramp.canMove) {
 			yield break;

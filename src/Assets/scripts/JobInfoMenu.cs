@@ -102,7 +102,7 @@ public class JobInfoMenu : MonoBehaviour {
 			descText.text = "Cleaning dishes and washing tables";
 			
 			cashPerHourText.text = "£" + (3f * workMultiplier).ToString("F2") + " per hour";
-			startTimeText.text = "START TIME: " + (10 + employeeBoost).ToString() + "PM";
+			startTimeText.text = "START TIME: " + (10 + employeeBoost).ToString() + "AM";
 			jobHoursText.text = (6).ToString() + "H";
 			
 			break;
@@ -124,7 +124,7 @@ public class JobInfoMenu : MonoBehaviour {
 			descText.text = "Flipping burgers and serving customers";
 			
 			cashPerHourText.text = "£" + (2.75f * workMultiplier).ToString("F2") + " per hour";
-			startTimeText.text = "START TIME: " + (11 + employeeBoost).ToString() + "PM";
+			startTimeText.text = "START TIME: " + (11 + employeeBoost).ToString() + (11 + employeeBoost < 12 ? "AM" : "PM");
 			jobHoursText.text = (4).ToString() + "H";
 			
 			break;

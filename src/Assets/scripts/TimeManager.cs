@@ -15,8 +15,8 @@ public class TimeManager : MonoBehaviour
         PM_RUSHHOUR,
         EVENING,
         NIGHT,
-        AM,
-        PM_EOD_COUNDOWN
+        AM = DAWN,
+        PM_EOD_COUNDOWN = DAWN
     }
 
     public GameObject theDayTimeObject;
@@ -190,7 +190,7 @@ public class TimeManager : MonoBehaviour
         isRaining = false;
         startedRaining = false;
         lightning.enabled = false;
-        StopCoroutine("rainWait");
+        StartRain();
         iTween.Stop(this.gameObject);
         StopCoroutine("DoRainStop");
         StartCoroutine("DoRainStop");

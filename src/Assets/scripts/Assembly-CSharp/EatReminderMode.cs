@@ -1,6 +1,6 @@
 public enum EatReminderMode {
-	HIDE,
+	OFF,
+	HIDE = OFF,
 	LOWEST_VALUE_FOOD,
-	HIGHEST_VALUE_FOOD,
-	OFF
+	HIGHEST_VALUE_FOOD
 }
