@@ -58,13 +58,16 @@ public class CrimeTests {
 	const string Steal = "click BusManager.GoToShop\nwait 14\nmouse Tramp\nwait 6\nclick BuildingMenu.DoSelection 0\nclick BuildingMenu.StealItemNew\nwait 2\n";
 
 	[Fact]
-	public void APlayerWithACrimeLevelOfFiftyOrMoreCanTurnHimselfInAtThePoliceStation() {
+	public void APlayerWithACrimeLevelOfFiftyOrMoreCanTurnHimselfInAtThePoliceStationAndKeepsHisItems() {
 		using Game game = new Game().Begun();
 		const string theft = Steal + "click Popup.ResumeButton\nwait 2\nclick BuildingMenu.leaveButton\nwait 3\n";
 		string output = game.Play(Game.Continue + theft + string.Concat(System.Linq.Enumerable.Repeat(Game.Night + theft, 5))
-			+ "mouse Block9\nwait 5\nclick Popup.NoButton\nwait 1\nmouse Block9\nwait 15\nshow PoliceMenu\nclick PoliceMenu.WaitButton\nwait 2\nshow PrisonEvent", editor: true);
+			+ "mouse Block9\nwait 5\nclick Popup.NoButton\nwait 1\nkey U\nmouse Block9\nwait 15\nshow PoliceMenu\nclick PoliceMenu.WaitButton\nwait 2\nshow PrisonEvent\n"
+			+ "click PrisonEvent.resumeButton\nwait 15\nclick Popup.ResumeButton\nwait 2\nclick PoliceMenu.leaveButton\nwait 3\n" + Game.SpecialBag + "show InventoryButton UMBRELLA", editor: true);
 		Assert.Equal("55", Game.Field(output, "PoliceMenu", "crimeBarText"));
 		Assert.Equal("A NIGHT IN JAIL", Game.Field(output, "PrisonEvent", "titleText"));
 		Assert.StartsWith("What a relief.", Game.Field(output, "PrisonEvent", "bodyText"));
+		// Turned in, the player keeps his permanent items (the editor's key U gave him all of them).
+		Assert.Equal("UMBRELLA", Game.Field(output, "InventoryButton", "theItem"));
 	}
 }
