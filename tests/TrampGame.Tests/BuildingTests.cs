@@ -5,7 +5,7 @@ public class BuildingTests {
 	[Fact]
 	public void BuyingAtTheShopTakesThePriceFromTheCash() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "click BusManager.GoToShop\nwait 14\nmouse Tramp\nwait 6\nshow Tramp\nclick BuildingMenu.buyItem1\nwait 2\nshow Tramp");
+		string output = game.Play(Game.Continue + "click BusManager.GoToShop\n" + Game.Enter + "show Tramp\nclick BuildingMenu.buyItem1\nwait 2\nshow Tramp");
 		Assert.Equal("£ 4.00", Game.Field(Game.Before(output, "Tramp"), "Tramp", "cashText"));
 		Assert.Equal("£ 2.00", Game.Field(output, "Tramp", "cashText"));
 	}
@@ -13,14 +13,14 @@ public class BuildingTests {
 	[Fact]
 	public void ApplyingAtTheJobCentreLeavesAnApplicationInProgress() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "click BusManager.GoToJob\nwait 14\nmouse Tramp\nwait 6\nclick JobsMenu.applyButtonPressed\nwait 5\nshow JobsMenu");
+		string output = game.Play(Game.Continue + "click BusManager.GoToJob\n" + Game.Enter + "click JobsMenu.applyButtonPressed\nwait 5\nshow JobsMenu");
 		Assert.Equal("Your last application is in progress", Game.Field(output, "JobsMenu", "theDescriptionText"));
 	}
 
 	[Fact]
 	public void TheShelterTakesThePlayerInForTheNightOnlyInTheAfternoonOrEvening() {
 		using Game game = new Game().Begun();
-		const string rest = "click BusManager.GoToShelter\nwait 14\nmouse Tramp\nwait 6\nclick ShelterMenu.restButton\nwait 1\nshow TimeManager\nshow Tramp";
+		const string rest = "click BusManager.GoToShelter\n" + Game.Enter + "click ShelterMenu.restButton\nwait 1\nshow TimeManager\nshow Tramp";
 		string output = game.Play(Game.Continue + rest);
 		Assert.Equal("DAWN", Game.Field(output, "TimeManager", "currentTimeState"));
 		Assert.Equal("False", Game.Field(output, "Tramp", "isInShelter"));
@@ -32,7 +32,7 @@ public class BuildingTests {
 	[Fact]
 	public void AShiftAtTheCafeStartsOnlyFromAnHourBeforeNine() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "key J\nwait 10\nclick BusManager.GoToJob\nwait 14\nmouse Tramp\nwait 6\nclick JobsMenu.applyButtonPressed\nshow JobsMenu\nclick JobsMenu.leaveButton\nwait 15\nmouse Tramp\nwait 6\nclick JobsMenu.applyButtonPressed\nwait 60\nshow Popup", editor: true);
+		string output = game.Play(Game.Continue + "key J\nwait 10\nclick BusManager.GoToJob\n" + Game.Enter + "click JobsMenu.applyButtonPressed\nshow JobsMenu\nclick JobsMenu.leaveButton\nwait 15\nmouse Tramp\nwait 6\nclick JobsMenu.applyButtonPressed\nwait 60\nshow Popup", editor: true);
 		Assert.Equal("It's too early for your shift, you can only be up to an hour early...", Game.Field(output, "JobsMenu", "theDescriptionText"));
 		Assert.Equal("JOB", Game.Field(output, "Popup", "theType"));
 		Assert.StartsWith("You ", Game.Field(output, "Popup", "theBodyText"));
@@ -68,7 +68,7 @@ public class BuildingTests {
 	[Fact]
 	public void TheShelterAnnouncesItsNextCharityEventAndIsClosedInTheMorning() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + Game.Night + "wait 20\nclick BusManager.GoToShelter\nwait 14\nmouse Tramp\nwait 6\nshow ShelterMenu\nshow CharityEvent\nshow GameManager", editor: true);
+		string output = game.Play(Game.Continue + Game.Night + "wait 20\nclick BusManager.GoToShelter\n" + Game.Enter + "show ShelterMenu\nshow CharityEvent\nshow GameManager", editor: true);
 		Assert.Equal("Sorry, we don't open", Game.Field(output, "ShelterMenu", "theText"));
 		int days = int.Parse(Game.Field(output, "CharityEvent", "theEventDay")) - int.Parse(Game.Field(output, "GameManager", "dayCount"));
 		Assert.Equal(days + " DAYS", Game.Field(output, "CharityEvent", "m_dayCountText"));
@@ -78,14 +78,14 @@ public class BuildingTests {
 	[Fact]
 	public void StudyingAtTheLibraryRaisesStudyButACardNeedsAnAddress() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "wait 30\nclick BusManager.GoToRecycling\nwait 14\nmouse Tramp\nwait 6\nclick LibraryMenu.RentBook\nshow LibraryMenu\nclick LibraryMenu.buy\nwait 40\nshow LibraryMenu\nshow Tramp");
+		string output = game.Play(Game.Continue + "wait 30\nclick BusManager.GoToRecycling\n" + Game.Enter + "click LibraryMenu.RentBook\nshow LibraryMenu\nclick LibraryMenu.buy\nwait 40\nshow LibraryMenu\nshow Tramp");
 		Assert.Equal("You need an address before you can get a library card", Game.Field(Game.Before(output, "LibraryMenu"), "LibraryMenu", "theText"));
 		Assert.True(int.Parse(Game.Field(output, "Tramp", "studyText")) > 0);
 		Assert.Equal("Sorry, you'll need a library card to stay in here longer...", Game.Field(output, "LibraryMenu", "theText"));
 	}
 
 	// Goes to the job centre, leaves and comes back to start the shift.
-	const string StartShift = "click BusManager.GoToJob\nwait 14\nmouse Tramp\nwait 6\nclick JobsMenu.leaveButton\nwait 15\nmouse Tramp\nwait 6\nclick JobsMenu.applyButtonPressed\n";
+	const string StartShift = "click BusManager.GoToJob\n" + Game.Enter + "click JobsMenu.leaveButton\nwait 15\nmouse Tramp\nwait 6\nclick JobsMenu.applyButtonPressed\n";
 
 	// With a cafe job (key J), waits, then starts the shift.
 	static string ToShift(int wait) => Game.Continue + "key J\nwait " + wait + "\n" + StartShift;

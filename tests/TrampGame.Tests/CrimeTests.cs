@@ -55,7 +55,7 @@ public class CrimeTests {
 	}
 
 	// Takes the bus to the shop and tries to steal its first item.
-	const string Steal = "click BusManager.GoToShop\nwait 14\nmouse Tramp\nwait 6\nclick BuildingMenu.DoSelection 0\nclick BuildingMenu.StealItemNew\nwait 2\n";
+	const string Steal = "click BusManager.GoToShop\n" + Game.Enter + "click BuildingMenu.DoSelection 0\nclick BuildingMenu.StealItemNew\nwait 2\n";
 
 	[Fact]
 	public void APlayerWithACrimeLevelOfFiftyOrMoreCanTurnHimselfInAtThePoliceStationAndKeepsHisItems() {

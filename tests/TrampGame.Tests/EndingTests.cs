@@ -18,7 +18,7 @@ public class EndingTests {
 	[Fact]
 	public void RentingAHomeWithAJobPlaysTheEndingGivesXpUnlocksARealityLevelAndTheStoryOfMentalIllness() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "key J\nwait 1\nclick BusManager.GoToRealEstate\nwait 14\nmouse Tramp\nwait 6\nshow HouseMenu\nclick HouseMenu.buy\nwait 30\nshow EndingDirector\nshow Bird\nwait 10\nshow Bird\nwait 140\nshow Manager\nshow ProgressionManager", editor: true);
+		string output = game.Play(Game.Continue + "key J\nwait 1\nclick BusManager.GoToRealEstate\n" + Game.Enter + "show HouseMenu\nclick HouseMenu.buy\nwait 30\nshow EndingDirector\nshow Bird\nwait 10\nshow Bird\nwait 140\nshow Manager\nshow ProgressionManager", editor: true);
 		Assert.Contains("HouseMenu\n", output);
 		Assert.Equal("OPENING", Game.Field(output, "EndingDirector", "currentState"));
 		Assert.Equal("STATE_IN_AIR", Game.Field(Game.Before(output, "Bird"), "Bird", "currentState"));
@@ -40,18 +40,18 @@ public class EndingTests {
 	public void ALongerRunEndingInAHomeReachesLevelFourWhichOpensTheBarWhereDrinkingLeadsToWithdrawalTheSubwayAndTheClinic() {
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + string.Concat(System.Linq.Enumerable.Repeat("key T\n" + Game.WinterMorning, 16))
-			+ "key J\nwait 1\nclick BusManager.GoToRealEstate\nwait 14\nmouse Tramp\nwait 6\nclick HouseMenu.buy\nwait 180\nshow Manager", editor: true);
+			+ "key J\nwait 1\nclick BusManager.GoToRealEstate\n" + Game.Enter + "click HouseMenu.buy\nwait 180\nshow Manager", editor: true);
 		Assert.Equal("Lv 4", Game.Field(output, "Manager", "playerLevelText"));
 		// Five drinks at the bar (key Q pays for four) make the player an alcoholic, whom a night without a drink brings withdrawal.
-		output = game.Play(Game.NewRun + Game.SkipIntro + "wait 90\nclick BusManager.GoToBar\nwait 14\nmouse Tramp\nwait 6\nclick BarMenu.buy\nwait 5\nshow Tramp\nwait 30\nshow BarEvent\nclick BarEvent.resumeButton\nwait 5\nshow Tramp\nkey Q\n"
+		output = game.Play(Game.NewRun + Game.SkipIntro + "wait 90\nclick BusManager.GoToBar\n" + Game.Enter + "click BarMenu.buy\nwait 5\nshow Tramp\nwait 30\nshow BarEvent\nclick BarEvent.resumeButton\nwait 5\nshow Tramp\nkey Q\n"
 			+ string.Concat(Enumerable.Repeat("click BarMenu.buy\nwait 30\nclick BarEvent.resumeButton\nwait 3\n", 4)) + Game.QuitSaving, editor: true);
 		Assert.Equal("True", Game.Field(Game.Before(output, "Tramp"), "Tramp", "isInBar"));
 		Assert.Equal("£ 2.00", Game.Field(Game.Before(output, "Tramp"), "Tramp", "cashText"));
 		Assert.Equal("You spend time at the bar...", Game.Field(output, "BarEvent", "titleText"));
 		Assert.Equal("True", Game.Field(output, "Tramp", "isDrunk"));
 
-		output = game.Play(Game.Continue + "click BusManager.GoToClinic\nwait 14\nmouse Tramp\nwait 6\nshow Tramp\nshow ClinicMenu\nclick ClinicMenu.BuyItem\nwait 2\nshow Tramp\n"
-			+ "click ClinicMenu.BuyItem\nwait 2\nshow Tramp\nclick ClinicMenu.leaveButton\nwait 3\nkey Q\nclick BusManager.GoToSubway\nwait 14\nmouse Tramp\nwait 6\nclick SubwayMenu.BuyTicketButton\nwait 5\nshow Tramp\n"
+		output = game.Play(Game.Continue + "click BusManager.GoToClinic\n" + Game.Enter + "show Tramp\nshow ClinicMenu\nclick ClinicMenu.BuyItem\nwait 2\nshow Tramp\n"
+			+ "click ClinicMenu.BuyItem\nwait 2\nshow Tramp\nclick ClinicMenu.leaveButton\nwait 3\nkey Q\nclick BusManager.GoToSubway\n" + Game.Enter + "click SubwayMenu.BuyTicketButton\nwait 5\nshow Tramp\n"
 			+ "click SubwayManager.DoBeg\nwait 6\nclick SubwayManager.MoveToNextCar\nwait 12\nclick SubwayManager.DoBeg\nwait 6\nclick SubwayManager.Finish\nwait 5\nshow Tramp\n"
 			+ "key T\nwait 25\nclick NightEvent.resumeButton\nwait 15\nshow Popup", editor: true);
 		string[] shown = output.Split("Tramp\n").Skip(1).Select(t => "Tramp\n" + t).ToArray();

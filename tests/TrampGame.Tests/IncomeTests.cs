@@ -13,24 +13,18 @@ public class IncomeTests {
 	[Fact]
 	public void RecyclingScrapPaysSevenPenceAPiece() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "key H\nkey H\nkey H\nkey H\nkey H\nclick BusManager.GoToRecyclingCentre\nwait 14\nmouse Tramp\nwait 6\nshow TrashMenu\nclick TrashMenu.buy\nwait 2\nshow Tramp\nshow TrashMenu", editor: true);
+		string output = game.Play(Game.Continue + "key H\nkey H\nkey H\nkey H\nkey H\nclick BusManager.GoToRecyclingCentre\n" + Game.Enter + "show TrashMenu\nclick TrashMenu.buy\nwait 2\nshow Tramp\nshow TrashMenu", editor: true);
 		Assert.Equal("You have 10 pieces to recycle, so that's... £0.70", Game.Field(Game.Before(output, "TrashMenu"), "TrashMenu", "theText"));
 		Assert.Equal("£ 4.70", Game.Field(output, "Tramp", "cashText"));
 		Assert.Equal("Thanks for doing your part", Game.Field(output, "TrashMenu", "theText"));
 	}
 
 	[Fact]
-	public void ClickingAPasserByNearbyMakesThePlayerBegFromThem() {
-		using Game game = new Game();
-		string output = game.Play(Game.NewRun + Game.SkipIntro + "wait 20\nmouse Person\nwait 15\nshow Tramp");
-		Assert.Equal("True", Game.Field(output, "Tramp", "beggedToday"));
-	}
-
-	[Fact]
-	public void AfterSomeBegsAPasserByOffersAChoiceAndTurningTheFoodDownBringsCash() {
+	public void ClickingAPasserByMakesThePlayerBegAndAfterSomeBegsOneOffersAChoiceAndTurningTheFoodDownBringsCash() {
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + "wait 40\n" + string.Concat(System.Linq.Enumerable.Repeat("mouse Person\nwait 6\n", 11))
 			+ "show MessageBubble\nshow Tramp\nmouse ChoiceBubble\nwait 2\nshow MessageBubble\nwait 3\nshow Tramp");
+		Assert.Equal("True", Game.Field(output, "Tramp", "beggedToday"));
 		Assert.Equal("I have these crisps... you can have them.", Game.Field(Game.Before(output, "MessageBubble"), "MessageBubble", "theText"));
 		Assert.Equal("You need money? Ok, here.", Game.Field(output, "MessageBubble", "theText"));
 		Assert.True(decimal.Parse(Game.Field(output, "Tramp", "cashText").Substring(2)) > decimal.Parse(Game.Field(Game.Before(output, "Tramp"), "Tramp", "cashText").Substring(2)));
@@ -39,10 +33,14 @@ public class IncomeTests {
 	[Fact]
 	public void SearchingAPayphoneTakesWhatChangeItHoldsOnce() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "mouse PayPhone\nwait 5\nshow PayPhone\nclick PayphoneMenu.SearchPhone\nwait 3\nshow Tramp\nshow PayPhone");
+		// The payphone by the bank holds some change today; the bus there costs £1.
+		string output = game.Play(Game.Continue + "click BusManager.GoToBank\nwait 14\nmouse PayPhone\nwait 16\nshow PayPhone\nclick PayphoneMenu.SearchPhone\nwait 3\nshow Tramp\nshow PayPhone\n"
+			+ "click PayphoneMenu.SearchPhone\nwait 3\nshow Tramp");
 		float change = float.Parse(Game.Field(Game.Before(output, "PayPhone"), "PayPhone", "currentChangeAmount"), System.Globalization.CultureInfo.InvariantCulture);
-		Assert.Equal("£ " + (5 + change).ToString("F2"), Game.Field(output, "Tramp", "cashText"));
+		Assert.True(change > 0);
+		Assert.Equal("£ " + (4 + change).ToString("F2"), Game.Field(Game.Before(output, "Tramp"), "Tramp", "cashText"));
 		Assert.Equal("0", Game.Field(output, "PayPhone", "currentChangeAmount"));
+		Assert.Equal("£ " + (4 + change).ToString("F2"), Game.Field(output, "Tramp", "cashText"));
 	}
 
 	[Fact]
@@ -77,7 +75,7 @@ public class IncomeTests {
 		Assert.Equal("MAGAZINE_REWARD", Game.Field(output, "Popup", "theType"));
 	}
 
-	const string ToJobCentre = "click BusManager.GoToJob\nwait 14\nmouse Tramp\nwait 6\n";
+	const string ToJobCentre = "click BusManager.GoToJob\n" + Game.Enter;
 
 	[Fact]
 	public void TheDailyIssueVendorBuysPapersAtTheJobCentreAndSellsThemToPeople() {

@@ -9,7 +9,7 @@ public class PeopleTests {
 	[Fact]
 	public void TheBusToANewAreaMovesThePlayerToANewlyBuiltCity() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "click BusManager.GotToNewArea\nwait 1\nclick Popup.YesButton\nwait 6\nshow StartText\nwait 30\nclick BusManager.GoToShop\nwait 14\nmouse Tramp\nwait 6\nshow BuildingMenu");
+		string output = game.Play(Game.Continue + "click BusManager.GotToNewArea\nwait 1\nclick Popup.YesButton\nwait 6\nshow StartText\nwait 30\nclick BusManager.GoToShop\n" + Game.Enter + "show BuildingMenu");
 		Assert.Equal("Moving to a new area...", Game.Field(output, "StartText", "theText"));
 		Assert.Contains("BuildingMenu\n", output);
 	}

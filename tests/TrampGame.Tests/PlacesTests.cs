@@ -5,14 +5,14 @@ public class PlacesTests {
 	[Fact]
 	public void WashingAtTheToiletsRestoresHygiene() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "wait 60\nclick BusManager.GoToToilet\nwait 14\nmouse Tramp\nwait 6\nshow Tramp\nclick ToiletMenu.WashButton\nwait 10\nshow Tramp");
+		string output = game.Play(Game.Continue + "wait 60\nclick BusManager.GoToToilet\n" + Game.Enter + "show Tramp\nclick ToiletMenu.WashButton\nwait 10\nshow Tramp");
 		Assert.NotEqual("100", Game.Field(Game.Before(output, "Tramp"), "Tramp", "hygieneText"));
 		Assert.Equal("100", Game.Field(output, "Tramp", "hygieneText"));
 	}
 
 	[Fact]
 	public void TheBankOpensAnAccountOnlyWithResidencyAndKeepsTheCash() {
-		const string deposit = "click BusManager.GoToBank\nwait 14\nmouse Tramp\nwait 6\nclick BankMenu.DepositButton\nwait 3\nshow BankMenu\nshow Tramp";
+		const string deposit = "click BusManager.GoToBank\n" + Game.Enter + "click BankMenu.DepositButton\nwait 3\nshow BankMenu\nshow Tramp";
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + deposit);
 		Assert.Equal("Balance: £0.00", Game.Field(output, "BankMenu", "balanceText"));
@@ -24,7 +24,7 @@ public class PlacesTests {
 	[Fact]
 	public void TheParkOpensItsMapAtTheWayOutWhoseButtonLeavesIt() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "click BusManager.GoToPark\nwait 14\nmouse Tramp\nwait 6\nclick ParkMenu.SleepButton\nwait 3\nshow ParkMapManager\nclick ParkMapManager.ButtonClick\nwait 5\nshow ParkMapManager");
+		string output = game.Play(Game.Continue + "click BusManager.GoToPark\n" + Game.Enter + "click ParkMenu.SleepButton\nwait 3\nshow ParkMapManager\nclick ParkMapManager.ButtonClick\nwait 5\nshow ParkMapManager");
 		Assert.Equal("EXIT", Game.Field(output, "ParkMapManager", "useButtonText"));
 		Assert.EndsWith("no active ParkMapManager\n", output);
 	}
@@ -32,14 +32,14 @@ public class PlacesTests {
 	[Fact]
 	public void TheLaundretteWashesOnlyClothesThatNeedItForItsPrice() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "click BusManager.GoToLaundrette\nwait 14\nmouse Tramp\nwait 6\nclick LaundretteMenu.WashButton\nwait 2\nshow Tramp\nclick LaundretteMenu.leaveButton\nwait 60\nmouse Tramp\nwait 6\nclick LaundretteMenu.WashButton\nwait 2\nshow Popup\nshow Tramp");
+		string output = game.Play(Game.Continue + "click BusManager.GoToLaundrette\n" + Game.Enter + "click LaundretteMenu.WashButton\nwait 2\nshow Tramp\nclick LaundretteMenu.leaveButton\nwait 60\nmouse Tramp\nwait 6\nclick LaundretteMenu.WashButton\nwait 2\nshow Popup\nshow Tramp");
 		Assert.Equal("£ 4.00", Game.Field(Game.Before(output, "Tramp"), "Tramp", "cashText"));
 		Assert.Equal("WASHING_CLOTHES", Game.Field(output, "Popup", "theType"));
 		Assert.Equal("£ 2.00", Game.Field(output, "Tramp", "cashText"));
 	}
 
 	// Takes the bus to the park, opens its map and walks to the picnic area, 20 minutes away.
-	const string ToPicnic = Game.Continue + "click BusManager.GoToPark\nwait 14\nmouse Tramp\nwait 6\nclick ParkMenu.SleepButton\nwait 3\nclick PICNIC.OnClick\nwait 20\n";
+	const string ToPicnic = Game.Continue + "click BusManager.GoToPark\n" + Game.Enter + "click ParkMenu.SleepButton\nwait 3\nclick PICNIC.OnClick\nwait 20\n";
 
 	[Fact]
 	public void WalkingTheParkMapToThePicnicAreaLetsThePlayerBegThere() {

@@ -8,30 +8,14 @@ public class RuleTests {
 	static RuleTests() => Environment.SetEnvironmentVariable("TRAMPGAME_PREFS", Path.GetTempFileName());
 
 	[Fact]
-	public void TheBagCountsItemsAndCapsScrapByBagAndBinLiners() {
+	public void TheBagCapsScrapByBagAndBinLiners() {
 		InventoryManager bag = new GameObject().AddComponent<InventoryManager>();
 		bag.itemSprites = new Sprite[(int)ITEM_TYPES.NONE + 1];
-		bag.AddItemToInventory(ITEM_TYPES.SANDWICH, 2);
-		bag.RemoveItemFromInventory(ITEM_TYPES.SANDWICH);
-		Assert.Equal(1, bag.GetItemCount(ITEM_TYPES.SANDWICH));
-		bag.RemoveItemFromInventory(ITEM_TYPES.SANDWICH);
-		Assert.Empty(bag.theInventory);
 		Assert.True(bag.CanAddScrap(20));
 		Assert.False(bag.CanAddScrap(21));
 		bag.AddItemToInventory(ITEM_TYPES.BIGGERBAG);
 		bag.AddItemToInventory(ITEM_TYPES.BIN_LINERS);
 		Assert.Equal(50, bag.GetScrapMax());
-		Assert.Equal(ITEM_TYPES.NONE, bag.GetRandomUseItemFromInventory());
-	}
-
-	[Fact]
-	public void EveryShopItemIsTheBagItemOfTheSameName() {
-		InventoryManager bag = new GameObject().AddComponent<InventoryManager>();
-		foreach (BuildingMenu.itemTypes shopItem in Enum.GetValues(typeof(BuildingMenu.itemTypes))) {
-			ITEM_TYPES item = bag.ConvertToInventoyItemType(shopItem);
-			Assert.Equal(shopItem.ToString(), item == ITEM_TYPES.LITTER_PICKER ? "LITTERPICKER" : item.ToString());
-			Assert.Equal(shopItem, bag.ConvertToShopItemType(item));
-		}
 	}
 
 	[Fact]

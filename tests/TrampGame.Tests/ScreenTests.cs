@@ -68,7 +68,7 @@ public class ScreenTests {
 	[Fact]
 	public void TheTitleMusicFadesInAndTheStreetsSoundsFallInsideABuilding() {
 		using Game game = new Game().Begun();
-		string output = game.Play("wait 6\nshow theAudio\n" + Game.Continue + "show theAmbience\nclick BusManager.GoToRecyclingCentre\nwait 14\nmouse Tramp\nwait 6\nshow theAmbience\nshow CarSound");
+		string output = game.Play("wait 6\nshow theAudio\n" + Game.Continue + "show theAmbience\nclick BusManager.GoToRecyclingCentre\n" + Game.Enter + "show theAmbience\nshow CarSound");
 		string title = Game.Before(Game.Before(output, "AudioSource"), "AudioSource");
 		Assert.Equal("menuMusic", Game.Field(Game.Before(title, "AudioSource"), "AudioSource", "clip"));
 		Assert.Equal("True", Game.Field(Game.Before(title, "AudioSource"), "AudioSource", "isPlaying"));

@@ -70,7 +70,7 @@ public class TimeTests {
 	[Fact]
 	public void AShowerInTheAfternoonAfterAWaitInTheToiletsShowsTheRainIconAndSaddensThePlayerOutside() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "click BusManager.GoToToilet\nwait 14\nmouse Tramp\nwait 6\nclick ToiletMenu.WaitButton\nwait 40\nclick ToiletMenu.leaveButton\nwait 3\n"
+		string output = game.Play(Game.Continue + "click BusManager.GoToToilet\n" + Game.Enter + "click ToiletMenu.WaitButton\nwait 40\nclick ToiletMenu.leaveButton\nwait 3\n"
 			+ "wait 100\nshow Tramp\nwait 30\nshow StatIcon RAIN\nshow Tramp");
 		Assert.Equal("RAIN", Game.Field(output, "StatIcon", "thisType"));
 		Assert.True(int.Parse(Game.Field(output, "Tramp", "happyText")) < int.Parse(Game.Field(Game.Before(output, "Tramp"), "Tramp", "happyText")));
@@ -78,7 +78,7 @@ public class TimeTests {
 
 	[Fact]
 	public void FiveNightsInARowAtTheShelterGiveResidency() {
-		const string shelterNight = "wait 140\nclick BusManager.GoToShelter\nwait 14\nmouse Tramp\nwait 6\nclick ShelterMenu.restButton\nwait 41\n"
+		const string shelterNight = "wait 140\nclick BusManager.GoToShelter\n" + Game.Enter + "click ShelterMenu.restButton\nwait 41\n"
 			+ "click NightEvent.resumeButton\nwait 15\nclick Popup.ResumeButton\nwait 2\nclick Popup.ResumeButton\nwait 2\nclick Popup.ResumeButton\nwait 2\n";
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + string.Concat(Enumerable.Repeat(shelterNight, 5)) + "show GameManager");

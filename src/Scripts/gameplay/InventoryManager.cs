@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -141,7 +140,12 @@ public class InventoryManager : MonoBehaviour {
 			hygieneRestore = hygiene, isPermanent = permanent, baseStealChance = stealChance, description = description };
 	}
 
-	InventoryItem Find(ITEM_TYPES theType) => theInventory.Find(item => item.theType == theType);
+	InventoryItem Find(ITEM_TYPES theType) {
+		foreach (InventoryItem item in theInventory) {
+			if (item.theType == theType) return item;
+		}
+		return null;
+	}
 
 	public void AddItemToInventory(ITEM_TYPES theType, int amount = 1) {
 		InventoryItem item = Find(theType);
@@ -164,7 +168,9 @@ public class InventoryManager : MonoBehaviour {
 	}
 
 	public void RemoveAllItemType(ITEM_TYPES theType) {
-		theInventory.RemoveAll(item => item.theType == theType);
+		for (int i = theInventory.Count - 1; i >= 0; i--) {
+			if (theInventory[i].theType == theType) theInventory.RemoveAt(i);
+		}
 	}
 
 	public int GetItemCount(ITEM_TYPES theType) {
@@ -260,33 +266,87 @@ public class InventoryManager : MonoBehaviour {
 		if (PauseMenu.isShowing) FillInventory();
 	}
 
-	public string GetItemName(ITEM_TYPES theType) => catalogue[theType].name;
-	public string GetItemDescription(ITEM_TYPES theType) => catalogue[theType].description;
-	public float GetPriceForItem(ITEM_TYPES theType) => catalogue[theType].cost;
-	public float GetItemStealChance(ITEM_TYPES theType) => catalogue[theType].baseStealChance;
-	public bool IsItemPermanent(ITEM_TYPES theType) => catalogue[theType].isPermanent;
-	public int GetItemHungerRestoreAmount(ITEM_TYPES theType) => catalogue[theType].hungerRestore;
-	public int GetItemHappinessRestoreAmount(ITEM_TYPES theType) => catalogue[theType].happinessRestore;
-	public Sprite GetSpriteForItem(ITEM_TYPES theType) => itemSprites[(int)theType];
-	public bool IsFood(ITEM_TYPES theType) => System.Array.IndexOf(foods, theType) >= 0;
-	public bool HasFood() => GetFoodCount() > 0;
-	public int GetFoodCount() => theInventory.FindAll(item => IsFood(item.theType)).ConvertAll(item => item.quantity).Sum();
-	public int GetPermItemCount() => theInventory.FindAll(item => item.isPermanent).Count;
+	public string GetItemName(ITEM_TYPES theType) {
+		return catalogue[theType].name;
+	}
+	public string GetItemDescription(ITEM_TYPES theType) {
+		return catalogue[theType].description;
+	}
+	public float GetPriceForItem(ITEM_TYPES theType) {
+		return catalogue[theType].cost;
+	}
+	public float GetItemStealChance(ITEM_TYPES theType) {
+		return catalogue[theType].baseStealChance;
+	}
+	public bool IsItemPermanent(ITEM_TYPES theType) {
+		return catalogue[theType].isPermanent;
+	}
+	public int GetItemHungerRestoreAmount(ITEM_TYPES theType) {
+		return catalogue[theType].hungerRestore;
+	}
+	public int GetItemHappinessRestoreAmount(ITEM_TYPES theType) {
+		return catalogue[theType].happinessRestore;
+	}
+	public Sprite GetSpriteForItem(ITEM_TYPES theType) {
+		return itemSprites[(int)theType];
+	}
+	public bool IsFood(ITEM_TYPES theType) {
+		return System.Array.IndexOf(foods, theType) >= 0;
+	}
+	public bool HasFood() {
+		return GetFoodCount() > 0;
+	}
+	public int GetFoodCount() {
+		int count = 0;
+		foreach (InventoryItem item in theInventory) {
+			if (IsFood(item.theType)) count += item.quantity;
+		}
+		return count;
+	}
+	public int GetPermItemCount() {
+		int count = 0;
+		foreach (InventoryItem item in theInventory) {
+			if (item.isPermanent) count++;
+		}
+		return count;
+	}
 
-	public ITEM_TYPES ConvertToInventoyItemType(BuildingMenu.itemTypes theType) => (ITEM_TYPES)(int)theType;
-	public BuildingMenu.itemTypes ConvertToShopItemType(ITEM_TYPES theType) => (BuildingMenu.itemTypes)(int)theType;
+	public ITEM_TYPES ConvertToInventoyItemType(BuildingMenu.itemTypes theType) {
+		return (ITEM_TYPES)(int)theType;
+	}
+	public BuildingMenu.itemTypes ConvertToShopItemType(ITEM_TYPES theType) {
+		return (BuildingMenu.itemTypes)(int)theType;
+	}
 
 	// Scrap: the bag holds SCRAP_MAX, more with a bigger bag and with bin liners.
-	public int GetScrapMax() => SCRAP_MAX + (GetItemCount(ITEM_TYPES.BIGGERBAG) > 0 ? BIGGER_BAG_SCRAP : 0) + (GetItemCount(ITEM_TYPES.BIN_LINERS) > 0 ? BIN_LINERS_SCRAP : 0);
-	public bool CanAddScrap(int amount) => GetItemCount(ITEM_TYPES.TRASH) + amount <= GetScrapMax();
+	public int GetScrapMax() {
+		return SCRAP_MAX + (GetItemCount(ITEM_TYPES.BIGGERBAG) > 0 ? BIGGER_BAG_SCRAP : 0) + (GetItemCount(ITEM_TYPES.BIN_LINERS) > 0 ? BIN_LINERS_SCRAP : 0);
+	}
+	public bool CanAddScrap(int amount) {
+		return GetItemCount(ITEM_TYPES.TRASH) + amount <= GetScrapMax();
+	}
 
-	static ITEM_TYPES Pick(ITEM_TYPES[] from) => from[Random.Range(0, from.Length)];
-	public ITEM_TYPES GetRandomFoodReward() => Pick(foods);
-	public ITEM_TYPES GetRandomDrinkReward() => Pick(drinks);
-	public ITEM_TYPES GetRandomClothingReward() => Pick(clothing);
-	public ITEM_TYPES GetMedicalItem() => Pick(medical);
-	public ITEM_TYPES GetVeteranStartItem() => Pick(clothing);
-	public ITEM_TYPES GetRandomItemReward() => Random.Range(0, 2) == 0 ? GetRandomFoodReward() : GetRandomDrinkReward();
+	static ITEM_TYPES Pick(ITEM_TYPES[] from) {
+		return from[Random.Range(0, from.Length)];
+	}
+	public ITEM_TYPES GetRandomFoodReward() {
+		return Pick(foods);
+	}
+	public ITEM_TYPES GetRandomDrinkReward() {
+		return Pick(drinks);
+	}
+	public ITEM_TYPES GetRandomClothingReward() {
+		return Pick(clothing);
+	}
+	public ITEM_TYPES GetMedicalItem() {
+		return Pick(medical);
+	}
+	public ITEM_TYPES GetVeteranStartItem() {
+		return Pick(clothing);
+	}
+	public ITEM_TYPES GetRandomItemReward() {
+		return Random.Range(0, 2) == 0 ? GetRandomFoodReward() : GetRandomDrinkReward();
+	}
 	// Any item that a shop sells and the player's level has unlocked.
 	public ITEM_TYPES GetRandomAllItemReward() {
 		ITEM_TYPES theType;
@@ -297,11 +357,18 @@ public class InventoryManager : MonoBehaviour {
 	}
 
 	ITEM_TYPES RandomCarried(bool permanent) {
-		List<InventoryItem> carried = theInventory.FindAll(item => item.isPermanent == permanent && item.theType != ITEM_TYPES.TRASH && item.theType != ITEM_TYPES.PAPERS);
+		List<InventoryItem> carried = new List<InventoryItem>();
+		foreach (InventoryItem item in theInventory) {
+			if (item.isPermanent == permanent && item.theType != ITEM_TYPES.TRASH && item.theType != ITEM_TYPES.PAPERS) carried.Add(item);
+		}
 		return carried.Count == 0 ? ITEM_TYPES.NONE : carried[Random.Range(0, carried.Count)].theType;
 	}
-	public ITEM_TYPES GetRandomPermItemFromInventory() => RandomCarried(true);
-	public ITEM_TYPES GetRandomUseItemFromInventory() => RandomCarried(false);
+	public ITEM_TYPES GetRandomPermItemFromInventory() {
+		return RandomCarried(true);
+	}
+	public ITEM_TYPES GetRandomUseItemFromInventory() {
+		return RandomCarried(false);
+	}
 
 	public void RemoveRandomPerm(int amount) {
 		for (int i = 0; i < amount && GetPermItemCount() > 0; i++) RemoveAllItemType(GetRandomPermItemFromInventory());
@@ -309,7 +376,10 @@ public class InventoryManager : MonoBehaviour {
 
 	public void RemoveRandomFood(int amount) {
 		for (int i = 0; i < amount && HasFood(); i++) {
-			List<InventoryItem> food = theInventory.FindAll(item => IsFood(item.theType));
+			List<InventoryItem> food = new List<InventoryItem>();
+			foreach (InventoryItem item in theInventory) {
+				if (IsFood(item.theType)) food.Add(item);
+			}
 			RemoveItemFromInventory(food[Random.Range(0, food.Count)].theType, 1);
 		}
 	}
