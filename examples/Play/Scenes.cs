@@ -105,6 +105,10 @@ public static class Scenes {
 		Tagged("NEWIMAGE").AddComponent<UnityEngine.UI.Image>();
 		Tagged("BUSMENU").AddComponent<CanvasGroup>();
 
+		// The pause menu, whose Start loads the options that the characters' Start reads, and its tabs.
+		PauseMenu pause = Blanks(Obj<PauseMenu>("PauseMenu", Obj<CanvasGroup>("PauseMenuCanvas").transform));
+		foreach (Type tab in new[] { typeof(MobileMenu), typeof(CityMenu), typeof(JobInfoMenu) }) Blanks(Obj<Transform>(tab.Name, pause.transform).gameObject.AddComponent(tab));
+
 		// The player's characters, one for each story and look; TrampSelector turns on the chosen one.
 		TrampSelector selector = Obj<TrampSelector>();
 		GameObject[] characters = new GameObject[10];
@@ -130,8 +134,9 @@ public static class Scenes {
 			GameObject menuObject = new GameObject(menu.Name);
 			menuObject.transform.SetParent(canvas.transform, false);
 			Component menuComponent = Blanks(menuObject.AddComponent(menu));
-			// What the shops ask: a plain £2 an item.
-			foreach (FieldInfo f in menu.GetFields().Where(f => f.FieldType == typeof(float) && (f.Name.EndsWith("Price") || f.Name == "price") && !f.IsStatic)) f.SetValue(menuComponent, 2f);
+			// What the shops ask where the code gives no price: a plain £2 an item.
+			foreach (FieldInfo f in menu.GetFields().Where(f => f.FieldType == typeof(float) && (f.Name.EndsWith("Price") || f.Name == "price") && !f.IsStatic && (float)f.GetValue(menuComponent) == 0))
+				f.SetValue(menuComponent, 2f);
 		}
 		// The shelter's charity event panel is part of the shelter menu.
 		Blanks(Obj<CharityEvent>("CharityEvent", Get<ShelterMenu>().transform));
@@ -143,15 +148,15 @@ public static class Scenes {
 
 		StatIcon[] icons = Enumerable.Range(1, 14).Select(i => Obj<StatIcon>("stat" + i)).ToArray();
 		foreach (StatIcon icon in icons) icon.gameObject.AddComponent<TooltipObject>();
-		foreach (Type manager in new[] { typeof(TimeManager), typeof(Popup), typeof(PauseMenu), typeof(PedestrianManager), typeof(HomelessManager),
+		foreach (Type manager in new[] { typeof(TimeManager), typeof(Popup), typeof(PedestrianManager), typeof(HomelessManager),
 			typeof(MaladyManager), typeof(PerkManager), typeof(GovEvent), typeof(StatIconManager), typeof(StartText), typeof(TutorialManager),
 			typeof(GPSManager), typeof(PoliceLookController), typeof(PocketManager), typeof(ItemDescription), typeof(MessageBubbleManager),
 			typeof(PayphoneMenu), typeof(SyndicateManager), typeof(SubwayManager), typeof(VendorMenu), typeof(TalkManager),
 			typeof(DayLabourManager), typeof(TradeMenu), typeof(PerkChooser), typeof(PopupInterrupter),
 			typeof(SaturationController), typeof(PicnicMenu), typeof(BridgeMenu), typeof(CampMenu), typeof(ParkMapManager), typeof(NightEvent),
 			typeof(NightEventManager), typeof(Dog), typeof(FloatingTextManager), typeof(TrashFireMenu),
-			typeof(ParkedCarMenu), typeof(MysteryParkEvent), typeof(PrisonEvent), typeof(BarEvent), typeof(EatButton), typeof(MobileMenu),
-			typeof(JobInfoMenu), typeof(CityMenu), typeof(BuskingMenu), typeof(papersCanvas), typeof(SettingsManager), typeof(ResolutionTimer), typeof(StudyBar), typeof(CrimeBar), typeof(TimerTextColourPulse), typeof(Car),
+			typeof(ParkedCarMenu), typeof(MysteryParkEvent), typeof(PrisonEvent), typeof(BarEvent), typeof(EatButton),
+			typeof(BuskingMenu), typeof(papersCanvas), typeof(SettingsManager), typeof(ResolutionTimer), typeof(StudyBar), typeof(CrimeBar), typeof(TimerTextColourPulse), typeof(Car),
 			typeof(UnityEngine.PostProcessing.PostProcessingBehaviour) })
 			Blanks(Obj<Transform>(manager.Name, Obj<CanvasGroup>(manager.Name + "Canvas").transform).gameObject.AddComponent(manager));
 		Obj<AudioSource>("CarSound", Get<Car>().transform);
@@ -165,12 +170,7 @@ public static class Scenes {
 		Path(exit, picnic); Path(picnic, bridge); Path(bridge, camp);
 		Path(picnic, map.topMysteryNode); Path(bridge, map.midMysteryNode); Path(camp, map.botMysteryNode);
 
-		// The speech bubbles, pooled by colour.
-		MessageBubbleManager bubbles = Get<MessageBubbleManager>();
-		bubbles.whiteBubblePool = Bubbles("WhiteBubble", true);
-		bubbles.blackBubblePool = Bubbles("BlackBubble", false);
-		bubbles.phoneBubblePool = Bubbles("PhoneBubble", true);
-		bubbles.leftPointBubblePool = Bubbles("LeftBubble", true);
+		BubblePools(Get<MessageBubbleManager>());
 
 		// The subway's train, below the street: three cars, each with the place where the player stands, the next car's,
 		// and four passengers.
@@ -255,7 +255,6 @@ public static class Scenes {
 			story.storyEvents[i].theRequirements = new[] { new NightEventRequirements { theRequirement = met[i], theCondition = NightEventRequirements.CONDITIONS.EqualTo } };
 
 		// The bag: ordinary items in the normal inventory, permanent ones in the special inventory.
-		PauseMenu pause = Get<PauseMenu>();
 		pause.normalInventoryObject = Obj<Transform>("NormalInventory", pause.transform).gameObject;
 		pause.specialInvenotryObject = Obj<Transform>("SpecialInventory", pause.transform).gameObject;
 		pause.inventoryManagerParent = Obj<Transform>("Items", pause.normalInventoryObject.transform);
@@ -374,6 +373,14 @@ public static class Scenes {
 		b.nodeConnections = b.nodeConnections.Append(a).ToArray(); b.minutesToTravel = b.minutesToTravel.Append(20).ToArray();
 	}
 
+	// The speech bubbles, pooled by colour.
+	static void BubblePools(MessageBubbleManager bubbles) {
+		bubbles.whiteBubblePool = Bubbles("WhiteBubble", true);
+		bubbles.blackBubblePool = Bubbles("BlackBubble", false);
+		bubbles.phoneBubblePool = Bubbles("PhoneBubble", true);
+		bubbles.leftPointBubblePool = Bubbles("LeftBubble", true);
+	}
+
 	static MessageBubble[] Bubbles(string name, bool white) => Enumerable.Range(0, 4).Select(i => {
 		MessageBubble bubble = Bubble(name + i);
 		bubble.isWhite = white;
@@ -429,7 +436,9 @@ public static class Scenes {
 		Obj<Bird>();
 		Obj<UnityEngine.PostProcessing.PostProcessingBehaviour>();
 		Obj<HopeManager>();
-		EndingDirector director = Blanks(Obj<EndingDirector>());
+		BubblePools(Obj<MessageBubbleManager>());
+		// Eight climbing points, a begging renderer for each of the five characters.
+		EndingDirector director = Blanks(Obj<EndingDirector>(), 8);
 		// The characters of each story and look, each with its animator.
 		foreach (FieldInfo f in typeof(EndingDirector).GetFields().Where(f => f.FieldType == typeof(GameObject) && (f.Name.Contains("haracter") || f.Name.Contains("Tramp"))))
 			f.SetValue(director, Obj<TheAnimator>(f.Name).gameObject);

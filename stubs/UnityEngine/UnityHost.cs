@@ -20,7 +20,7 @@ namespace UnityEngine {
 		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		internal static bool live = true;
 		internal static int frameCount, activeScene = -1, pendingScene = -1;
-		internal static Collider pointed;
+		internal static Component pointed;
 		static GameObject clickTarget;
 
 		/// <summary>Exceptions that the game's messages and coroutines threw; Unity logs them and goes on.</summary>
@@ -47,10 +47,11 @@ namespace UnityEngine {
 		/// <summary>Points the mouse at an object: at its collider if it has one, else at its position.</summary>
 		public static void PointAt(GameObject target) {
 			Collider own = target.GetComponents<Collider>().FirstOrDefault(c => c.enabled);
+			Collider2D own2D = target.GetComponents<Collider2D>().FirstOrDefault(c => c.enabled);
 			Input.mousePosition = own ? Center(own) : target.transform.position;
-			SetPointed(own ?? Hit(Input.mousePosition));
+			SetPointed(own ?? (Component)own2D ?? Hit(Input.mousePosition));
 		}
-		static void SetPointed(Collider c) {
+		static void SetPointed(Component c) {
 			if (pointed == c) return;
 			if (pointed) SendAll(pointed.gameObject, "OnMouseExit");
 			pointed = c;

@@ -42,11 +42,11 @@ public class EndingTests {
 		string output = game.Play(Game.Continue + string.Concat(System.Linq.Enumerable.Repeat("key T\n" + Game.WinterMorning, 16))
 			+ "key J\nwait 1\nclick BusManager.GoToRealEstate\n" + Game.Enter + "click HouseMenu.buy\nwait 180\nshow Manager", editor: true);
 		Assert.Equal("Lv 4", Game.Field(output, "Manager", "playerLevelText"));
-		// Five drinks at the bar (key Q pays for four) make the player an alcoholic, whom a night without a drink brings withdrawal.
-		output = game.Play(Game.NewRun + Game.SkipIntro + "wait 90\nclick BusManager.GoToBar\n" + Game.Enter + "click BarMenu.buy\nwait 5\nshow Tramp\nwait 30\nshow BarEvent\nclick BarEvent.resumeButton\nwait 5\nshow Tramp\nkey Q\n"
+		// Five drinks at the bar at £4.99 (key Q pays for them) make the player an alcoholic, whom a night without a drink brings withdrawal.
+		output = game.Play(Game.NewRun + Game.SkipIntro + "wait 90\nkey Q\nkey Q\nkey Q\nclick BusManager.GoToBar\n" + Game.Enter + "click BarMenu.buy\nwait 5\nshow Tramp\nwait 30\nshow BarEvent\nclick BarEvent.resumeButton\nwait 5\nshow Tramp\n"
 			+ string.Concat(Enumerable.Repeat("click BarMenu.buy\nwait 30\nclick BarEvent.resumeButton\nwait 3\n", 4)) + Game.QuitSaving, editor: true);
 		Assert.Equal("True", Game.Field(Game.Before(output, "Tramp"), "Tramp", "isInBar"));
-		Assert.Equal("£ 2.00", Game.Field(Game.Before(output, "Tramp"), "Tramp", "cashText"));
+		Assert.Equal("£ 29.01", Game.Field(Game.Before(output, "Tramp"), "Tramp", "cashText"));
 		Assert.Equal("You spend time at the bar...", Game.Field(output, "BarEvent", "titleText"));
 		Assert.Equal("True", Game.Field(output, "Tramp", "isDrunk"));
 

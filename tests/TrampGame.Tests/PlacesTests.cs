@@ -31,11 +31,12 @@ public class PlacesTests {
 
 	[Fact]
 	public void TheLaundretteWashesOnlyClothesThatNeedItForItsPrice() {
+		// The bus costs £1, a wash £2.99.
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + "click BusManager.GoToLaundrette\n" + Game.Enter + "click LaundretteMenu.WashButton\nwait 2\nshow Tramp\nclick LaundretteMenu.leaveButton\nwait 60\nmouse Tramp\nwait 6\nclick LaundretteMenu.WashButton\nwait 2\nshow Popup\nshow Tramp");
 		Assert.Equal("£ 4.00", Game.Field(Game.Before(output, "Tramp"), "Tramp", "cashText"));
 		Assert.Equal("WASHING_CLOTHES", Game.Field(output, "Popup", "theType"));
-		Assert.Equal("£ 2.00", Game.Field(output, "Tramp", "cashText"));
+		Assert.Equal("£ 1.01", Game.Field(output, "Tramp", "cashText"));
 	}
 
 	// Takes the bus to the park, opens its map and walks to the picnic area, 20 minutes away.

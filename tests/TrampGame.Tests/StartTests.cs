@@ -28,6 +28,15 @@ public class StartTests {
 	}
 
 	[Fact]
+	public void AFastStartChosenInTheTitlesOptionsLetsTheNewRunBeginAtOnce() {
+		using Game game = new Game();
+		string output = game.Play("wait 7\nmouse Manager\nwait 2\nclick Manager.OptionsButton\nwait 1\nclick fastStartToggle.set_isOn True\nclick Manager.CloseOptions\nwait 1\n"
+			+ Game.NewRun.Substring("wait 7\nmouse Manager\nwait 2\n".Length) + "wait 30\nshow Tramp\nclick TimeManager.activatePauseMenu\nwait 2\nshow PauseMenu");
+		Assert.Equal("True", Game.Field(output, "Tramp", "canMove"));
+		Assert.Contains("\nPauseMenu\n", output);
+	}
+
+	[Fact]
 	public void TheRealityLevelCannotRiseAboveTheHighestUnlockedForTheStory() {
 		using Game game = new Game();
 		string output = game.Play("wait 7\nmouse Manager\nwait 2\nclick Manager.BeginGame\nwait 2\nclick Manager.RealityUpButton\nclick Manager.RealityUpButton\nclick Manager.RealityUpButton\nshow Manager");

@@ -21,12 +21,15 @@ public class TimeTests {
 	}
 
 	[Fact]
-	public void ACityEventRaisesItsLevelOnTheCityTab() {
+	public void ACityEventRaisesItsLevelOnTheCityTabWhichTheNextOpeningOfThePauseMenuShowsAfresh() {
+		const string cityEvent = "key G\nwait 2\nclick Popup.ResumeButton\nwait 1\nclick TimeManager.activatePauseMenu\nwait 2\n";
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "key G\nwait 2\nclick Popup.ResumeButton\nwait 1\nclick TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.SwitchToCityMenu\nwait 1\nshow CityMenu\nclick CityMenu.HoverInflation\nshow CityMenu", editor: true);
+		string output = game.Play(Game.Continue + cityEvent + "click PauseMenu.SwitchToCityMenu\nwait 1\nclick CityMenu.HoverInflation\nshow CityMenu\nclick PauseMenu.leaveButton\nwait 2\n" + cityEvent + "show CityMenu", editor: true);
 		string[] levels = { "policeFundingLevelText", "welfareLevelText", "antiBenchesLevelText", "wasteDisposalLevelText", "inflationLevelText", "tabloidSlurLevelText", "pestLevelText" };
-		Assert.All(levels, level => Assert.Equal(level == "inflationLevelText" ? "Lv 1" : "Lv 0", Game.Field(output, "CityMenu", level)));
-		Assert.Equal("A bad economy has caused shop prices to increase...", Game.Field(output, "CityMenu", "descriptionText"));
+		string first = Game.Before(output, "CityMenu");
+		Assert.All(levels, level => Assert.Equal(level == "inflationLevelText" ? "Lv 1" : "Lv 0", Game.Field(first, "CityMenu", level)));
+		Assert.Equal("A bad economy has caused shop prices to increase...", Game.Field(first, "CityMenu", "descriptionText"));
+		Assert.All(levels, level => Assert.Equal(level == "inflationLevelText" || level == "wasteDisposalLevelText" ? "Lv 1" : "Lv 0", Game.Field(output, "CityMenu", level)));
 	}
 
 	[Fact]
@@ -71,8 +74,10 @@ public class TimeTests {
 	public void AShowerInTheAfternoonAfterAWaitInTheToiletsShowsTheRainIconAndSaddensThePlayerOutside() {
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + "click BusManager.GoToToilet\n" + Game.Enter + "click ToiletMenu.WaitButton\nwait 40\nclick ToiletMenu.leaveButton\nwait 3\n"
-			+ "wait 100\nshow Tramp\nwait 30\nshow StatIcon RAIN\nshow Tramp");
+			+ "wait 100\nshow Tramp\nwait 30\nshow StatIcon RAIN\nshow Tramp\nmouse StatIcon\nwait 1\nshow Tooltip");
 		Assert.Equal("RAIN", Game.Field(output, "StatIcon", "thisType"));
+		// The rain's icon tells what it does when the mouse is over it.
+		Assert.StartsWith("You are cold and wet", Game.Field(output, "Tooltip", "theTipText"));
 		Assert.True(int.Parse(Game.Field(output, "Tramp", "happyText")) < int.Parse(Game.Field(Game.Before(output, "Tramp"), "Tramp", "happyText")));
 	}
 
