@@ -115,6 +115,7 @@ public static class Scenes {
 		for (int i = 0; i < characters.Length; i++) {
 			Tramp tramp = Obj<Tramp>("Tramp" + i);
 			tramp.enabled = false;
+			tramp.transform.position = new Vector3(0, 0, 3.75f); // on the street, among its people
 			tramp.gameObject.AddComponent<TheAnimator>();
 			Obj<ColdBreath>("ColdBreath", tramp.transform);
 			tramp.gameObject.SetActive(false);
@@ -160,15 +161,17 @@ public static class Scenes {
 			typeof(UnityEngine.PostProcessing.PostProcessingBehaviour) })
 			Blanks(Obj<Transform>(manager.Name, Obj<CanvasGroup>(manager.Name + "Canvas").transform).gameObject.AddComponent(manager));
 		Obj<AudioSource>("CarSound", Get<Car>().transform);
-		// The park's map: the way out, the picnic area, the bridge, the camp, and three places where mysteries happen.
+		// The park's map: the way out, the picnic area, the bridge, the camp, and three places where mysteries happen, each on
+		// one of the bridge's paths, which it blocks while it is there (to the camp, the picnic area, the way out).
 		ParkMapManager map = Get<ParkMapManager>();
 		ParkMapNode exit = MapNode(map, MapIDs.EXIT), picnic = MapNode(map, MapIDs.PICNIC), bridge = MapNode(map, MapIDs.BRIDGE), camp = MapNode(map, MapIDs.CAMP);
 		map.topMysteryNode = MapNode(map, MapIDs.MYSTERY);
 		map.midMysteryNode = MapNode(map, MapIDs.MYSTERY);
 		map.botMysteryNode = MapNode(map, MapIDs.MYSTERY);
 		map.startNode = exit;
-		Path(exit, picnic); Path(picnic, bridge); Path(bridge, camp);
-		Path(picnic, map.topMysteryNode); Path(bridge, map.midMysteryNode); Path(camp, map.botMysteryNode);
+		Path(exit, picnic); Path(exit, bridge); Path(picnic, bridge); Path(bridge, camp); Path(picnic, camp);
+		Path(bridge, map.topMysteryNode); Path(camp, map.topMysteryNode); Path(bridge, map.midMysteryNode); Path(picnic, map.midMysteryNode);
+		Path(bridge, map.botMysteryNode); Path(exit, map.botMysteryNode);
 
 		BubblePools(Get<MessageBubbleManager>());
 

@@ -39,10 +39,11 @@ public class BuildingTests {
 	}
 
 	[Fact]
-	public void WalkingToTheFarDayLabourPickUpPointOffersTheWaitOrSaysItIsTooLate() {
+	public void WalkingToTheFarDayLabourPickUpPointLateInTheMorningIsTooLate() {
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + "mouse DayLabourBillboard\nwait 340\nclick NightEvent.resumeButton\nwait 15\nclick Popup.ResumeButton\nwait 2\nclick Popup.ResumeButton\nmouse DayLabourBillboard\nwait 200\nshow Popup");
-		Assert.Contains(Game.Field(output, "Popup", "theType"), new[] { "DAY_LABOUR_PROMPT", "DAY_LABOUR_TOO_LATE" });
+		// Two hundred seconds' walk from the start of the day, the player comes after the truck has gone.
+		Assert.Equal("DAY_LABOUR_TOO_LATE", Game.Field(output, "Popup", "theType"));
 	}
 
 	[Fact]

@@ -15,12 +15,16 @@ public class PeopleTests {
 	}
 
 	[Fact]
-	public void ThePhonesMapPointsTheWayToTheNearestShop() {
+	public void ThePhonesMapPointsTheWayToTheNearestShopOrSaysThePlayerIsThere() {
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + "key U\nclick TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.OpenMobile\nwait 1\nshow MobileMenu\nclick MobileMenu.OpenMapMenu\nclick MobileMenu.MapShop\nwait 3\nshow GPSManager", editor: true);
 		Assert.Equal("You have no phone numbers", Game.Field(output, "MobileMenu", "callMenuText"));
 		string distance = Game.Field(output, "GPSManager", "leftText") + Game.Field(output, "GPSManager", "rightText");
 		Assert.True(float.Parse(distance, System.Globalization.CultureInfo.InvariantCulture) > 0);
+		// At the shop, the map says so.
+		output = game.Play(Game.Continue + "key U\nclick BusManager.GoToShop\nwait 14\nclick TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.OpenMobile\nwait 1\n"
+			+ "click MobileMenu.OpenMapMenu\nclick MobileMenu.MapShop\nwait 3\nclick PauseMenu.leaveButton\nwait 1\nshow GameManager", editor: true);
+		Assert.Equal("You are already there...", Game.Field(output, "GameManager", "warningText"));
 	}
 
 	[Fact]
@@ -32,7 +36,8 @@ public class PeopleTests {
 		Assert.Equal("£ 4.00", Game.Field(output, "Tramp", "cashText"));
 		Assert.NotEqual("0", Game.Field(output, "Tramp", "repText"));
 		output = game.Play(reach + "click Popup.NoButton\nwait 1\nshow MessageBubble");
-		Assert.NotEqual("", Game.Field(output, "MessageBubble", "theText"));
+		// A stranger to him, the player gets Bill's stranger's answer.
+		Assert.Equal("Um, I don't really know you...", Game.Field(output, "MessageBubble", "theText"));
 	}
 
 	[Fact]

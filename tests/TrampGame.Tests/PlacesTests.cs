@@ -45,7 +45,7 @@ public class PlacesTests {
 	[Fact]
 	public void WalkingTheParkMapToThePicnicAreaLetsThePlayerBegThere() {
 		using Game game = new Game().Begun();
-		string output = game.Play(ToPicnic + "show ParkMapManager\nclick ParkMapManager.ButtonClick\nwait 5\nshow PicnicMenu\nclick PicnicMenu.BegForFood\nwait 30\nshow Popup");
+		string output = game.Play(ToPicnic + "show ParkMapManager\nclick ParkMapManager.ButtonClick\nwait 5\nshow PicnicMenu\nclick PicnicMenu.RestButton\nwait 30\nshow Popup");
 		Assert.Equal("ENTER", Game.Field(output, "ParkMapManager", "useButtonText"));
 		Assert.Equal("BEG", Game.Field(output, "PicnicMenu", "theButtonText"));
 		Assert.Equal("PARK_PICNIC_BEG", Game.Field(output, "Popup", "theType"));
@@ -57,13 +57,13 @@ public class PlacesTests {
 		string output = game.Play(ToPicnic + "click BRIDGE.OnClick\nwait 20\nclick ParkMapManager.ButtonClick\nwait 5\nclick BridgeMenu.TalkButton\nwait 3\nshow TalkManager\nshow BuildingTextScript");
 		Assert.Equal("BILL", Game.Field(output, "TalkManager", "titleText"));
 		Assert.Equal("BILL", Game.Field(output, "BuildingTextScript", "theType"));
-		Assert.NotEqual("", Game.Field(output, "BuildingTextScript", "theText"));
+		Assert.Equal("Um, I don't really know you...", Game.Field(output, "BuildingTextScript", "theText"));
 	}
 
 	[Fact]
 	public void SearchingTheEmptyCampIsDoneOnceAndWeighsOnTheReputation() {
 		using Game game = new Game().Begun();
-		string output = game.Play(ToPicnic + "click BRIDGE.OnClick\nwait 20\nclick CAMP.OnClick\nwait 20\nclick ParkMapManager.ButtonClick\nwait 5\nclick CampMenu.StealButton\nwait 3\nshow Popup\nshow CampMenu");
+		string output = game.Play(ToPicnic + "click CAMP.OnClick\nwait 20\nclick ParkMapManager.ButtonClick\nwait 5\nclick CampMenu.StealButton\nwait 3\nshow Popup\nshow CampMenu");
 		Assert.StartsWith("CAMP_STEAL", Game.Field(output, "Popup", "theType"));
 		Assert.Equal("True", Game.Field(output, "CampMenu", "isDone"));
 	}
@@ -71,15 +71,19 @@ public class PlacesTests {
 	[Fact]
 	public void AMysteryPlaceOnTheParkMapHoldsAnEvent() {
 		using Game game = new Game().Begun();
-		string output = game.Play(ToPicnic + "click MYSTERY.OnClick\nwait 20\nclick ParkMapManager.ButtonClick\nwait 5\nshow Popup\nshow MysteryParkEvent");
+		// Today the mystery is on the path from the bridge to the camp.
+		string output = game.Play(ToPicnic + "click CAMP.OnClick\nwait 20\nclick MYSTERY.OnClick\nwait 20\nshow Popup\nshow MysteryParkEvent");
 		Assert.Equal("PARK_MYSTERY", Game.Field(output, "Popup", "theType"));
 		Assert.Equal(Game.Field(output, "MysteryParkEvent", "currentEventText"), Game.Field(output, "Popup", "theBodyText"));
 	}
 
 	[Fact]
-	public void BillTradesWithAPlayerWhoHasWhatHeWants() {
+	public void BillTradesHisGoodsForTheRadioOfAPlayerWithAStreetReputation() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "key U\nwait 15\n" + ToPicnic.Replace(Game.Continue, "") + "click BRIDGE.OnClick\nwait 20\nclick ParkMapManager.ButtonClick\nwait 5\nclick BridgeMenu.TradeButton\nwait 3\nclick TradeMenu.DoTrade\nwait 2\nshow BuildingTextScript", editor: true);
-		Assert.Contains(Game.Field(output, "BuildingTextScript", "theText"), new[] { "You've got a deal!", "Cheers! I'll probably have something new tomorrow...", "Deal! Come back tomorrow to see what else I have!", "Thanks, I could really use one of these..." });
+		// After a night Bill has goods to trade; key U gives a radio, key Q the reputation that his trade button needs.
+		string output = game.Play(Game.Continue + Game.Night + "wait 3\nkey U\nkey Q\nwait 5\n" + ToPicnic.Replace(Game.Continue, "") + "click BRIDGE.OnClick\nwait 20\nclick ParkMapManager.ButtonClick\nwait 5\n"
+			+ "click BridgeMenu.TradeButton\nwait 3\nshow TradeMenu\nclick TradeMenu.DoTrade\nwait 2\nclick BridgeMenu.leaveButton\nwait 3\n" + Game.SpecialBag + "show InventoryButton RADIO", editor: true);
+		Assert.Equal(("x1", "x3"), (Game.Field(output, "TradeMenu", "countTextGive"), Game.Field(output, "TradeMenu", "countTextGet")));
+		Assert.NotEqual("RADIO", Game.Field(output, "InventoryButton", "theItem"));
 	}
 }
