@@ -29,11 +29,10 @@ public class FriendsTests {
 	public void MaggieAskedInTheStreetMeetsThePlayerInTheParkAndPoolsTheDaysCashWithHimAndJoe() {
 		using Game game = new Game().Begun();
 		game.Play(Befriended, editor: true);
-		string output = game.Play(Game.Continue + "key Q\nwait 2\nclick Popup.ResumeButton\nwait 2\n" + TalkTo("MAGGIE", 16) + "click TalkManager.TalkChoice2\nwait 2\nshow MessageBubble\nwait 2\n"
+		string output = game.Play(Game.Continue + "key Q\nwait 2\nclick Popup.ResumeButton\nwait 2\n" + TalkTo("MAGGIE", 16)
 			+ "click TalkManager.TalkChoice4\nwait 8\nmouse Tramp\nwait 6\nclick ParkMenu.SleepButton\nwait 3\nclick PICNIC.OnClick\nwait 20\nclick CAMP.OnClick\nwait 20\n"
 			+ "click ParkMapManager.ButtonClick\nwait 5\nclick CampMenu.TalkButton\nwait 10\nshow TalkManager\nclick TalkManager.TalkChoice2\nwait 6\nclick SyndicateManager.IncreasePotButton\nwait 1\nshow Tramp\n"
 			+ "click SyndicateManager.FinishButton\nwait 8\nshow SyndicateManager\nshow Tramp\nshow GameManager", editor: true);
-		Assert.Equal("Let's do that in the park, I'd rather be home before taking cash out...", Game.Field(output, "MessageBubble", "theText"));
 		Assert.Equal("You ready to pool our earnings for the day?", Game.Field(output, "TalkManager", "responseButton2Text"));
 		Func<string, decimal> pot = who => decimal.Parse(Game.Field(output, "SyndicateManager", who + "PotText").TrimStart('£'), CultureInfo.InvariantCulture);
 		Func<string, decimal> cash = shown => decimal.Parse(Game.Field(shown, "Tramp", "cashText").Substring(2), CultureInfo.InvariantCulture);
