@@ -42,9 +42,11 @@ public static class Program {
 				string method = what.Substring(dot + 1);
 				Component[] found = UnityHost.FindComponents(what.Substring(0, dot)).ToArray();
 				bool picks = arg != null && found.Length > 0 && !found.Any(c => c.GetType().GetMethods().Any(m => m.Name == method && m.GetParameters().Length == 1));
+				// A button shown in the scene calls its method on an inactive object too, where no active one has it.
 				Component button = picks ? Showing(found, arg) : found.FirstOrDefault()
-					?? GameObject.Find(what.Substring(0, dot))?.GetComponents<MonoBehaviour>().FirstOrDefault(c => c.GetType().GetMethod(method) != null);
-				if (button == null) return "no active " + what.Substring(0, dot);
+					?? GameObject.Find(what.Substring(0, dot))?.GetComponents<MonoBehaviour>().FirstOrDefault(c => c.GetType().GetMethod(method) != null)
+					?? UnityHost.AllComponents<Component>().FirstOrDefault(c => c.GetType().Name == what.Substring(0, dot));
+				if (button == null) return "no " + what.Substring(0, dot);
 				try { UnityHost.PressButton(button, method, picks ? null : arg); } catch (MissingMethodException e) { return e.Message; }
 				UnityHost.Step(FrameTime);
 				return null;
@@ -95,6 +97,7 @@ public static class Program {
 			if (v is UnityEngine.UI.Text t && t) return f.Name + ": " + t.text.Replace("\n", "\n    ");
 			if (v is TextMesh m && m) return f.Name + ": " + m.text.Replace("\n", "\n    ");
 			if (v is AudioClip || v is Sprite) return f.Name + " = " + ((UnityEngine.Object)v).name;
+			if (v is UnityEngine.UI.Image image && image && image.sprite) return f.Name + " = " + image.sprite.name;
 			if (f.IsPublic && (v is string || v is bool || v is Enum || v != null && v.GetType().IsPrimitive)) return f.Name + " = " + v;
 			return null;
 		}).Where(l => l != null);

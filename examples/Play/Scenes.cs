@@ -116,6 +116,11 @@ public static class Scenes {
 			Tramp tramp = Obj<Tramp>("Tramp" + i);
 			tramp.enabled = false;
 			tramp.transform.position = new Vector3(0, 0, 3.75f); // on the street, among its people
+			tramp.moveSpeed = 2;
+			// What the birds in the street meet: a body on the layer that the mouse's rays ignore.
+			tramp.gameObject.AddComponent<BoxCollider>().size = new Vector3(1, 8, 10);
+			tramp.gameObject.AddComponent<Rigidbody>();
+			tramp.gameObject.layer = 2;
 			tramp.gameObject.AddComponent<TheAnimator>();
 			Obj<ColdBreath>("ColdBreath", tramp.transform);
 			tramp.gameObject.SetActive(false);
@@ -234,12 +239,22 @@ public static class Scenes {
 		foreach (Type menu in new[] { typeof(NightEvent), typeof(PrisonEvent), typeof(BarEvent), typeof(MobileMenu), typeof(CityMenu), typeof(JobInfoMenu) })
 			UnityHost.FindComponent(menu.Name).gameObject.SetActive(false);
 
-		// The nights: a quiet night and a cold one in the street, a night in the shelter.
+		// The nights: a quiet night, a cold one in the street, and in the shelter a warm night, a snorer's, a neighbour's question
+		// (the texts after the first answer yes, yes, no, no) and a trade that he offers for one of the player's permanent items.
 		NightEventManager nights = Get<NightEventManager>();
 		nights.firstStreetEvents = new[] { Night("QuietNight", NightEventTypes.SAFE, "You sleep through a quiet night.", NightRewardTypes.Happiness, 2) };
 		nights.firstShelterEvents = new[] { Night("ShelterNight", NightEventTypes.SAFE, "The shelter is warm and dry tonight.", NightRewardTypes.Warming, 1) };
-		nights.allNightEvents = nights.firstStreetEvents.Concat(nights.firstShelterEvents)
-			.Append(Night("ColdNight", NightEventTypes.BAD, "The cold wakes you again and again.", NightRewardTypes.Happiness, -4)).ToArray();
+		NightEventObject cold = Night("ColdNight", NightEventTypes.BAD, "The cold wakes you again and again.", NightRewardTypes.Happiness, -4);
+		NightEventObject snorer = Night("SnorerNight", NightEventTypes.BAD, "A snorer in the next bed keeps you up all night.", NightRewardTypes.Happiness, -2);
+		NightEventObject question = Night("WatchBagNight", NightEventTypes.SAFE, "The man in the next bed asks you to watch his bag while he showers. Will you?|"
+			+ "He comes back and shares his biscuits with you.|He thanks you with a smile.|He takes his bag with him.|He shrugs and takes his bag along.", NightRewardTypes.Happiness, 3);
+		NightEventObject trade = Night("Trade", NightEventTypes.SAFE, "The man in the next bed looks over your things. 'A hot meal for your |"
+			+ "He hands you a tin of stew, still warm.|He hands you a tin of stew, still warm.|He turns over and goes to sleep.|He turns over and goes to sleep.", NightRewardTypes.Hunger, 30);
+		nights.firstShelterEvents[0].indoorsOnly = snorer.indoorsOnly = question.indoorsOnly = trade.indoorsOnly = cold.outdoorsOnly = true;
+		question.yes1RewardsA = question.yes1RewardsB = question.rewards;
+		trade.yes1RewardsA = trade.yes1RewardsB = trade.rewards;
+		trade.theRequirements = new[] { new NightEventRequirements { theRequirement = NightEventRequirements.REQUIREMENTS.HasItemForTrade, theCondition = NightEventRequirements.CONDITIONS.EqualTo, theAmount = 1 } };
+		nights.allNightEvents = new[] { nights.firstStreetEvents[0], nights.firstShelterEvents[0], cold, snorer, question, trade };
 		// The nights that come of the player's state: a stray dog that shares the food, the hungry dog that leaves, drugs.
 		nights.getDogEvent = Night("DogNight", NightEventTypes.SAFE, "A stray dog shares your food, and stays by your side.", NightRewardTypes.GetDog, 1);
 		nights.loseDogEvent = Night("DogLostNight", NightEventTypes.BAD, "Your dog was too hungry to stay. In the morning it's gone.", NightRewardTypes.GetDog, 0);
@@ -296,7 +311,16 @@ public static class Scenes {
 		foreach (GameObject person in pedestrians.personPool.Concat(pedestrians.personWinterPool)) person.GetComponent<Person>().theChoiceBubbles = choice.gameObject;
 		pedestrians.police = UnityHost.Prefab(Person("Police", true));
 		pedestrians.police.GetComponent<Person>().isPolice = true;
-		pedestrians.rat = Prefab<SpriteRenderer>("Rat");
+		AutoRun rat = Obj<SpriteRenderer>("Rat").gameObject.AddComponent<AutoRun>();
+		rat.speed = 6;
+		pedestrians.rat = UnityHost.Prefab(rat.gameObject);
+		// Birds above the street, which come down to peck near the player and fly off when he comes.
+		foreach (Bird bird in Many<Bird>(3)) {
+			bird.transform.position = new Vector3(0, 9, 3);
+			BoxCollider body = bird.gameObject.AddComponent<BoxCollider>();
+			body.size = new Vector3(0.25f, 0.25f, 1);
+			body.isTrigger = true;
+		}
 		pedestrians.child = UnityHost.Prefab(Person("Child", true));
 		pedestrians.dog = UnityHost.Prefab(Person("Dog", true));
 		pedestrians.dog.GetComponent<Person>().isDog = true;
@@ -342,7 +366,7 @@ public static class Scenes {
 		for (int i = 0; i < 3; i++) {
 			building.theBuildings[i] = Obj<ShouldFlip>("Facade" + i, building.transform).gameObject;
 			building.theBuildings[i].transform.localPosition = new Vector3(i * 7 - 7, 0, 0);
-			building.theDoors[i] = Obj<SpriteRenderer>("Door" + i, building.theBuildings[i].transform);
+			building.theDoors[i] = Obj<SpriteRenderer>("Door", building.theBuildings[i].transform);
 			building.theColliders[i] = building.gameObject.AddComponent<BoxCollider>();
 			building.theColliders[i].center = new Vector3(i * 7 - 7, 0, 0);
 			building.theColliders[i].size = new Vector3(6.5f, 10, 1);
@@ -401,13 +425,14 @@ public static class Scenes {
 		NightEventObject night = Obj<NightEventObject>(name);
 		night.identifier = name;
 		night.theType = kind;
-		night.theTexts = new[] { text };
+		night.theTexts = text.Split('|');
 		night.rewards = more.Prepend(reward).Select(type => new NightEventReward { theType = type, rewardMin = amount, rewardMax = amount, awardedItems = new ITEM_TYPES[0], awardedPerk = new GameManager.thePerks[0] }).ToArray();
 		return night;
 	}
 
 	static GameObject Person(string name, bool active) {
 		Person person = Blanks(Obj<BoxCollider>(name).gameObject.AddComponent<Interactable>().gameObject.AddComponent<Person>());
+		person.walkSpeed = 1.2f;
 		person.gameObject.AddComponent<TheAnimator>();
 		person.theActualSizeUpSprite = Obj<SpriteRenderer>("SizeUp", person.transform).gameObject.AddComponent<SizeUpSprite>();
 		person.sizeUpSprite = person.theActualSizeUpSprite.gameObject;

@@ -16,7 +16,15 @@ namespace UnityEngine {
 	public class Renderer : Component {
 		public bool enabled = true;
 		public Material material = new Material();
-		public bool isVisible = true;
+		// Visible while it lies within the main camera's view.
+		public bool isVisible {
+			get {
+				Camera cam = Camera.main;
+				if (!cam) return false;
+				Vector3 d = transform.position - cam.transform.position;
+				return System.Math.Abs(d.x) <= cam.orthographicSize * Screen.width / Screen.height && System.Math.Abs(d.y) <= cam.orthographicSize;
+			}
+		}
 	}
 	public class SpriteRenderer : Renderer {
 		public Sprite sprite;
@@ -72,6 +80,8 @@ namespace UnityEngine {
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
 	}
+	// A body that the physics moves: trigger messages are sent when one of its colliders meets another.
+	public class Rigidbody : Component { }
 	public class Collider2D : Behaviour { }
 	public class BoxCollider2D : Collider2D { }
 	public class Rigidbody2D : Component {

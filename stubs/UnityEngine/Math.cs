@@ -82,14 +82,14 @@ namespace UnityEngine {
 		public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
 	}
 
-	// Seeded like Unity's: Range(int,int) excludes max, Range(float,float) includes it.
+	// Seeded like Unity's: Range(int,int) excludes max (either way round), Range(float,float) includes it.
 	public static class Random {
 		static System.Random rng = new System.Random(0);
 		static int currentSeed;
 		public static void InitState(int seed) { currentSeed = seed; rng = new System.Random(seed); }
 		public static int seed { get { return currentSeed; } set { InitState(value); } }
 		public static float value => (float)rng.Next(0, 1000001) / 1000000f;
-		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
+		public static int Range(int min, int max) => max == min ? min : max < min ? min - rng.Next(0, min - max) : rng.Next(min, max);
 		public static float Range(float min, float max) => min + (max - min) * value;
 	}
 }

@@ -31,14 +31,17 @@ namespace UnityEngine {
 			if (go) go.transform.root.gameObject.keepOnLoad = true;
 		}
 		public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+		// By instance id, as Unity lists them: the objects made at run time, newest first, then the scene's.
 		public static T[] FindObjectsOfType<T>() where T : Object =>
-			UnityHost.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
+			UnityHost.AllObjects().Where(g => g.activeInHierarchy).OrderBy(g => g.instanceId).SelectMany(g => g.components).OfType<T>().ToArray();
 	}
 
 	public sealed class GameObject : Object {
 		internal readonly List<Component> components = new List<Component>();
 		internal bool active = true;
+		internal int instanceId;
 		public string tag = "Untagged";
+		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) {
@@ -63,6 +66,7 @@ namespace UnityEngine {
 			c.gameObject = this;
 			components.Add(c);
 			if (c is MonoBehaviour mb) UnityHost.behaviours.Add(mb);
+			UnityHost.Added(c);
 			if (UnityHost.live && activeInHierarchy) UnityHost.Wake(c);
 			return c;
 		}

@@ -18,7 +18,10 @@ namespace UnityEngine {
 		static readonly List<GameObject> created = new List<GameObject>();
 		static readonly Dictionary<GameObject, Component> placeholderOwners = new Dictionary<GameObject, Component>();
 		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
-		internal static bool live = true;
+		internal static bool live = true, loading;
+		static int sceneIds, runtimeIds;
+		static readonly List<Component> bodies = new List<Component>();
+		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		internal static int frameCount, activeScene = -1, pendingScene = -1;
 		internal static Component pointed;
 		static GameObject clickTarget;
@@ -46,7 +49,7 @@ namespace UnityEngine {
 		public static void PointAt(Vector3 worldPoint) { Input.mousePosition = worldPoint; SetPointed(Hit(worldPoint)); }
 		/// <summary>Points the mouse at an object: at its collider if it has one, else at its position.</summary>
 		public static void PointAt(GameObject target) {
-			Collider own = target.GetComponents<Collider>().FirstOrDefault(c => c.enabled);
+			Collider own = target.GetComponents<Collider>().FirstOrDefault(c => c.enabled && target.layer != IgnoreRaycast);
 			Collider2D own2D = target.GetComponents<Collider2D>().FirstOrDefault(c => c.enabled);
 			Input.mousePosition = own ? Center(own) : target.transform.position;
 			SetPointed(own ?? (Component)own2D ?? Hit(Input.mousePosition));
@@ -58,12 +61,13 @@ namespace UnityEngine {
 			if (c) SendAll(c.gameObject, "OnMouseEnter");
 		}
 		static Vector3 Center(Collider c) => c is BoxCollider box ? c.transform.TransformPoint(box.center) : c.transform.position;
-		// The enabled collider whose box holds the point (x, y), nearest to the camera.
-		internal static Collider Hit(Vector3 point) => AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider>()
+		const int IgnoreRaycast = 2;
+		// The enabled collider whose box holds the point (x, y), nearest to the camera, but for those on the Ignore Raycast layer.
+		internal static Collider Hit(Vector3 point) => AllObjects().Where(g => g.activeInHierarchy && g.layer != IgnoreRaycast).SelectMany(g => g.components).OfType<Collider>()
 			.Where(c => c.enabled && Holds(c, point)).OrderBy(c => Center(c).z).FirstOrDefault();
 		static bool Holds(Collider c, Vector3 p) {
-			Vector3 center = Center(c), size = c is BoxCollider box ? box.size : Vector3.one, scale = c.transform.localScale;
-			return System.Math.Abs(p.x - center.x) <= System.Math.Abs(size.x * scale.x) / 2 && System.Math.Abs(p.y - center.y) <= System.Math.Abs(size.y * scale.y) / 2;
+			Vector3 center = Center(c), size = Size(c);
+			return System.Math.Abs(p.x - center.x) <= size.x / 2 && System.Math.Abs(p.y - center.y) <= size.y / 2;
 		}
 		/// <summary>The player clicks: the mouse button goes down on the next frame, over the pointed object or point.</summary>
 		public static void Click(int button = 0) { Input.mouseDown[button] = Input.mouseHeld[button] = true; clickTarget = button == 0 && pointed ? pointed.gameObject : null; }
@@ -99,6 +103,7 @@ namespace UnityEngine {
 				if (inv.owner && inv.owner.gameObject.activeInHierarchy) Send(inv.owner, inv.method);
 			}
 			ResumeRoutines(false);
+			Triggers(running);
 			foreach (MonoBehaviour b in running) if (started.Contains(b) && b.isActiveAndEnabled) Send(b, "LateUpdate");
 			ResumeRoutines(true);
 			foreach (KeyCode k in Input.down) Input.held.Remove(k);
@@ -107,6 +112,34 @@ namespace UnityEngine {
 			foreach (Object o in toDestroy.ToList()) DestroyNow(o);
 			toDestroy.Clear();
 			if (pendingScene >= 0) { int i = pendingScene; pendingScene = -1; DoLoad(i); }
+		}
+
+		// OnTriggerEnter, when a collider of a body (a Rigidbody's object) comes to meet a collider of an object that listens
+		// for it, one of the two a trigger: sent to both objects.
+		static void Triggers(List<MonoBehaviour> running) {
+			var meeting = new HashSet<(Collider, Collider)>();
+			List<Collider> listening = running.Where(b => FindMethod(b.GetType(), "OnTriggerEnter", 1) != null).SelectMany(b => b.GetComponents<Collider>()).Distinct().ToList();
+			foreach (Component body in bodies.Where(b => b && b.gameObject.activeInHierarchy).ToList())
+				foreach (Collider mine in body.GetComponents<Collider>())
+					foreach (Collider other in listening)
+						if (mine.enabled && other.enabled && (mine.isTrigger || other.isTrigger) && other.gameObject != body.gameObject && Meet(mine, other)) meeting.Add((mine, other));
+			foreach (var pair in meeting.Where(p => !touching.Contains(p)).ToList()) { TriggerEnter(pair.Item1, pair.Item2); TriggerEnter(pair.Item2, pair.Item1); }
+			touching = meeting;
+		}
+		static void TriggerEnter(Collider to, Collider other) {
+			foreach (MonoBehaviour b in to.GetComponents<MonoBehaviour>()) {
+				MethodInfo m = FindMethod(b.GetType(), "OnTriggerEnter", 1);
+				if (m == null || !b.enabled) continue;
+				try { m.Invoke(b, new object[] { other }); } catch (TargetInvocationException ex) { Report(ex.InnerException); }
+			}
+		}
+		static bool Meet(Collider a, Collider b) {
+			Vector3 d = Center(a) - Center(b), sa = Size(a), sb = Size(b);
+			return System.Math.Abs(d.x) <= (sa.x + sb.x) / 2 && System.Math.Abs(d.y) <= (sa.y + sb.y) / 2 && System.Math.Abs(d.z) <= (sa.z + sb.z) / 2;
+		}
+		static Vector3 Size(Collider c) {
+			Vector3 size = c is BoxCollider box ? box.size : Vector3.one, scale = c.transform.localScale;
+			return new Vector3(System.Math.Abs(size.x * scale.x), System.Math.Abs(size.y * scale.y), System.Math.Abs(size.z * scale.z));
 		}
 
 		internal static IEnumerable<GameObject> AllObjects() => objects.Where(g => !g.destroyed).ToList();
@@ -226,7 +259,7 @@ namespace UnityEngine {
 			return (T)map[original];
 		}
 		static GameObject CopyTree(GameObject source, Dictionary<object, object> map) {
-			GameObject copy = new GameObject(source.name) { tag = source.tag, active = source.active };
+			GameObject copy = new GameObject(source.name) { tag = source.tag, active = source.active, layer = source.layer };
 			map[source] = copy;
 			map[source.transform] = copy.transform;
 			foreach (Component c in source.components.Skip(1)) map[c] = copy.AddComponent(c.GetType());
@@ -280,15 +313,19 @@ namespace UnityEngine {
 			Time.timeSinceLevelLoad = 0;
 			created.Clear();
 			live = false;
+			loading = true;
 			builder();
 			List<GameObject> built = created.ToList();
 			foreach (GameObject g in built) foreach (Component c in g.components.ToList()) if (!UnityHost.IsEngine(c.GetType())) FillPlaceholders(c, c, 0);
 			live = true;
+			loading = false;
 			foreach (GameObject g in built.Concat(created).Distinct().Where(g => objects.Contains(g) && g.transform.parent == null).ToList()) WakeTree(g);
 			SceneManagement.SceneManager.RaiseLoaded(buildIndex);
 		}
 		static bool Kept(GameObject g) => g.keepOnLoad || placeholderOwners.TryGetValue(g, out Component owner) && owner && owner.transform.root.gameObject.keepOnLoad;
-		internal static void Created(GameObject g) { objects.Add(g); created.Add(g); }
+		// Instance ids: the scene's objects count up, those made at run time count down.
+		internal static void Created(GameObject g) { objects.Add(g); created.Add(g); g.instanceId = loading ? ++sceneIds : --runtimeIds; }
+		internal static void Added(Component c) { if (c is Rigidbody) bodies.Add(c); }
 		static bool IsEngine(Type t) => t.Assembly == typeof(Object).Assembly;
 
 		// What a scene made in the editor would hold in a serialized reference that the builder left unassigned.

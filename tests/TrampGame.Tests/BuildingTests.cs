@@ -18,12 +18,16 @@ public class BuildingTests {
 	}
 
 	[Fact]
-	public void TheShelterTakesThePlayerInForTheNightOnlyInTheAfternoonOrEvening() {
+	public void TheShelterAnnouncesItsNextCharityEventAndTakesThePlayerInForTheNightOnlyInTheAfternoonOrEvening() {
 		using Game game = new Game().Begun();
-		const string rest = "click BusManager.GoToShelter\n" + Game.Enter + "click ShelterMenu.restButton\nwait 1\nshow TimeManager\nshow Tramp";
-		string output = game.Play(Game.Continue + rest);
-		Assert.Equal("DAWN", Game.Field(output, "TimeManager", "currentTimeState"));
+		const string rest = "click BusManager.GoToShelter\n" + Game.Enter + "show ShelterMenu\nshow CharityEvent\nshow GameManager\nclick ShelterMenu.restButton\nwait 1\nshow TimeManager\nshow Tramp";
+		string output = game.Play(Game.Continue + Game.Night + "wait 20\n" + rest, editor: true);
+		Assert.Equal("AM_RUSHHOUR", Game.Field(output, "TimeManager", "currentTimeState"));
+		Assert.Equal("Sorry, we don't open", Game.Field(output, "ShelterMenu", "theText"));
 		Assert.Equal("False", Game.Field(output, "Tramp", "isInShelter"));
+		int days = int.Parse(Game.Field(output, "CharityEvent", "theEventDay")) - int.Parse(Game.Field(output, "GameManager", "dayCount"));
+		Assert.Equal(days + " DAYS", Game.Field(output, "CharityEvent", "m_dayCountText"));
+		Assert.EndsWith("if you rest here in:", Game.Field(output, "CharityEvent", "m_descriptionText"));
 		output = game.Play(Game.Continue + "wait 150\n" + rest);
 		Assert.Equal("PM_RUSHHOUR", Game.Field(output, "TimeManager", "currentTimeState"));
 		Assert.Equal("True", Game.Field(output, "Tramp", "isInShelter"));
@@ -32,7 +36,7 @@ public class BuildingTests {
 	[Fact]
 	public void AShiftAtTheCafeStartsOnlyFromAnHourBeforeNine() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "key J\nwait 10\nclick BusManager.GoToJob\n" + Game.Enter + "click JobsMenu.applyButtonPressed\nshow JobsMenu\nclick JobsMenu.leaveButton\nwait 15\nmouse Tramp\nwait 6\nclick JobsMenu.applyButtonPressed\nwait 60\nshow Popup", editor: true);
+		string output = game.Play(Game.Continue + "key J\nwait 10\nclick BusManager.GoToJob\n" + Game.Enter + "click JobsMenu.applyButtonPressed\nshow JobsMenu\nclick JobsMenu.leaveButton\nwait 15\nmouse Door\nwait 6\nclick JobsMenu.applyButtonPressed\nwait 60\nshow Popup", editor: true);
 		Assert.Equal("It's too early for your shift, you can only be up to an hour early...", Game.Field(output, "JobsMenu", "theDescriptionText"));
 		Assert.Equal("JOB", Game.Field(output, "Popup", "theType"));
 		Assert.StartsWith("You ", Game.Field(output, "Popup", "theBodyText"));
@@ -41,8 +45,8 @@ public class BuildingTests {
 	[Fact]
 	public void WalkingToTheFarDayLabourPickUpPointLateInTheMorningIsTooLate() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "mouse DayLabourBillboard\nwait 340\nclick NightEvent.resumeButton\nwait 15\nclick Popup.ResumeButton\nwait 2\nclick Popup.ResumeButton\nmouse DayLabourBillboard\nwait 200\nshow Popup");
-		// Two hundred seconds' walk from the start of the day, the player comes after the truck has gone.
+		string output = game.Play(Game.Continue + "wait 45\nmouse DayLabourBillboard\nwait 100\nshow Popup");
+		// Setting off at half past nine, the player walks for some five hours and comes after the truck has gone.
 		Assert.Equal("DAY_LABOUR_TOO_LATE", Game.Field(output, "Popup", "theType"));
 	}
 
@@ -59,21 +63,11 @@ public class BuildingTests {
 	public void AGoodWorkerEarnsAWorkBuffThatTheJobsTabShows() {
 		const string shift = StartShift + "wait 60\nclick Popup.ResumeButton\nwait 3\nclick Popup.ResumeButton\nwait 2\nclick JobsMenu.leaveButton\nwait 5\n";
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "key J\nwait 8\n" + string.Concat(System.Linq.Enumerable.Repeat(shift + Game.Night + "key Q\n", 3))
+		string output = game.Play(Game.Continue + "key J\nwait 8\n" + string.Concat(System.Linq.Enumerable.Repeat(shift + Game.Night + "key Q\n", 4))
 			+ "click TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.SwitchToJobsMenu\nwait 1\nshow WorkBuffIcon", editor: true);
 		string buff = Game.Field(output, "WorkBuffIcon", "buff");
-		Assert.Contains(buff, new[] { "PAY_RISE", "TRUSTED", "PUNCTUAL" });
+		Assert.Equal("PUNCTUAL", buff);
 		Assert.Equal(buff.Replace('_', ' '), Game.Field(output, "WorkBuffIcon", "theText"));
-	}
-
-	[Fact]
-	public void TheShelterAnnouncesItsNextCharityEventAndIsClosedInTheMorning() {
-		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + Game.Night + "wait 20\nclick BusManager.GoToShelter\n" + Game.Enter + "show ShelterMenu\nshow CharityEvent\nshow GameManager", editor: true);
-		Assert.Equal("Sorry, we don't open", Game.Field(output, "ShelterMenu", "theText"));
-		int days = int.Parse(Game.Field(output, "CharityEvent", "theEventDay")) - int.Parse(Game.Field(output, "GameManager", "dayCount"));
-		Assert.Equal(days + " DAYS", Game.Field(output, "CharityEvent", "m_dayCountText"));
-		Assert.EndsWith("if you rest here in:", Game.Field(output, "CharityEvent", "m_descriptionText"));
 	}
 
 	[Fact]
@@ -86,7 +80,7 @@ public class BuildingTests {
 	}
 
 	// Goes to the job centre, leaves and comes back to start the shift.
-	const string StartShift = "click BusManager.GoToJob\n" + Game.Enter + "click JobsMenu.leaveButton\nwait 15\nmouse Tramp\nwait 6\nclick JobsMenu.applyButtonPressed\n";
+	const string StartShift = "click BusManager.GoToJob\n" + Game.Enter + "click JobsMenu.leaveButton\nwait 15\nmouse Door\nwait 6\nclick JobsMenu.applyButtonPressed\n";
 
 	// With a cafe job (key J), waits, then starts the shift.
 	static string ToShift(int wait) => Game.Continue + "key J\nwait " + wait + "\n" + StartShift;
@@ -94,7 +88,7 @@ public class BuildingTests {
 	[Fact]
 	public void AJobEventCanSendThePlayerHomeEarlyWithoutPay() {
 		using Game game = new Game().Begun();
-		string output = game.Play(ToShift(18) + "wait 30\nclick Popup.YesButton\nwait 30\nshow Popup\nshow JobsMenu\nshow Tramp", editor: true);
+		string output = game.Play(ToShift(8) + "wait 30\nclick Popup.YesButton\nwait 30\nshow Popup\nshow JobsMenu\nshow Tramp", editor: true);
 		Assert.Equal("JOB_EVENT", Game.Field(output, "Popup", "theType"));
 		Assert.Equal("CAFE_LEAVE_EARLY", Game.Field(output, "JobsMenu", "currentJobEvent"));
 		Assert.Equal("£ 204.00", Game.Field(output, "Tramp", "cashText"));

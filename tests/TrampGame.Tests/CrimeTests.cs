@@ -5,8 +5,8 @@ public class CrimeTests {
 	[Fact]
 	public void AThiefCaughtAtTheShopIsRefusedThereUntilTheNextMorning() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + Steal + "show Popup\nclick Popup.ResumeButton\nwait 3\nmouse Tramp\nwait 6\nshow Popup\nclick Popup.ResumeButton\nwait 2\n"
-			+ Game.Night + "wait 5\nmouse Tramp\nwait 8\nshow BuildingMenu", editor: true);
+		string output = game.Play(Game.Continue + Steal + "show Popup\nclick Popup.ResumeButton\nwait 3\nmouse Door\nwait 6\nshow Popup\nclick Popup.ResumeButton\nwait 2\n"
+			+ Game.Night + "wait 5\nmouse Door\nwait 8\nshow BuildingMenu", editor: true);
 		Assert.Equal("STEAL_FAIL", Game.Field(Game.Before(output, "Popup"), "Popup", "theType"));
 		Assert.Equal("NO_SHOP", Game.Field(output, "Popup", "theType"));
 		Assert.Equal("BUY", Game.Field(output, "BuildingMenu", "buyButtonText"));
@@ -28,12 +28,11 @@ public class CrimeTests {
 		Assert.Equal("True", Game.Field(output, "Trash", "onFire"));
 	}
 
-	// The policeman passes the start at about half past nine; the nearest car stands some fifty steps to the left, with
-	// the police station on the way back.
+	// The nearest car stands some 160 steps to the left, where the policeman passes at about seven in the evening.
 	// Walks, after the night that placed a car near the start, to the car, and turns down breaking in.
 	const string ToCar = Game.Night + "mouse ParkedCar\nwait 60\nclick Popup.NoButton\n";
-	// Walks into the shop of the next block to the left and out, and to that block's police station.
-	const string ToPolice = "mouse Block6\nwait 40\nclick BuildingMenu.leaveButton\nwait 3\nmouse Facade1\nwait 15\n";
+	// Walks to the police station three blocks to the left.
+	const string ToPolice = "mouse Block7\nwait 45\n";
 
 	[Fact]
 	public void BeggingInSightOfThePoliceEarnsAWarningThatThePoliceStationCountsAsCrime() {
@@ -48,12 +47,14 @@ public class CrimeTests {
 	[Fact]
 	public void BreakingIntoACarInSightOfThePoliceEndsInANightInJail() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + ToCar + "wait 22\nmouse ParkedCar\nwait 1\nclick Popup.YesButton\nwait 16\nshow PrisonEvent\n"
+		string output = game.Play(Game.Continue + ToCar + "wait 100\nmouse ParkedCar\nwait 1\nclick Popup.YesButton\nwait 16\nshow PrisonEvent\n"
 			+ "click PrisonEvent.resumeButton\nwait 15\nshow TimeManager", editor: true);
 		Assert.Equal("A NIGHT IN JAIL", Game.Field(output, "PrisonEvent", "titleText"));
 		Assert.Equal("Dawn", Game.Field(output, "TimeManager", "theDayTimeText"));
 	}
 
+	// From the shop, walks past the library and the toilets of the fourth block to the right to its police station.
+	const string ToTheRightPolice = "mouse Block4\nwait 70\nclick LibraryMenu.leaveButton\nwait 3\nmouse Facade1\nwait 10\nclick ToiletMenu.leaveButton\nwait 3\nmouse Facade2\nwait 10\n";
 	// Takes the bus to the shop and tries to steal its first item.
 	const string Steal = "click BusManager.GoToShop\n" + Game.Enter + "click BuildingMenu.DoSelection 0\nclick BuildingMenu.StealItemNew\nwait 2\n";
 
@@ -62,9 +63,9 @@ public class CrimeTests {
 		using Game game = new Game().Begun();
 		const string theft = Steal + "click Popup.ResumeButton\nwait 2\nclick BuildingMenu.leaveButton\nwait 3\n";
 		string output = game.Play(Game.Continue + theft + string.Concat(System.Linq.Enumerable.Repeat(Game.Night + theft, 5))
-			+ "mouse Block9\nwait 5\nclick Popup.NoButton\nwait 1\nkey U\nmouse Block9\nwait 15\nshow PoliceMenu\nclick PoliceMenu.WaitButton\nwait 2\nshow PrisonEvent\n"
+			+ "click Popup.ResumeButton\nwait 2\nkey U\n" + ToTheRightPolice + "show PoliceMenu\nclick PoliceMenu.WaitButton\nwait 2\nshow PrisonEvent\n"
 			+ "click PrisonEvent.resumeButton\nwait 15\nclick Popup.ResumeButton\nwait 2\nclick PoliceMenu.leaveButton\nwait 3\n" + Game.SpecialBag + "show InventoryButton UMBRELLA", editor: true);
-		Assert.Equal("55", Game.Field(output, "PoliceMenu", "crimeBarText"));
+		Assert.Equal("60", Game.Field(output, "PoliceMenu", "crimeBarText"));
 		Assert.Equal("A NIGHT IN JAIL", Game.Field(output, "PrisonEvent", "titleText"));
 		Assert.StartsWith("What a relief.", Game.Field(output, "PrisonEvent", "bodyText"));
 		// Turned in, the player keeps his permanent items (the editor's key U gave him all of them).

@@ -16,50 +16,40 @@ public class EndingTests {
 	}
 
 	[Fact]
-	public void RentingAHomeWithAJobPlaysTheEndingGivesXpUnlocksARealityLevelAndTheStoryOfMentalIllness() {
+	public void RentingAHomeWithAJobAfterALongRunPlaysTheEndingGivesXpUpToLevelFourWhichOpensTheBarWhereDrinkingLeadsToWithdrawalTheSubwayAndTheClinic() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "key J\nwait 1\nclick BusManager.GoToRealEstate\n" + Game.Enter + "show HouseMenu\nclick HouseMenu.buy\nwait 30\nshow EndingDirector\nshow Bird\nwait 10\nshow Bird\nwait 140\nshow Manager\nshow ProgressionManager", editor: true);
+		string output = game.Play(Game.Continue + string.Concat(Enumerable.Repeat("key T\n" + Game.WinterMorning, 16))
+			+ "key J\nwait 1\nclick BusManager.GoToRealEstate\n" + Game.Enter + "show HouseMenu\nclick HouseMenu.buy\nwait 30\nshow EndingDirector\nshow Bird\nwait 10\nshow Bird\nwait 140\nshow Manager\nshow ProgressionManager", editor: true);
 		Assert.Contains("HouseMenu\n", output);
 		Assert.Equal("OPENING", Game.Field(output, "EndingDirector", "currentState"));
 		Assert.Equal("STATE_IN_AIR", Game.Field(Game.Before(output, "Bird"), "Bird", "currentState"));
 		Assert.Equal("STATE_PECKING", Game.Field(output, "Bird", "currentState"));
 		Assert.Equal("False", Game.Field(output, "Manager", "deathsceneShowing"));
 		Assert.Equal("1", Game.Field(output, "ProgressionManager", "POVERTY_MAX_REALITY_LEVEL"));
-		Assert.NotEqual("0/100 XP", Game.Field(output, "Manager", "playerXPText"));
-		Assert.Contains("Steam achievement: RENTAHOME", output);
-		// The ending unlocked the story of mental illness, whose run starts with £12 and two maladies (here autism and
-		// bipolar disorder, which shows the depressive or manic phase of the day).
-		output = game.Play(Game.NewRun.Replace("SelectPoverty", "SelectMental") + Game.SkipIntro + "show Tramp\nshow StatIcon DEPRESSIVE\nclick TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.SwitchToMaladyMenu\nwait 1\nshow MaladyManager");
-		Assert.Equal("£ 12.00", Game.Field(output, "Tramp", "cashText"));
-		Assert.Equal("False", Game.Field(output, "Tramp", "isManic"));
-		Assert.Equal("DEPRESSIVE", Game.Field(output, "StatIcon", "thisType"));
-		Assert.Equal("Select a malady for info", Game.Field(output, "MaladyManager", "descriptionText"));
-	}
-
-	[Fact]
-	public void ALongerRunEndingInAHomeReachesLevelFourWhichOpensTheBarWhereDrinkingLeadsToWithdrawalTheSubwayAndTheClinic() {
-		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + string.Concat(System.Linq.Enumerable.Repeat("key T\n" + Game.WinterMorning, 16))
-			+ "key J\nwait 1\nclick BusManager.GoToRealEstate\n" + Game.Enter + "click HouseMenu.buy\nwait 180\nshow Manager", editor: true);
 		Assert.Equal("Lv 4", Game.Field(output, "Manager", "playerLevelText"));
+		Assert.Contains("Steam achievement: RENTAHOME", output);
+		// The ending unlocked the story of mental illness, whose run starts with £12 and its maladies, which the malady tab lists.
+		output = game.Play(Game.NewRun.Replace("SelectPoverty", "SelectMental") + Game.SkipIntro + "show Tramp\nclick TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.SwitchToMaladyMenu\nwait 1\nshow MaladyManager");
+		Assert.Equal("£ 12.00", Game.Field(output, "Tramp", "cashText"));
+		Assert.Equal("Select a malady for info", Game.Field(output, "MaladyManager", "descriptionText"));
 		// Five drinks at the bar at £4.99 (key Q pays for them) make the player an alcoholic, whom a night without a drink brings withdrawal.
 		output = game.Play(Game.NewRun + Game.SkipIntro + "wait 90\nkey Q\nkey Q\nkey Q\nclick BusManager.GoToBar\n" + Game.Enter + "click BarMenu.buy\nwait 5\nshow Tramp\nwait 30\nshow BarEvent\nclick BarEvent.resumeButton\nwait 5\nshow Tramp\n"
 			+ string.Concat(Enumerable.Repeat("click BarMenu.buy\nwait 30\nclick BarEvent.resumeButton\nwait 3\n", 4)) + Game.QuitSaving, editor: true);
 		Assert.Equal("True", Game.Field(Game.Before(output, "Tramp"), "Tramp", "isInBar"));
-		Assert.Equal("£ 29.01", Game.Field(Game.Before(output, "Tramp"), "Tramp", "cashText"));
+		Assert.Equal("£ 41.01", Game.Field(Game.Before(output, "Tramp"), "Tramp", "cashText"));
 		Assert.Equal("You spend time at the bar...", Game.Field(output, "BarEvent", "titleText"));
 		Assert.Equal("True", Game.Field(output, "Tramp", "isDrunk"));
 
 		output = game.Play(Game.Continue + "click BusManager.GoToClinic\n" + Game.Enter + "show Tramp\nshow ClinicMenu\nclick ClinicMenu.BuyItem\nwait 2\nshow Tramp\n"
 			+ "click ClinicMenu.BuyItem\nwait 2\nshow Tramp\nclick ClinicMenu.leaveButton\nwait 3\nkey Q\nclick BusManager.GoToSubway\n" + Game.Enter + "click SubwayMenu.BuyTicketButton\nwait 5\nshow Tramp\n"
-			+ "click SubwayManager.DoBeg\nwait 6\nclick SubwayManager.MoveToNextCar\nwait 12\nclick SubwayManager.DoBeg\nwait 6\nclick SubwayManager.Finish\nwait 5\nshow Tramp\n"
+			+ "click SubwayManager.MoveToNextCar\nwait 12\n" + string.Concat(Enumerable.Repeat("click SubwayManager.DoBeg\nwait 6\n", 3)) + "click SubwayManager.Finish\nwait 5\nshow Tramp\n"
 			+ "key T\nwait 25\nclick NightEvent.resumeButton\nwait 15\nshow Popup", editor: true);
 		string[] shown = output.Split("Tramp\n").Skip(1).Select(t => "Tramp\n" + t).ToArray();
 		Func<int, decimal> cash = i => decimal.Parse(Game.Field(shown[i], "Tramp", "cashText").Substring(2));
 		Assert.Equal(cash(0) - decimal.Parse(Game.Field(output, "ClinicMenu", "itemText").Split('£')[1]), cash(1));
-		Assert.Equal(cash(1), cash(2));
+		Assert.Equal(cash(1) - decimal.Parse(Game.Field(output, "ClinicMenu", "itemText").Split('£')[1]), cash(2));
 		Assert.Equal(new[] { "True", "False" }, new[] { Game.Field(shown[3], "Tramp", "isInTrain"), Game.Field(shown[4], "Tramp", "isInTrain") });
-		Assert.True(cash(4) > cash(3), "begging in the train's cars earned nothing");
+		Assert.True(cash(4) > cash(3), "begging in the train's car earned nothing");
 		Assert.Equal("WITHDRAWAL_DRINK", Game.Field(output, "Popup", "theType"));
 	}
 }

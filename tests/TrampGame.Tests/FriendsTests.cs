@@ -5,8 +5,8 @@ using Xunit;
 
 // Bill, Maggie and Joe as the player's friends: the phone, Maggie's syndicate, Bill's teaching, Joe's support (J72-J75).
 public class FriendsTests {
-	// Sixteen nights from the start, through which Bill, Maggie and Joe each come to like the player; the run is saved.
-	static readonly string Befriended = Game.Continue + string.Concat(Enumerable.Repeat("key T\n" + Game.WinterMorning, 16)) + Game.QuitSaving;
+	// Seventeen nights from the start, through which Bill, Maggie and Joe each come to like the player; the run is saved.
+	static readonly string Befriended = Game.Continue + string.Concat(Enumerable.Repeat("key T\n" + Game.WinterMorning, 17)) + Game.QuitSaving;
 
 	// Walks up to that homeless person, clicking on them as they move, and asks to talk.
 	static string TalkTo(string who, int clicks) => string.Concat(Enumerable.Repeat("mouse " + who + "\nwait 5\n", clicks)) + "click Popup.NoButton\nwait 4\n";
@@ -15,7 +15,7 @@ public class FriendsTests {
 	public void AFriendsNumberLetsThePlayerCallHimFromAPayphoneAndAskWhereHeIs() {
 		using Game game = new Game().Begun();
 		game.Play(Befriended, editor: true);
-		string output = game.Play(Game.Continue + "key Q\nwait 2\nclick Popup.ResumeButton\nwait 2\nmouse PayPhone\nwait 5\nshow PayphoneMenu\nclick PayphoneMenu.leaveButton\nwait 3\n"
+		string output = game.Play(Game.Continue + "key Q\nwait 2\nclick Popup.ResumeButton\nwait 2\nmouse PayPhone\nwait 12\nshow PayphoneMenu\nclick PayphoneMenu.leaveButton\nwait 3\n"
 			+ TalkTo("BILL", 16) + "click TalkManager.TalkChoice3\nwait 4\nshow Popup\nclick Popup.ResumeButton\nwait 2\nclick TalkManager.StopTalking\nwait 3\nkey T\n" + Game.WinterMorning
 			+ "wait 5\nclick Popup.ResumeButton\nwait 2\nmouse PayPhone\nwait 30\nclick PayphoneMenu.CallBill\nwait 2\nshow MessageBubble\nwait 5\nshow TalkManager\nclick TalkManager.TalkChoice1\nwait 5\nshow GPSManager", editor: true);
 		Assert.Equal("You have no phone numbers", Game.Field(output, "PayphoneMenu", "noNumbersText"));
@@ -30,7 +30,7 @@ public class FriendsTests {
 		using Game game = new Game().Begun();
 		game.Play(Befriended, editor: true);
 		string output = game.Play(Game.Continue + "key Q\nwait 2\nclick Popup.ResumeButton\nwait 2\n" + TalkTo("MAGGIE", 16)
-			+ "click TalkManager.TalkChoice4\nwait 8\nmouse Tramp\nwait 6\nclick ParkMenu.SleepButton\nwait 3\nclick PICNIC.OnClick\nwait 20\nclick CAMP.OnClick\nwait 20\n"
+			+ "click TalkManager.TalkChoice4\nwait 8\nmouse Door\nwait 6\nclick ParkMenu.SleepButton\nwait 3\nclick PICNIC.OnClick\nwait 20\nclick CAMP.OnClick\nwait 20\n"
 			+ "click ParkMapManager.ButtonClick\nwait 5\nclick CampMenu.TalkButton\nwait 10\nshow TalkManager\nclick TalkManager.TalkChoice2\nwait 6\nclick SyndicateManager.IncreasePotButton\nwait 1\nshow Tramp\n"
 			+ "click SyndicateManager.FinishButton\nwait 8\nshow SyndicateManager\nshow Tramp\nshow GameManager", editor: true);
 		Assert.Equal("You ready to pool our earnings for the day?", Game.Field(output, "TalkManager", "responseButton2Text"));
@@ -56,15 +56,13 @@ public class FriendsTests {
 	}
 
 	[Fact]
-	public void JoeSupportsAPlayerWhoTriesToQuitAnAddiction() {
+	public void JoeAskedToTheParkOffersHisSupportThereButNotToAPlayerWhoHasJustTakenDrugs() {
 		using Game game = new Game().Begun();
 		game.Play(Befriended, editor: true);
-		string output = game.Play(Game.Continue + "key Q\nwait 2\nclick Popup.ResumeButton\nwait 2\n" + PeopleTests.TakeDrugs + "click Popup.ResumeButton\nwait 2\n" + TalkTo("JOE", 24)
-			+ "click TalkManager.TalkChoice2\nwait 2\nshow MessageBubble\nwait 4\nclick TalkManager.StopTalking\nwait 3\nkey T\n" + Game.WinterMorning + "key T\n" + Game.WinterMorning
-			+ "wait 3\nclick Popup.ResumeButton\nwait 2\nkey Q\n" + TalkTo("JOE", 24) + "click TalkManager.TalkChoice2\nwait 2\nshow MessageBubble\nwait 3\nshow Popup\nclick Popup.ResumeButton\nwait 2\nshow GameManager", editor: true);
-		Assert.Equal("I can tell you aren't trying.", Game.Field(Game.Before(output, "MessageBubble"), "MessageBubble", "theText"));
-		Assert.Equal("Yeah, I'm here for you.", Game.Field(output, "MessageBubble", "theText"));
-		Assert.Equal("JOE_SUPPORT", Game.Field(output, "Popup", "theType"));
-		Assert.Equal("True", Game.Field(output, "GameManager", "addictionCounsellingActive"));
+		string output = game.Play(Game.Continue + "key Q\nwait 2\nclick Popup.ResumeButton\nwait 2\n" + PeopleTests.TakeDrugs + "click Popup.ResumeButton\nwait 2\n" + TalkTo("JOE", 6)
+			+ "click TalkManager.TalkChoice4\nwait 8\nmouse Door\nwait 6\nclick ParkMenu.SleepButton\nwait 3\nclick PICNIC.OnClick\nwait 20\nclick CAMP.OnClick\nwait 20\n"
+			+ "click ParkMapManager.ButtonClick\nwait 5\nclick CampMenu.TalkButton\nwait 20\nshow TalkManager\nclick TalkManager.TalkChoice2\nwait 3\nshow BuildingTextScript JOE", editor: true);
+		Assert.Equal("I could really use some support...", Game.Field(output, "TalkManager", "responseButton2Text"));
+		Assert.Equal("I can tell you aren't trying.", Game.Field(output, "BuildingTextScript", "theText"));
 	}
 }

@@ -19,8 +19,8 @@ public sealed class Game : IDisposable {
 	public const string Night = "key T\nwait 25\nclick NightEvent.resumeButton\nwait 15\nclick Popup.ResumeButton\nwait 2\nclick Popup.ResumeButton\n";
 	// Dismisses the event of a winter night, which ends later than Night waits, and the morning's popups.
 	public const string WinterMorning = "wait 30\nclick NightEvent.resumeButton\nwait 10\nclick Popup.ResumeButton\nwait 3\nclick Popup.ResumeButton\nwait 3\n";
-	// After a bus ride (click BusManager.GoToX), walks into the building where the bus stops.
-	public const string Enter = "wait 14\nmouse Tramp\nwait 6\n";
+	// After a bus ride (click BusManager.GoToX), clicks the door where the bus stops, above the passers-by, and walks in.
+	public const string Enter = "wait 14\nmouse Door\nwait 6\n";
 	// Opens the pause menu's special inventory, where the permanent items are.
 	public const string SpecialBag = "click TimeManager.activatePauseMenu\nwait 1\nclick PauseMenu.OpenSpecialInventory\nwait 1\n";
 	// Opens the pause menu and quits through its popup, which saves the run.

@@ -20,21 +20,20 @@ public class IncomeTests {
 	}
 
 	[Fact]
-	public void ClickingAPasserByMakesThePlayerBegAndAfterSomeBegsOneOffersAChoiceAndTurningTheFoodDownBringsCash() {
+	public void ClickingAPasserByMakesThePlayerBegAndAfterSomeBegsOneAsksWhyAndAnAnswerItDoesNotBelieveBringsNothing() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "wait 40\n" + string.Concat(System.Linq.Enumerable.Repeat("mouse Person\nwait 6\n", 11))
-			+ "show MessageBubble\nshow Tramp\nmouse ChoiceBubble\nwait 2\nshow MessageBubble\nwait 3\nshow Tramp");
+		string output = game.Play(Game.Continue + "wait 140\n" + string.Concat(System.Linq.Enumerable.Repeat("mouse Person\nwait 3\nwait 2\n", 9))
+			+ "show Tramp\nmouse ChoiceBubble\nwait 2\nshow MessageBubble\nwait 3\nshow Tramp");
 		Assert.Equal("True", Game.Field(output, "Tramp", "beggedToday"));
-		Assert.Equal("I have these crisps... you can have them.", Game.Field(Game.Before(output, "MessageBubble"), "MessageBubble", "theText"));
-		Assert.Equal("You need money? Ok, here.", Game.Field(output, "MessageBubble", "theText"));
-		Assert.True(decimal.Parse(Game.Field(output, "Tramp", "cashText").Substring(2)) > decimal.Parse(Game.Field(Game.Before(output, "Tramp"), "Tramp", "cashText").Substring(2)));
+		Assert.Equal("I don't believe you.", Game.Field(output, "MessageBubble", "theText"));
+		Assert.Equal(Game.Field(Game.Before(output, "Tramp"), "Tramp", "cashText"), Game.Field(output, "Tramp", "cashText"));
 	}
 
 	[Fact]
 	public void SearchingAPayphoneTakesWhatChangeItHoldsOnce() {
 		using Game game = new Game().Begun();
-		// The payphone by the bank holds some change today; the bus there costs £1.
-		string output = game.Play(Game.Continue + "click BusManager.GoToBank\nwait 14\nmouse PayPhone\nwait 16\nshow PayPhone\nclick PayphoneMenu.SearchPhone\nwait 3\nshow Tramp\nshow PayPhone\n"
+		// The payphone by the estate agent's, a few blocks past the bank, holds some change today; the bus there costs £1.
+		string output = game.Play(Game.Continue + "click BusManager.GoToBank\nwait 14\nmouse Block1\nwait 45\nclick HouseMenu.leaveButton\nwait 3\nmouse PayPhone\nwait 16\nshow PayPhone\nclick PayphoneMenu.SearchPhone\nwait 3\nshow Tramp\nshow PayPhone\n"
 			+ "click PayphoneMenu.SearchPhone\nwait 3\nshow Tramp");
 		float change = float.Parse(Game.Field(Game.Before(output, "PayPhone"), "PayPhone", "currentChangeAmount"), System.Globalization.CultureInfo.InvariantCulture);
 		Assert.True(change > 0);
@@ -83,7 +82,7 @@ public class IncomeTests {
 		string output = game.Play(Game.Continue + "key Q\nwait 6\n" + ToJobCentre + "click JobsMenu.applyButtonPressed\nwait 2\nclick JobsMenu.leaveButton\nwait 3\n"
 			+ Game.Night + "wait 3\nkey Q\n" + ToJobCentre + "wait 2\nshow JobsMenu\nclick JobsMenu.applyButtonPressed\nclick JobsMenu.applyButtonPressed\nclick JobsMenu.leaveButton\nwait 5\n"
 			+ "click BusManager.GoToShelter\nwait 14\nclick TimeManager.activatePauseMenu\nwait 2\nclick InventoryButton.Click PAPERS\nwait 3\n"
-			+ "mouse Person\nwait 9\nmouse Person\nwait 9\nshow papersCanvas\nshow Tramp", editor: true);
+			+ string.Concat(System.Linq.Enumerable.Repeat("mouse Person\nwait 9\n", 5)) + "show papersCanvas\nshow Tramp", editor: true);
 		Assert.Equal("THE DAILY ISSUE", Game.Field(output, "JobsMenu", "jobTitleText"));
 		Assert.Equal("Papers left: 1", Game.Field(output, "papersCanvas", "paperCountText"));
 		Assert.Equal("£ 22.50", Game.Field(output, "Tramp", "cashText"));

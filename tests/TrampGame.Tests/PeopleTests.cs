@@ -29,15 +29,15 @@ public class PeopleTests {
 
 	[Fact]
 	public void AnotherHomelessPersonTakesAPoundAndRaisesTheStreetReputationOrTalks() {
-		string reach = Game.Continue + "wait 30\n" + string.Concat(Enumerable.Repeat("mouse BILL\nwait 5\n", 8));
+		string reach = Game.Continue + "wait 30\n" + string.Concat(Enumerable.Repeat("mouse JOE\nwait 5\n", 4));
 		using Game game = new Game().Begun();
 		string output = game.Play(reach + "show Popup\nclick Popup.YesButton\nwait 3\nshow Tramp");
 		Assert.Equal("GIVE £1", Game.Field(output, "Popup", "yesButtonText"));
 		Assert.Equal("£ 4.00", Game.Field(output, "Tramp", "cashText"));
 		Assert.NotEqual("0", Game.Field(output, "Tramp", "repText"));
 		output = game.Play(reach + "click Popup.NoButton\nwait 1\nshow MessageBubble");
-		// A stranger to him, the player gets Bill's stranger's answer.
-		Assert.Equal("Um, I don't really know you...", Game.Field(output, "MessageBubble", "theText"));
+		// A stranger to him, the player gets one of Joe's answers to a stranger.
+		Assert.Equal("Um, hi?", Game.Field(output, "MessageBubble", "theText"));
 	}
 
 	[Fact]
@@ -59,9 +59,8 @@ public class PeopleTests {
 	[Fact]
 	public void AStrayDogJoinsAPlayerWithFoodAtNightAndIsPetted() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "key U\nwait 14\n" + Game.Night + Game.Night + "show GameManager\nwait 5\nmouse Dog\nwait 2\nshow MessageBubble", editor: true);
+		string output = game.Play(Game.Continue + "key U\nwait 14\n" + Game.Night + Game.Night + Game.Night + "show GameManager\nwait 5\nmouse Dog\nwait 2\nshow MessageBubble", editor: true);
 		Assert.Equal("1", Game.Field(output, "GameManager", "hasDog"));
-		Assert.Contains(Game.Field(output, "MessageBubble", "theText"), new[] { "Good boy!", "How's it going buddy?", "Are you hungry boy?",
-			"Who's a good boy?!", "Come on, let's go find some food!" });
+		Assert.Equal("How's it going buddy?", Game.Field(output, "MessageBubble", "theText"));
 	}
 }

@@ -33,7 +33,7 @@ public class PlacesTests {
 	public void TheLaundretteWashesOnlyClothesThatNeedItForItsPrice() {
 		// The bus costs £1, a wash £2.99.
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "click BusManager.GoToLaundrette\n" + Game.Enter + "click LaundretteMenu.WashButton\nwait 2\nshow Tramp\nclick LaundretteMenu.leaveButton\nwait 60\nmouse Tramp\nwait 6\nclick LaundretteMenu.WashButton\nwait 2\nshow Popup\nshow Tramp");
+		string output = game.Play(Game.Continue + "click BusManager.GoToLaundrette\n" + Game.Enter + "click LaundretteMenu.WashButton\nwait 2\nshow Tramp\nclick LaundretteMenu.leaveButton\nwait 60\nmouse Door\nwait 6\nclick LaundretteMenu.WashButton\nwait 2\nshow Popup\nshow Tramp");
 		Assert.Equal("£ 4.00", Game.Field(Game.Before(output, "Tramp"), "Tramp", "cashText"));
 		Assert.Equal("WASHING_CLOTHES", Game.Field(output, "Popup", "theType"));
 		Assert.Equal("£ 1.01", Game.Field(output, "Tramp", "cashText"));
@@ -57,7 +57,7 @@ public class PlacesTests {
 		string output = game.Play(ToPicnic + "click BRIDGE.OnClick\nwait 20\nclick ParkMapManager.ButtonClick\nwait 5\nclick BridgeMenu.TalkButton\nwait 3\nshow TalkManager\nshow BuildingTextScript");
 		Assert.Equal("BILL", Game.Field(output, "TalkManager", "titleText"));
 		Assert.Equal("BILL", Game.Field(output, "BuildingTextScript", "theType"));
-		Assert.Equal("Um, I don't really know you...", Game.Field(output, "BuildingTextScript", "theText"));
+		Assert.Equal("Sorry I don't really want to talk.", Game.Field(output, "BuildingTextScript", "theText"));
 	}
 
 	[Fact]
@@ -71,19 +71,20 @@ public class PlacesTests {
 	[Fact]
 	public void AMysteryPlaceOnTheParkMapHoldsAnEvent() {
 		using Game game = new Game().Begun();
-		// Today the mystery is on the path from the bridge to the camp.
-		string output = game.Play(ToPicnic + "click CAMP.OnClick\nwait 20\nclick MYSTERY.OnClick\nwait 20\nshow Popup\nshow MysteryParkEvent");
+		// Today the mystery is on the path from the bridge to the way out.
+		string output = game.Play(ToPicnic + "click BRIDGE.OnClick\nwait 20\nclick MYSTERY.OnClick\nwait 20\nshow Popup\nshow MysteryParkEvent");
 		Assert.Equal("PARK_MYSTERY", Game.Field(output, "Popup", "theType"));
 		Assert.Equal(Game.Field(output, "MysteryParkEvent", "currentEventText"), Game.Field(output, "Popup", "theBodyText"));
 	}
 
 	[Fact]
-	public void BillTradesHisGoodsForTheRadioOfAPlayerWithAStreetReputation() {
+	public void BillOffersHisGoodsForTheRadioOfAPlayerWithAStreetReputationButNoPermanentItemThatThePlayerHas() {
 		using Game game = new Game().Begun();
-		// After a night Bill has goods to trade; key U gives a radio, key Q the reputation that his trade button needs.
+		// After a night Bill has goods to trade; key U gives every item, key Q the reputation that his trade button needs.
 		string output = game.Play(Game.Continue + Game.Night + "wait 3\nkey U\nkey Q\nwait 5\n" + ToPicnic.Replace(Game.Continue, "") + "click BRIDGE.OnClick\nwait 20\nclick ParkMapManager.ButtonClick\nwait 5\n"
 			+ "click BridgeMenu.TradeButton\nwait 3\nshow TradeMenu\nclick TradeMenu.DoTrade\nwait 2\nclick BridgeMenu.leaveButton\nwait 3\n" + Game.SpecialBag + "show InventoryButton RADIO", editor: true);
-		Assert.Equal(("x1", "x3"), (Game.Field(output, "TradeMenu", "countTextGive"), Game.Field(output, "TradeMenu", "countTextGet")));
-		Assert.NotEqual("RADIO", Game.Field(output, "InventoryButton", "theItem"));
+		Assert.Equal(("RADIO", "WATERPROOF_TROUSERS"), (Game.Field(output, "TradeMenu", "giveItemImage"), Game.Field(output, "TradeMenu", "getItemImage")));
+		// The player has his waterproof trousers already, so the trade is refused and he keeps the radio.
+		Assert.Equal("RADIO", Game.Field(output, "InventoryButton", "theItem"));
 	}
 }

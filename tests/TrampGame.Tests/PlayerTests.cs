@@ -1,16 +1,9 @@
 using System;
+using System.Linq;
 using Xunit;
 
 // The player: stats, items and the bag (jobs J15-J22).
 public class PlayerTests {
-	[Fact]
-	public void EatingASandwichFromTheBagRestoresHunger() {
-		using Game game = new Game();
-		string output = game.Play(Game.NewRun + Game.SkipIntro + "key U\nwait 30\nclick TimeManager.activatePauseMenu\nwait 2\nshow Tramp\nclick InventoryButton.Click\nwait 3\nshow Tramp", editor: true);
-		Assert.NotEqual("100", Game.Field(Game.Before(output, "Tramp"), "Tramp", "hungerText"));
-		Assert.Equal("100", Game.Field(output, "Tramp", "hungerText"));
-	}
-
 	[Fact]
 	public void TheQuickEatButtonEatsTheCheapestFoodInTheBag() {
 		using Game game = new Game().Begun();
@@ -30,13 +23,16 @@ public class PlayerTests {
 	}
 
 	[Fact]
-	public void APocketSlotChosenByRightClickUsesItsItemAndIsKept() {
+	public void ASandwichFromTheBagRestoresHungerAndAPocketSlotChosenByRightClickUsesItsItemAndIsKept() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "key U\nclick PocketManager.ToggleMenu\nwait 1\nmouse QuickBarSlot 1\nwait 1\nshow PauseMenu\n"
+		string output = game.Play(Game.Continue + "key U\nkey U\nwait 30\nclick TimeManager.activatePauseMenu\nwait 2\nshow Tramp\nclick InventoryButton.Click SANDWICH\nwait 3\nshow Tramp\n"
+			+ "click PauseMenu.leaveButton\nwait 1\nclick PocketManager.ToggleMenu\nwait 1\nmouse QuickBarSlot 1\nwait 1\nshow PauseMenu\n"
 			+ "click InventoryButton.Click SANDWICH\nwait 30\nshow Tramp\nclick QuickBarSlot.Click\nwait 1\nshow Tramp\n" + Game.QuitSaving, editor: true);
+		string[] hunger = output.Split("Tramp\n").Skip(1).Select(shown => Game.Field("Tramp\n" + shown, "Tramp", "hungerText")).ToArray();
+		Assert.NotEqual("100", hunger[0]);
+		Assert.Equal("100", hunger[1]);
 		Assert.Equal("Select an item for your pocket slot", Game.Field(output, "PauseMenu", "theItemDescriptionText"));
-		int before = int.Parse(Game.Field(Game.Before(output, "Tramp"), "Tramp", "hungerText"));
-		Assert.Equal(Math.Min(100, before + 30), int.Parse(Game.Field(output, "Tramp", "hungerText")));
+		Assert.Equal(Math.Min(100, int.Parse(hunger[2]) + 30), int.Parse(hunger[3]));
 		Assert.Equal("SANDWICH", Game.Field(game.Play(Game.Continue + "show QuickBarSlot"), "QuickBarSlot", "theItem"));
 	}
 

@@ -1,6 +1,6 @@
 using Xunit;
 
-// Title screen, a new run, the city, the intro and the first day (jobs J01-J14).
+// Title screen, a new run, the city, the intro and the first day (jobs J01-J14), and its birds (J106).
 public class StartTests {
 	[Fact]
 	public void NewRunGoesFromTheTitleIntoTheCityAsTheChosenStory() {
@@ -49,6 +49,15 @@ public class StartTests {
 		game.Play("wait 7\nmouse Manager\nwait 2\nclick Manager.OptionsButton\nwait 1\nclick SettingsManager.MouseModeButton\nwait 1\nclick Manager.CloseOptions\nwait 1");
 		string output = game.Play("wait 2\nshow SettingsManager");
 		Assert.Equal("R-CLICK MOVE", Game.Field(output, "SettingsManager", "mouseModeButtonText"));
+	}
+
+	[Fact]
+	public void ABirdPeckingInTheStreetFliesOffWhenThePlayerWalksUpToIt() {
+		using Game game = new Game().Begun();
+		// A bird pecks some eight steps to the right of the start, on the player's way to the bench.
+		string output = game.Play(Game.Continue + "wait 5\nshow Bird STATE_PECKING\nmouse Bench\nwait 3\nshow Bird STATE_FLYING_UP");
+		Assert.Equal("STATE_PECKING", Game.Field(Game.Before(output, "Bird"), "Bird", "currentState"));
+		Assert.Equal("STATE_FLYING_UP", Game.Field(output, "Bird", "currentState"));
 	}
 
 	[Fact]

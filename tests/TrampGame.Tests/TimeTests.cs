@@ -24,12 +24,12 @@ public class TimeTests {
 	public void ACityEventRaisesItsLevelOnTheCityTabWhichTheNextOpeningOfThePauseMenuShowsAfresh() {
 		const string cityEvent = "key G\nwait 2\nclick Popup.ResumeButton\nwait 1\nclick TimeManager.activatePauseMenu\nwait 2\n";
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + cityEvent + "click PauseMenu.SwitchToCityMenu\nwait 1\nclick CityMenu.HoverInflation\nshow CityMenu\nclick PauseMenu.leaveButton\nwait 2\n" + cityEvent + "show CityMenu", editor: true);
+		string output = game.Play(Game.Continue + cityEvent + "click PauseMenu.SwitchToCityMenu\nwait 1\nclick CityMenu.HoverWelfare\nshow CityMenu\nclick PauseMenu.leaveButton\nwait 2\n" + cityEvent + "show CityMenu", editor: true);
 		string[] levels = { "policeFundingLevelText", "welfareLevelText", "antiBenchesLevelText", "wasteDisposalLevelText", "inflationLevelText", "tabloidSlurLevelText", "pestLevelText" };
 		string first = Game.Before(output, "CityMenu");
-		Assert.All(levels, level => Assert.Equal(level == "inflationLevelText" ? "Lv 1" : "Lv 0", Game.Field(first, "CityMenu", level)));
-		Assert.Equal("A bad economy has caused shop prices to increase...", Game.Field(first, "CityMenu", "descriptionText"));
-		Assert.All(levels, level => Assert.Equal(level == "inflationLevelText" || level == "wasteDisposalLevelText" ? "Lv 1" : "Lv 0", Game.Field(output, "CityMenu", level)));
+		Assert.All(levels, level => Assert.Equal(level == "welfareLevelText" ? "Lv 1" : "Lv 0", Game.Field(first, "CityMenu", level)));
+		Assert.Equal("The city has made cuts to welfare, resulting in less charity events in shelters...", Game.Field(first, "CityMenu", "descriptionText"));
+		Assert.All(levels, level => Assert.Equal(level == "welfareLevelText" || level == "inflationLevelText" ? "Lv 1" : "Lv 0", Game.Field(output, "CityMenu", level)));
 	}
 
 	[Fact]
@@ -71,22 +71,27 @@ public class TimeTests {
 	}
 
 	[Fact]
-	public void AShowerInTheAfternoonAfterAWaitInTheToiletsShowsTheRainIconAndSaddensThePlayerOutside() {
+	public void ARainyDayShowsTheRainIconTheHungryPlayerOutsideGrowsSadderAndAStatusIconTellsWhatItDoes() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "click BusManager.GoToToilet\n" + Game.Enter + "click ToiletMenu.WaitButton\nwait 40\nclick ToiletMenu.leaveButton\nwait 3\n"
-			+ "wait 100\nshow Tramp\nwait 30\nshow StatIcon RAIN\nshow Tramp\nmouse StatIcon\nwait 1\nshow Tooltip");
+		// The fourth day, after a third spent in the street, is rainy from its morning.
+		string output = game.Play(Game.Continue + Game.Night + Game.Night + string.Concat(Enumerable.Repeat("wait 10\n", 17)) + Game.Night
+			+ "wait 5\nshow Tramp\nwait 30\nshow StatIcon RAIN\nshow Tramp\nmouse StatIcon\nwait 1\nshow Tooltip", editor: true);
 		Assert.Equal("RAIN", Game.Field(output, "StatIcon", "thisType"));
-		// The rain's icon tells what it does when the mouse is over it.
-		Assert.StartsWith("You are cold and wet", Game.Field(output, "Tooltip", "theTipText"));
 		Assert.True(int.Parse(Game.Field(output, "Tramp", "happyText")) < int.Parse(Game.Field(Game.Before(output, "Tramp"), "Tramp", "happyText")));
+		// The first icon, which tells what it does when the mouse is over it.
+		Assert.Equal("You are starving. Happiness is decreasing rapidly!", Game.Field(output, "Tooltip", "theTipText"));
 	}
 
 	[Fact]
-	public void FiveNightsInARowAtTheShelterGiveResidency() {
-		const string shelterNight = "wait 140\nclick BusManager.GoToShelter\n" + Game.Enter + "click ShelterMenu.restButton\nwait 41\n"
-			+ "click NightEvent.resumeButton\nwait 15\nclick Popup.ResumeButton\nwait 2\nclick Popup.ResumeButton\nwait 2\nclick Popup.ResumeButton\nwait 2\n";
+	public void FiveNightsInARowAtTheShelterGiveResidencyAndTheThirdAsksAQuestionWhoseAnswerTellsTheNight() {
+		const string toBed = "wait 140\nclick BusManager.GoToShelter\n" + Game.Enter + "click ShelterMenu.restButton\nwait 41\n";
+		const string morning = "click NightEvent.resumeButton\nwait 15\nclick Popup.ResumeButton\nwait 2\nclick Popup.ResumeButton\nwait 2\nclick Popup.ResumeButton\nwait 2\n";
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + string.Concat(Enumerable.Repeat(shelterNight, 5)) + "show GameManager");
+		string output = game.Play(Game.Continue + toBed + morning + toBed + morning + toBed + "show NightEvent\nclick NightEvent.yesButton\nwait 5\nshow NightEvent\n" + morning
+			+ toBed + morning + toBed + morning + "show GameManager");
+		Assert.Equal("True", Game.Field(Game.Before(output, "NightEvent"), "NightEvent", "choiceActive"));
+		Assert.EndsWith("Will you?", Game.Field(Game.Before(output, "NightEvent"), "NightEvent", "bodyText"));
+		Assert.Equal("He thanks you with a smile.", Game.Field(output, "NightEvent", "bodyText"));
 		Assert.Equal("5", Game.Field(output, "GameManager", "residencyDayCount"));
 		Assert.Equal("True", Game.Field(output, "GameManager", "hasResidency"));
 	}
