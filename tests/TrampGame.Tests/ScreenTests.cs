@@ -3,6 +3,13 @@ using Xunit;
 // The pause menu, popups, HUD, audio, decor and the editor keys (jobs J96-J101, J105-J108).
 public class ScreenTests {
 	[Fact]
+	public void TheHudsThoughtsButtonMakesThePlayerSayWhatIsOnHisMindInTheStreet() {
+		using Game game = new Game().Begun();
+		string output = game.Play(Game.Continue + "wait 5\nclick PauseMenu.ThoughtsAndFeelings\nwait 2\nshow MessageBubble");
+		Assert.Equal("I miss my family...", Game.Field(output, "MessageBubble", "theText"));
+	}
+
+	[Fact]
 	public void EditorKeysWorkOnlyInTheEditor() {
 		const string keys = Game.Continue + "key R\nkey G\nwait 2\nshow GameManager\nshow Popup";
 		using Game game = new Game().Begun();
