@@ -248,6 +248,7 @@ public class Tramp : MonoBehaviour {
 		cashAmount = GameManager.theGameManager.cashAmount;
 		crimeLevel = GameManager.theGameManager.crimeLevel;
 		homelessReputation = GameManager.theGameManager.homelessRep;
+		isSick = GameManager.theGameManager.isSick == 1;
 		studyText = studyBarImage.transform.parent.GetComponentInChildren<Text>();
 		crimeText = crimeBarImage.transform.parent.GetComponentInChildren<Text>();
 		repText = reputationBarImage.transform.parent.GetComponentInChildren<Text>();

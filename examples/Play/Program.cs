@@ -61,8 +61,8 @@ public static class Program {
 				UnityHost.Step(FrameTime);
 				return null;
 			case "show":
-				Component shown = (arg == null ? OnScreen(what) : Showing(UnityHost.FindComponents(what), arg))
-					?? NearestNamed(what)?.GetComponents<Component>().FirstOrDefault(c => !(c is Transform));
+				Component shown = arg != null ? Showing(UnityHost.FindComponents(what), arg)
+					: OnScreen(what) ?? NearestNamed(what)?.GetComponents<Component>().FirstOrDefault(c => !(c is Transform));
 				if (shown == null) return "no active " + what;
 				Console.WriteLine(Describe(shown));
 				return null;

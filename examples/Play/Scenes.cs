@@ -13,6 +13,8 @@ public static class Scenes {
 		UnityHost.RegisterScene(1, City);
 		UnityHost.RegisterScene(2, Death);
 		UnityHost.RegisterScene(3, Ending);
+		// What the player looks at (Tramp.lookTarget) is set by the code at run time: the scene leaves it empty, with no placeholder.
+		UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => { foreach (Tramp tramp in UnityHost.AllComponents<Tramp>()) tramp.lookTarget = null; };
 	}
 
 	static T Obj<T>(string name = null, Transform parent = null) where T : Component {
@@ -253,6 +255,7 @@ public static class Scenes {
 		nights.firstShelterEvents[0].indoorsOnly = snorer.indoorsOnly = question.indoorsOnly = trade.indoorsOnly = cold.outdoorsOnly = true;
 		question.yes1RewardsA = question.yes1RewardsB = question.rewards;
 		trade.yes1RewardsA = trade.yes1RewardsB = trade.rewards;
+		question.rewards = trade.rewards = new NightEventReward[0];
 		trade.theRequirements = new[] { new NightEventRequirements { theRequirement = NightEventRequirements.REQUIREMENTS.HasItemForTrade, theCondition = NightEventRequirements.CONDITIONS.EqualTo, theAmount = 1 } };
 		nights.allNightEvents = new[] { nights.firstStreetEvents[0], nights.firstShelterEvents[0], cold, snorer, question, trade };
 		// The nights that come of the player's state: a stray dog that shares the food, the hungry dog that leaves, drugs.
@@ -356,7 +359,8 @@ public static class Scenes {
 		selector.parkedCars = Enumerable.Range(0, 4).Select(i => Obj<BoxCollider>("ParkedCar" + i).gameObject.AddComponent<Interactable>().gameObject.AddComponent<ParkedCar>()).Select(car => Blanks(car).gameObject).ToArray();
 	}
 
-	// A block of the street: a Building with three facades, each with its door and its collider, and a payphone.
+	// A block of the street: a Building with three facades, each with its door and its collider, and a payphone. The facades
+	// stand 5 apart, so that a player at any door is within 25 of the block, as GPSManager's "You are already there" reckons.
 	static GameObject Block(string name, GameObject enterIcon) {
 		Building building = Obj<Building>(name);
 		building.enterIconPrefab = enterIcon;
@@ -365,11 +369,11 @@ public static class Scenes {
 		building.theColliders = new BoxCollider[3];
 		for (int i = 0; i < 3; i++) {
 			building.theBuildings[i] = Obj<ShouldFlip>("Facade" + i, building.transform).gameObject;
-			building.theBuildings[i].transform.localPosition = new Vector3(i * 7 - 7, 0, 0);
+			building.theBuildings[i].transform.localPosition = new Vector3(i * 5 - 5, 0, 0);
 			building.theDoors[i] = Obj<SpriteRenderer>("Door", building.theBuildings[i].transform);
 			building.theColliders[i] = building.gameObject.AddComponent<BoxCollider>();
-			building.theColliders[i].center = new Vector3(i * 7 - 7, 0, 0);
-			building.theColliders[i].size = new Vector3(6.5f, 10, 1);
+			building.theColliders[i].center = new Vector3(i * 5 - 5, 0, 0);
+			building.theColliders[i].size = new Vector3(4.5f, 10, 1);
 		}
 		PayPhone phone = Obj<BoxCollider>("PayPhone", building.theBuildings[0].transform).gameObject.AddComponent<PayPhone>();
 		phone.transform.localPosition = new Vector3(0, -4, -26); // on the pavement, in front of the block

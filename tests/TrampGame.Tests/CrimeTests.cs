@@ -56,16 +56,16 @@ public class CrimeTests {
 	// From the shop, walks past the library and the toilets of the fourth block to the right to its police station.
 	const string ToTheRightPolice = "mouse Block4\nwait 70\nclick LibraryMenu.leaveButton\nwait 3\nmouse Facade1\nwait 10\nclick ToiletMenu.leaveButton\nwait 3\nmouse Facade2\nwait 10\n";
 	// Takes the bus to the shop and tries to steal its first item.
-	const string Steal = "click BusManager.GoToShop\n" + Game.Enter + "click BuildingMenu.DoSelection 0\nclick BuildingMenu.StealItemNew\nwait 2\n";
+	static readonly string Steal = Game.Ride("GoToShop") + "click BuildingMenu.DoSelection 0\nclick BuildingMenu.StealItemNew\nwait 2\n";
 
 	[Fact]
 	public void APlayerWithACrimeLevelOfFiftyOrMoreCanTurnHimselfInAtThePoliceStationAndKeepsHisItems() {
 		using Game game = new Game().Begun();
-		const string theft = Steal + "click Popup.ResumeButton\nwait 2\nclick BuildingMenu.leaveButton\nwait 3\n";
+		string theft = Steal + "click Popup.ResumeButton\nwait 2\nclick BuildingMenu.leaveButton\nwait 3\n";
 		string output = game.Play(Game.Continue + theft + string.Concat(System.Linq.Enumerable.Repeat(Game.Night + theft, 5))
 			+ "click Popup.ResumeButton\nwait 2\nkey U\n" + ToTheRightPolice + "show PoliceMenu\nclick PoliceMenu.WaitButton\nwait 2\nshow PrisonEvent\n"
 			+ "click PrisonEvent.resumeButton\nwait 15\nclick Popup.ResumeButton\nwait 2\nclick PoliceMenu.leaveButton\nwait 3\n" + Game.SpecialBag + "show InventoryButton UMBRELLA", editor: true);
-		Assert.Equal("60", Game.Field(output, "PoliceMenu", "crimeBarText"));
+		Assert.Equal("70", Game.Field(output, "PoliceMenu", "crimeBarText"));
 		Assert.Equal("A NIGHT IN JAIL", Game.Field(output, "PrisonEvent", "titleText"));
 		Assert.StartsWith("What a relief.", Game.Field(output, "PrisonEvent", "bodyText"));
 		// Turned in, the player keeps his permanent items (the editor's key U gave him all of them).

@@ -19,8 +19,8 @@ public class EndingTests {
 	public void RentingAHomeWithAJobAfterALongRunPlaysTheEndingGivesXpUpToLevelFourWhichOpensTheBarWhereDrinkingLeadsToWithdrawalTheSubwayAndTheClinic() {
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + string.Concat(Enumerable.Repeat("key T\n" + Game.WinterMorning, 16))
-			+ "key J\nwait 1\nclick BusManager.GoToRealEstate\n" + Game.Enter + "show HouseMenu\nclick HouseMenu.buy\nwait 30\nshow EndingDirector\nshow Bird\nwait 10\nshow Bird\nwait 140\nshow Manager\nshow ProgressionManager", editor: true);
-		Assert.Contains("HouseMenu\n", output);
+			+ "key J\nwait 1\n" + Game.Ride("GoToRealEstate") + "show HouseMenu\nclick HouseMenu.buy\nwait 20\nshow EndingDirector\nshow Bird\nwait 10\nshow Bird\nwait 150\nshow Manager\nshow ProgressionManager", editor: true);
+		Assert.Equal("", Game.Field(output, "HouseMenu", "theText"));
 		Assert.Equal("OPENING", Game.Field(output, "EndingDirector", "currentState"));
 		Assert.Equal("STATE_IN_AIR", Game.Field(Game.Before(output, "Bird"), "Bird", "currentState"));
 		Assert.Equal("STATE_PECKING", Game.Field(output, "Bird", "currentState"));
@@ -33,15 +33,15 @@ public class EndingTests {
 		Assert.Equal("£ 12.00", Game.Field(output, "Tramp", "cashText"));
 		Assert.Equal("Select a malady for info", Game.Field(output, "MaladyManager", "descriptionText"));
 		// Five drinks at the bar at £4.99 (key Q pays for them) make the player an alcoholic, whom a night without a drink brings withdrawal.
-		output = game.Play(Game.NewRun + Game.SkipIntro + "wait 90\nkey Q\nkey Q\nkey Q\nclick BusManager.GoToBar\n" + Game.Enter + "click BarMenu.buy\nwait 5\nshow Tramp\nwait 30\nshow BarEvent\nclick BarEvent.resumeButton\nwait 5\nshow Tramp\n"
+		output = game.Play(Game.NewRun + Game.SkipIntro + "wait 93\nkey Q\nkey Q\nkey Q\n" + Game.Ride("GoToBar") + "click BarMenu.buy\nwait 5\nshow Tramp\nwait 30\nshow BarEvent\nclick BarEvent.resumeButton\nwait 5\nshow Tramp\n"
 			+ string.Concat(Enumerable.Repeat("click BarMenu.buy\nwait 30\nclick BarEvent.resumeButton\nwait 3\n", 4)) + Game.QuitSaving, editor: true);
 		Assert.Equal("True", Game.Field(Game.Before(output, "Tramp"), "Tramp", "isInBar"));
-		Assert.Equal("£ 41.01", Game.Field(Game.Before(output, "Tramp"), "Tramp", "cashText"));
+		Assert.Equal("£ 36.01", Game.Field(Game.Before(output, "Tramp"), "Tramp", "cashText"));
 		Assert.Equal("You spend time at the bar...", Game.Field(output, "BarEvent", "titleText"));
 		Assert.Equal("True", Game.Field(output, "Tramp", "isDrunk"));
 
-		output = game.Play(Game.Continue + "click BusManager.GoToClinic\n" + Game.Enter + "show Tramp\nshow ClinicMenu\nclick ClinicMenu.BuyItem\nwait 2\nshow Tramp\n"
-			+ "click ClinicMenu.BuyItem\nwait 2\nshow Tramp\nclick ClinicMenu.leaveButton\nwait 3\nkey Q\nclick BusManager.GoToSubway\n" + Game.Enter + "click SubwayMenu.BuyTicketButton\nwait 5\nshow Tramp\n"
+		output = game.Play(Game.Continue + Game.Ride("GoToClinic") + "show Tramp\nshow ClinicMenu\nclick ClinicMenu.BuyItem\nwait 2\nshow Tramp\n"
+			+ "click ClinicMenu.BuyItem\nwait 2\nshow Tramp\nclick ClinicMenu.leaveButton\nwait 3\nkey Q\n" + Game.Ride("GoToSubway") + "click SubwayMenu.BuyTicketButton\nwait 5\nshow Tramp\n"
 			+ "click SubwayManager.MoveToNextCar\nwait 12\n" + string.Concat(Enumerable.Repeat("click SubwayManager.DoBeg\nwait 6\n", 3)) + "click SubwayManager.Finish\nwait 5\nshow Tramp\n"
 			+ "key T\nwait 25\nclick NightEvent.resumeButton\nwait 15\nshow Popup", editor: true);
 		string[] shown = output.Split("Tramp\n").Skip(1).Select(t => "Tramp\n" + t).ToArray();

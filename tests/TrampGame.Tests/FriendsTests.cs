@@ -46,7 +46,7 @@ public class FriendsTests {
 		using Game game = new Game().Begun();
 		game.Play(Befriended, editor: true);
 		// The editor's key Q raises the street reputation, which counts as helping other homeless people.
-		string output = game.Play(Game.Continue + "wait 2\nclick Popup.ResumeButton\nwait 2\nclick BusManager.GoToPark\n" + Game.Enter + "click ParkMenu.SleepButton\nwait 3\nclick BRIDGE.OnClick\nwait 20\n"
+		string output = game.Play(Game.Continue + "wait 2\nclick Popup.ResumeButton\nwait 2\n" + Game.Ride("GoToPark") + "click ParkMenu.SleepButton\nwait 3\nclick BRIDGE.OnClick\nwait 20\n"
 			+ "click ParkMapManager.ButtonClick\nwait 5\nclick BridgeMenu.TalkButton\nwait 8\nclick TalkManager.TalkChoice2\nwait 3\nshow BuildingTextScript\nclick TalkManager.StopTalking\nwait 3\n"
 			+ "key Q\nkey Q\nkey Q\nkey Q\nclick BridgeMenu.TalkButton\nwait 8\nshow TalkManager\nclick TalkManager.TalkChoice2\nwait 4\nshow Popup\nclick Popup.ResumeButton\nwait 3\nshow Popup", editor: true);
 		Assert.Equal("Nah, I already taught you recently...", Game.Field(output, "BuildingTextScript", "theText"));

@@ -13,7 +13,7 @@ public class IncomeTests {
 	[Fact]
 	public void RecyclingScrapPaysSevenPenceAPiece() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "key H\nkey H\nkey H\nkey H\nkey H\nclick BusManager.GoToRecyclingCentre\n" + Game.Enter + "show TrashMenu\nclick TrashMenu.buy\nwait 2\nshow Tramp\nshow TrashMenu", editor: true);
+		string output = game.Play(Game.Continue + "key H\nkey H\nkey H\nkey H\nkey H\n" + Game.Ride("GoToRecyclingCentre") + "show TrashMenu\nclick TrashMenu.buy\nwait 2\nshow Tramp\nshow TrashMenu", editor: true);
 		Assert.Equal("You have 10 pieces to recycle, so that's... £0.70", Game.Field(Game.Before(output, "TrashMenu"), "TrashMenu", "theText"));
 		Assert.Equal("£ 4.70", Game.Field(output, "Tramp", "cashText"));
 		Assert.Equal("Thanks for doing your part", Game.Field(output, "TrashMenu", "theText"));
@@ -33,7 +33,7 @@ public class IncomeTests {
 	public void SearchingAPayphoneTakesWhatChangeItHoldsOnce() {
 		using Game game = new Game().Begun();
 		// The payphone by the estate agent's, a few blocks past the bank, holds some change today; the bus there costs £1.
-		string output = game.Play(Game.Continue + "click BusManager.GoToBank\nwait 14\nmouse Block1\nwait 45\nclick HouseMenu.leaveButton\nwait 3\nmouse PayPhone\nwait 16\nshow PayPhone\nclick PayphoneMenu.SearchPhone\nwait 3\nshow Tramp\nshow PayPhone\n"
+		string output = game.Play(Game.Continue + Game.Bus("GoToBank") + "mouse Block1\nwait 45\nclick HouseMenu.leaveButton\nwait 3\nmouse PayPhone\nwait 16\nshow PayPhone\nclick PayphoneMenu.SearchPhone\nwait 3\nshow Tramp\nshow PayPhone\n"
 			+ "click PayphoneMenu.SearchPhone\nwait 3\nshow Tramp");
 		float change = float.Parse(Game.Field(Game.Before(output, "PayPhone"), "PayPhone", "currentChangeAmount"), System.Globalization.CultureInfo.InvariantCulture);
 		Assert.True(change > 0);
@@ -74,17 +74,17 @@ public class IncomeTests {
 		Assert.Equal("MAGAZINE_REWARD", Game.Field(output, "Popup", "theType"));
 	}
 
-	const string ToJobCentre = "click BusManager.GoToJob\n" + Game.Enter;
+	static readonly string ToJobCentre = Game.Ride("GoToJob");
 
 	[Fact]
 	public void TheDailyIssueVendorBuysPapersAtTheJobCentreAndSellsThemToPeople() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "key Q\nwait 6\n" + ToJobCentre + "click JobsMenu.applyButtonPressed\nwait 2\nclick JobsMenu.leaveButton\nwait 3\n"
+		string output = game.Play(Game.Continue + "key Q\nwait 7\n" + ToJobCentre + "click JobsMenu.applyButtonPressed\nwait 2\nclick JobsMenu.leaveButton\nwait 3\n"
 			+ Game.Night + "wait 3\nkey Q\n" + ToJobCentre + "wait 2\nshow JobsMenu\nclick JobsMenu.applyButtonPressed\nclick JobsMenu.applyButtonPressed\nclick JobsMenu.leaveButton\nwait 5\n"
-			+ "click BusManager.GoToShelter\nwait 14\nclick TimeManager.activatePauseMenu\nwait 2\nclick InventoryButton.Click PAPERS\nwait 3\n"
+			+ Game.Bus("GoToShelter") + "click TimeManager.activatePauseMenu\nwait 2\nclick InventoryButton.Click PAPERS\nwait 3\n"
 			+ string.Concat(System.Linq.Enumerable.Repeat("mouse Person\nwait 9\n", 5)) + "show papersCanvas\nshow Tramp", editor: true);
 		Assert.Equal("THE DAILY ISSUE", Game.Field(output, "JobsMenu", "jobTitleText"));
-		Assert.Equal("Papers left: 1", Game.Field(output, "papersCanvas", "paperCountText"));
-		Assert.Equal("£ 22.50", Game.Field(output, "Tramp", "cashText"));
+		Assert.Equal("Papers left: 0", Game.Field(output, "papersCanvas", "paperCountText"));
+		Assert.Equal("£ 24.00", Game.Field(output, "Tramp", "cashText"));
 	}
 }

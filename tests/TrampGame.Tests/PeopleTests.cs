@@ -9,9 +9,9 @@ public class PeopleTests {
 	[Fact]
 	public void TheBusToANewAreaMovesThePlayerToANewlyBuiltCity() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "click BusManager.GotToNewArea\nwait 1\nclick Popup.YesButton\nwait 6\nshow StartText\nwait 30\nclick BusManager.GoToShop\n" + Game.Enter + "show BuildingMenu");
+		string output = game.Play(Game.Continue + "mouse BusStop\nwait 30\nclick BusManager.GotToNewArea\nwait 1\nclick Popup.YesButton\nwait 6\nshow StartText\nwait 30\n" + Game.Ride("GoToShop") + "show BuildingMenu");
 		Assert.Equal("Moving to a new area...", Game.Field(output, "StartText", "theText"));
-		Assert.Contains("BuildingMenu\n", output);
+		Assert.Equal("Select an item", Game.Field(output, "BuildingMenu", "itemDescriptionText"));
 	}
 
 	[Fact]
@@ -22,7 +22,7 @@ public class PeopleTests {
 		string distance = Game.Field(output, "GPSManager", "leftText") + Game.Field(output, "GPSManager", "rightText");
 		Assert.True(float.Parse(distance, System.Globalization.CultureInfo.InvariantCulture) > 0);
 		// At the shop, the map says so.
-		output = game.Play(Game.Continue + "key U\nclick BusManager.GoToShop\nwait 14\nclick TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.OpenMobile\nwait 1\n"
+		output = game.Play(Game.Continue + "key U\n" + Game.Bus("GoToShop") + "click TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.OpenMobile\nwait 1\n"
 			+ "click MobileMenu.OpenMapMenu\nclick MobileMenu.MapShop\nwait 3\nclick PauseMenu.leaveButton\nwait 1\nshow GameManager", editor: true);
 		Assert.Equal("You are already there...", Game.Field(output, "GameManager", "warningText"));
 	}

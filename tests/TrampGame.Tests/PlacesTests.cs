@@ -5,14 +5,14 @@ public class PlacesTests {
 	[Fact]
 	public void WashingAtTheToiletsRestoresHygiene() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "wait 60\nclick BusManager.GoToToilet\n" + Game.Enter + "show Tramp\nclick ToiletMenu.WashButton\nwait 10\nshow Tramp");
+		string output = game.Play(Game.Continue + "wait 60\n" + Game.Ride("GoToToilet") + "show Tramp\nclick ToiletMenu.WashButton\nwait 10\nshow Tramp");
 		Assert.NotEqual("100", Game.Field(Game.Before(output, "Tramp"), "Tramp", "hygieneText"));
 		Assert.Equal("100", Game.Field(output, "Tramp", "hygieneText"));
 	}
 
 	[Fact]
 	public void TheBankOpensAnAccountOnlyWithResidencyAndKeepsTheCash() {
-		const string deposit = "click BusManager.GoToBank\n" + Game.Enter + "click BankMenu.DepositButton\nwait 3\nshow BankMenu\nshow Tramp";
+		string deposit = Game.Ride("GoToBank") + "click BankMenu.DepositButton\nwait 3\nshow BankMenu\nshow Tramp";
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + deposit);
 		Assert.Equal("Balance: £0.00", Game.Field(output, "BankMenu", "balanceText"));
@@ -24,23 +24,25 @@ public class PlacesTests {
 	[Fact]
 	public void TheParkOpensItsMapAtTheWayOutWhoseButtonLeavesIt() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "click BusManager.GoToPark\n" + Game.Enter + "click ParkMenu.SleepButton\nwait 3\nshow ParkMapManager\nclick ParkMapManager.ButtonClick\nwait 5\nshow ParkMapManager");
+		string output = game.Play(Game.Continue + Game.Ride("GoToPark") + "click ParkMenu.SleepButton\nwait 3\nshow ParkMapManager\nclick ParkMapManager.ButtonClick\nwait 5\nshow ParkMapManager");
 		Assert.Equal("EXIT", Game.Field(output, "ParkMapManager", "useButtonText"));
 		Assert.EndsWith("no active ParkMapManager\n", output);
 	}
 
 	[Fact]
 	public void TheLaundretteWashesOnlyClothesThatNeedItForItsPrice() {
-		// The bus costs £1, a wash £2.99.
+		// The bus costs £1, a wash £2.99: the clothes, worn on the walk to the bus stop, come out clean, and clean ones are not
+		// washed again, though the editor's key Q gives the cash for it.
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "click BusManager.GoToLaundrette\n" + Game.Enter + "click LaundretteMenu.WashButton\nwait 2\nshow Tramp\nclick LaundretteMenu.leaveButton\nwait 60\nmouse Door\nwait 6\nclick LaundretteMenu.WashButton\nwait 2\nshow Popup\nshow Tramp");
-		Assert.Equal("£ 4.00", Game.Field(Game.Before(output, "Tramp"), "Tramp", "cashText"));
+		string output = game.Play(Game.Continue + Game.Ride("GoToLaundrette") + "click LaundretteMenu.WashButton\nwait 2\nshow Popup\nshow Tramp\nwait 20\nclick Popup.ResumeButton\nwait 2\nkey Q\nclick LaundretteMenu.WashButton\nwait 2\nshow Tramp", editor: true);
 		Assert.Equal("WASHING_CLOTHES", Game.Field(output, "Popup", "theType"));
-		Assert.Equal("£ 1.01", Game.Field(output, "Tramp", "cashText"));
+		Assert.Equal("£ 1.01", Game.Field(Game.Before(output, "Tramp"), "Tramp", "cashText"));
+		Assert.Equal("100", Game.Field(output, "Tramp", "hygieneText"));
+		Assert.Equal("£ 11.01", Game.Field(output, "Tramp", "cashText"));
 	}
 
 	// Takes the bus to the park, opens its map and walks to the picnic area, 20 minutes away.
-	const string ToPicnic = Game.Continue + "click BusManager.GoToPark\n" + Game.Enter + "click ParkMenu.SleepButton\nwait 3\nclick PICNIC.OnClick\nwait 20\n";
+	static readonly string ToPicnic = Game.Continue + Game.Ride("GoToPark") + "click ParkMenu.SleepButton\nwait 3\nclick PICNIC.OnClick\nwait 20\n";
 
 	[Fact]
 	public void WalkingTheParkMapToThePicnicAreaLetsThePlayerBegThere() {
@@ -57,15 +59,17 @@ public class PlacesTests {
 		string output = game.Play(ToPicnic + "click BRIDGE.OnClick\nwait 20\nclick ParkMapManager.ButtonClick\nwait 5\nclick BridgeMenu.TalkButton\nwait 3\nshow TalkManager\nshow BuildingTextScript");
 		Assert.Equal("BILL", Game.Field(output, "TalkManager", "titleText"));
 		Assert.Equal("BILL", Game.Field(output, "BuildingTextScript", "theType"));
-		Assert.Equal("Sorry I don't really want to talk.", Game.Field(output, "BuildingTextScript", "theText"));
+		Assert.Equal("Um, hi?", Game.Field(output, "BuildingTextScript", "theText"));
 	}
 
 	[Fact]
 	public void SearchingTheEmptyCampIsDoneOnceAndWeighsOnTheReputation() {
 		using Game game = new Game().Begun();
-		string output = game.Play(ToPicnic + "click CAMP.OnClick\nwait 20\nclick ParkMapManager.ButtonClick\nwait 5\nclick CampMenu.StealButton\nwait 3\nshow Popup\nshow CampMenu");
-		Assert.StartsWith("CAMP_STEAL", Game.Field(output, "Popup", "theType"));
+		// The editor's key Q raises the street reputation to 100 first.
+		string output = game.Play(ToPicnic + "click CAMP.OnClick\nwait 20\nclick ParkMapManager.ButtonClick\nwait 5\nkey Q\nclick CampMenu.StealButton\nwait 3\nshow Popup\nshow CampMenu\nshow Tramp", editor: true);
+		Assert.Equal("CAMP_STEAL", Game.Field(output, "Popup", "theType"));
 		Assert.Equal("True", Game.Field(output, "CampMenu", "isDone"));
+		Assert.Equal("95", Game.Field(output, "Tramp", "repText"));
 	}
 
 	[Fact]

@@ -16,7 +16,7 @@ public class PlayerTests {
 	public void InWinterThePlayerIsExposedUntilWaitingInsideWarmsHim() {
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + string.Concat(System.Linq.Enumerable.Repeat(Game.Night, 5)) + Game.WinterMorning + "show StatIcon\n"
-			+ "click BusManager.GoToToilet\n" + Game.Enter + "click ToiletMenu.WaitButton\nwait 40\nshow Tramp\nshow StatIcon", editor: true);
+			+ Game.Ride("GoToToilet") + "click ToiletMenu.WaitButton\nwait 40\nshow Tramp\nshow StatIcon", editor: true);
 		Assert.Equal("EXPOSED", Game.Field(Game.Before(output, "StatIcon"), "StatIcon", "thisType"));
 		Assert.Equal("True", Game.Field(output, "Tramp", "isWarmed"));
 		Assert.Equal("WARMED", Game.Field(output, "StatIcon", "thisType"));

@@ -28,10 +28,9 @@ public class ScreenTests {
 	}
 
 	[Fact]
-	public void TheEatReminderOptionCyclesAndTheMainMenuButtonReturnsToTheTitle() {
+	public void ThePauseMenusMainMenuButtonReturnsToTheTitle() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "click TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.EatReminderButton\nshow PauseMenu\nclick PauseMenu.MenuButton\nwait 1\nshow Popup\nclick Popup.YesButton\nwait 5\nshow Manager");
-		Assert.Equal("HIGHEST VALUE FOOD", Game.Field(output, "PauseMenu", "eatReminderButtonText"));
+		string output = game.Play(Game.Continue + "click TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.MenuButton\nwait 1\nshow Popup\nclick Popup.YesButton\nwait 5\nshow Manager");
 		Assert.Equal("RETURN TO MAIN MENU?", Game.Field(output, "Popup", "theTitleText"));
 		Assert.Equal("Lv 1", Game.Field(output, "Manager", "playerLevelText"));
 	}
@@ -56,11 +55,14 @@ public class ScreenTests {
 	[Fact]
 	public void TheMouseModeAndEatReminderChosenInThePauseMenuAreKeptForTheContinuedRun() {
 		using Game game = new Game().Begun();
-		game.Play(Game.Continue + "click TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.OptionsButton\nwait 2\nclick PauseMenu.MouseModeButton\nclick PauseMenu.EatReminderButton\nclick PauseMenu.EatReminderButton\nclick PauseMenu.EatReminderButton\nclick PauseMenu.BackButton\nwait 2\nclick PauseMenu.leaveButton\nwait 2\n" + Game.QuitSaving);
-		string output = game.Play(Game.Continue + "click TimeManager.activatePauseMenu\nwait 2\nshow PauseMenu");
-		Assert.Equal("R-CLICK MOVE", Game.Field(output, "PauseMenu", "mouseModeButtonText"));
+		string output = game.Play(Game.Continue + "click TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.OptionsButton\nwait 2\nclick PauseMenu.MouseModeButton\nclick PauseMenu.EatReminderButton\nshow PauseMenu\n"
+			+ "click PauseMenu.EatReminderButton\nclick PauseMenu.EatReminderButton\nshow PauseMenu\nclick PauseMenu.EatReminderButton\nclick PauseMenu.BackButton\nwait 2\nclick PauseMenu.leaveButton\nwait 2\n" + Game.QuitSaving);
 		// The eat reminder's three settings come round again to the first.
+		Assert.Equal("HIGHEST VALUE FOOD", Game.Field(Game.Before(output, "PauseMenu"), "PauseMenu", "eatReminderButtonText"));
 		Assert.Equal("LOWEST VALUE FOOD", Game.Field(output, "PauseMenu", "eatReminderButtonText"));
+		output = game.Play(Game.Continue + "click TimeManager.activatePauseMenu\nwait 2\nshow PauseMenu");
+		Assert.Equal("R-CLICK MOVE", Game.Field(output, "PauseMenu", "mouseModeButtonText"));
+		Assert.Equal("HIGHEST VALUE FOOD", Game.Field(output, "PauseMenu", "eatReminderButtonText"));
 	}
 
 	[Fact]
@@ -75,7 +77,7 @@ public class ScreenTests {
 	[Fact]
 	public void TheTitleMusicFadesInAndTheStreetsSoundsFallInsideABuilding() {
 		using Game game = new Game().Begun();
-		string output = game.Play("wait 6\nshow theAudio\n" + Game.Continue + "show theAmbience\nclick BusManager.GoToRecyclingCentre\n" + Game.Enter + "show theAmbience\nshow CarSound");
+		string output = game.Play("wait 6\nshow theAudio\n" + Game.Continue + "show theAmbience\n" + Game.Ride("GoToRecyclingCentre") + "show theAmbience\nshow CarSound");
 		string title = Game.Before(Game.Before(output, "AudioSource"), "AudioSource");
 		Assert.Equal("menuMusic", Game.Field(Game.Before(title, "AudioSource"), "AudioSource", "clip"));
 		Assert.Equal("True", Game.Field(Game.Before(title, "AudioSource"), "AudioSource", "isPlaying"));

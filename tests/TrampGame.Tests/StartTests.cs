@@ -63,7 +63,7 @@ public class StartTests {
 	[Fact]
 	public void TheCityIsGeneratedWithItsBuildingsStreetsAndPeople() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "click BusManager.GoToShelter\nwait 14\nclick BusManager.GoToJob\nwait 14\nclick BusManager.GoToToilet\nwait 14\nshow Trash\nshow Bench\nshow StreetSign\nshow Person");
+		string output = game.Play(Game.Continue + Game.Bus("GoToShelter") + Game.Bus("GoToJob") + Game.Bus("GoToToilet") + "show Trash\nshow Bench\nshow StreetSign\nshow Person");
 		Assert.DoesNotContain("NO BUILDING OF THIS TYPE EXISTS!", output);
 		Assert.DoesNotContain("no active", output);
 		Assert.Matches(@"theText: \w+  (St|Rd)", output);

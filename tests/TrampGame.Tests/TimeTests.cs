@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Xunit;
 
@@ -84,15 +85,22 @@ public class TimeTests {
 
 	[Fact]
 	public void FiveNightsInARowAtTheShelterGiveResidencyAndTheThirdAsksAQuestionWhoseAnswerTellsTheNight() {
-		const string toBed = "wait 140\nclick BusManager.GoToShelter\n" + Game.Enter + "click ShelterMenu.restButton\nwait 41\n";
-		const string morning = "click NightEvent.resumeButton\nwait 15\nclick Popup.ResumeButton\nwait 2\nclick Popup.ResumeButton\nwait 2\nclick Popup.ResumeButton\nwait 2\n";
-		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + toBed + morning + toBed + morning + toBed + "show NightEvent\nclick NightEvent.yesButton\nwait 5\nshow NightEvent\n" + morning
-			+ toBed + morning + toBed + morning + "show GameManager");
+		string toBed = "wait 140\n" + Game.Ride("GoToShelter") + "click ShelterMenu.restButton\nwait 41\n";
+		const string popups = "click Popup.ResumeButton\nwait 2\nclick Popup.ResumeButton\nwait 2\nclick Popup.ResumeButton\nwait 2\n";
+		const string morning = "click NightEvent.resumeButton\nwait 15\n" + popups;
+		string question = Game.Continue + toBed + morning + toBed + morning + toBed + "show Tramp\nshow NightEvent\n";
+		Func<string, string> answer = button => "click NightEvent." + button + "\nwait 5\nshow NightEvent\nclick NightEvent.resumeButton\nwait 3\nshow Tramp\n";
+		using Game game = new Game().Begun(), refusing = new Game().Begun();
+		string output = game.Play(question + answer("yesButton") + "wait 12\n" + popups + toBed + morning + toBed + morning + "show GameManager");
 		Assert.Equal("True", Game.Field(Game.Before(output, "NightEvent"), "NightEvent", "choiceActive"));
 		Assert.EndsWith("Will you?", Game.Field(Game.Before(output, "NightEvent"), "NightEvent", "bodyText"));
-		Assert.Equal("He thanks you with a smile.", Game.Field(output, "NightEvent", "bodyText"));
+		Assert.Equal("He comes back and shares his biscuits with you.", Game.Field(output, "NightEvent", "bodyText"));
+		Assert.Equal(int.Parse(Game.Field(Game.Before(output, "Tramp"), "Tramp", "happyText")) + 3, int.Parse(Game.Field(output, "Tramp", "happyText")));
 		Assert.Equal("5", Game.Field(output, "GameManager", "residencyDayCount"));
 		Assert.Equal("True", Game.Field(output, "GameManager", "hasResidency"));
+		// The answer no brings nothing.
+		output = refusing.Play(question + answer("noButton"));
+		Assert.Equal("He takes his bag with him.", Game.Field(output, "NightEvent", "bodyText"));
+		Assert.Equal(Game.Field(Game.Before(output, "Tramp"), "Tramp", "happyText"), Game.Field(output, "Tramp", "happyText"));
 	}
 }

@@ -2108,10 +2108,10 @@ public class GameManager : MonoBehaviour
 			JobsMenu.currentJob = JobsMenu.jobTypes.CONSTRUCTION;
 			break;
 		case 2:
-			JobsMenu.currentJob = JobsMenu.jobTypes.CAFE;
+			JobsMenu.currentJob = JobsMenu.jobTypes.SHOP_ASSISTANT;
 			break;
 		case 3:
-			JobsMenu.currentJob = JobsMenu.jobTypes.SHOP_ASSISTANT;
+			JobsMenu.currentJob = JobsMenu.jobTypes.CAFE;
 			break;
 		case 4:
 			JobsMenu.currentJob = JobsMenu.jobTypes.FAST_FOOD;
@@ -2475,10 +2475,10 @@ public class GameManager : MonoBehaviour
 				PlayerPrefs.SetInt("jobType", 1);
 				break;
 			case JobsMenu.jobTypes.CAFE:
-				PlayerPrefs.SetInt("jobType", 2);
+				PlayerPrefs.SetInt("jobType", 3);
 				break;
 			case JobsMenu.jobTypes.SHOP_ASSISTANT:
-				PlayerPrefs.SetInt("jobType", 3);
+				PlayerPrefs.SetInt("jobType", 2);
 				break;
 			case JobsMenu.jobTypes.FAST_FOOD:
 				PlayerPrefs.SetInt("jobType", 4);
