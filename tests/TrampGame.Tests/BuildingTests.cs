@@ -67,7 +67,7 @@ public class BuildingTests {
 	[Fact]
 	public void AGoodWorkerEarnsAWorkBuffThatTheJobsTabShows() {
 		// After each shift the player waits for the night at a bus stop, so that the morning's bus takes him in time.
-		string shift = StartShift + "wait 60\nclick Popup.ResumeButton\nwait 3\nclick Popup.ResumeButton\nwait 2\nclick JobsMenu.leaveButton\nwait 5\nmouse BusStop\nwait 30\nclick BusManager.Hide\nwait 2\n";
+		string shift = StartShift + "wait 60\nclick Popup.ResumeButton\nwait 3\nclick Popup.ResumeButton\nwait 2\nclick JobsMenu.leaveButton\nwait 5\n" + Game.AtBusStop + "click BusManager.Hide\nwait 2\n";
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + "key J\nwait 8\n" + string.Concat(System.Linq.Enumerable.Repeat(shift + Game.Night + "key Q\n", 4))
 			+ "click TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.SwitchToJobsMenu\nwait 1\nshow WorkBuffIcon", editor: true);

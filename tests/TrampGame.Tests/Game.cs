@@ -19,9 +19,10 @@ public sealed class Game : IDisposable {
 	public const string Night = "key T\nwait 25\nclick NightEvent.resumeButton\nwait 15\nclick Popup.ResumeButton\nwait 2\nclick Popup.ResumeButton\n";
 	// Dismisses the event of a winter night, which ends later than Night waits, and the morning's popups.
 	public const string WinterMorning = "wait 30\nclick NightEvent.resumeButton\nwait 10\nclick Popup.ResumeButton\nwait 3\nclick Popup.ResumeButton\nwait 3\n";
-	// A bus ride as a player takes it: clicks the nearest bus stop, walks there, waits for its menu to fade in, picks the
-	// destination (BusManager.GoToX) and waits for the bus to stop.
-	public static string Bus(string destination) => "mouse BusStop\nwait 30\nclick BusManager." + destination + "\nwait 14\n";
+	// Clicks the nearest bus stop, walks there and waits for its menu to fade in.
+	public const string AtBusStop = "mouse BusStop\nwait 30\n";
+	// A bus ride as a player takes it: at the nearest bus stop, picks the destination (BusManager.GoToX) and waits for the bus to stop.
+	public static string Bus(string destination) => AtBusStop + "click BusManager." + destination + "\nwait 14\n";
 	// A bus ride to a building, whose door, above the passers-by where the bus stops, the player clicks and walks in.
 	public static string Ride(string destination) => Bus(destination) + "mouse Door\nwait 6\n";
 	// Opens the pause menu's special inventory, where the permanent items are.

@@ -9,7 +9,7 @@ public class PeopleTests {
 	[Fact]
 	public void TheBusToANewAreaMovesThePlayerToANewlyBuiltCity() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + "mouse BusStop\nwait 30\nclick BusManager.GotToNewArea\nwait 1\nclick Popup.YesButton\nwait 6\nshow StartText\nwait 30\n" + Game.Ride("GoToShop") + "show BuildingMenu");
+		string output = game.Play(Game.Continue + Game.AtBusStop + "click BusManager.GotToNewArea\nwait 1\nclick Popup.YesButton\nwait 6\nshow StartText\nwait 30\n" + Game.Ride("GoToShop") + "show BuildingMenu");
 		Assert.Equal("Moving to a new area...", Game.Field(output, "StartText", "theText"));
 		Assert.Equal("Select an item", Game.Field(output, "BuildingMenu", "itemDescriptionText"));
 	}
