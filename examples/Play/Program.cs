@@ -35,7 +35,8 @@ public static class Program {
 	public static string Run(string command, string what, string arg) {
 		switch (command) {
 			case "wait":
-				UnityHost.Run(float.Parse(what, CultureInfo.InvariantCulture), FrameTime);
+				if (!float.TryParse(what, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out float seconds)) return "bad seconds " + what;
+				UnityHost.Run(seconds, FrameTime);
 				return null;
 			case "click":
 				int dot = what.LastIndexOf('.');
@@ -57,7 +58,8 @@ public static class Program {
 				UnityHost.Step(FrameTime);
 				return null;
 			case "key":
-				UnityHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), what, true));
+				if (!Enum.TryParse<KeyCode>(what, true, out KeyCode key)) return "unknown key " + what;
+				UnityHost.PressKey(key);
 				UnityHost.Step(FrameTime);
 				return null;
 			case "show":

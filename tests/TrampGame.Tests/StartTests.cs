@@ -5,7 +5,9 @@ public class StartTests {
 	[Fact]
 	public void NewRunGoesFromTheTitleIntoTheCityAsTheChosenStory() {
 		using Game game = new Game();
-		string output = game.Play(Game.NewRun + "show Tramp\nshow ProgressionManager");
+		// A mistyped command is reported, and the commands after it still play.
+		string output = game.Play("wait soon\nkey Nope\n" + Game.NewRun + "show Tramp\nshow ProgressionManager");
+		Assert.Contains("bad seconds soon\nunknown key Nope\n", output);
 		Assert.Equal("£ 5.00", Game.Field(output, "Tramp", "cashText"));
 		Assert.Equal("POVERTY", Game.Field(output, "ProgressionManager", "currentCharacterClass"));
 	}
