@@ -285,6 +285,14 @@ public class DayLabourManager : MonoBehaviour
 		else
 		{
 			saySomething("No way. Forget it.", truck);
+			GameManager.theGameManager.TogglePauseOn();
+			StopAllCoroutines();
+			if (currentCompetitors.Count > 0)
+			{
+				currentCompetitors[0].SetState(HOMELESS_STATES.NOT_IN_STREET);
+				currentBillboard.RemoveWaitingTramp(currentCompetitors[0]);
+				currentCompetitors.Clear();
+			}
 			Tramp.theTramp.canMove = true;
 			StartCoroutine(DelayedSendTruckAway(2.4f));
 			StartCoroutine("movePanelsBack");
