@@ -702,7 +702,7 @@ public class NightEvent : MonoBehaviour
                 case NightRewardTypes.RandomUseItem:
                     for (int j = 0; j < randomRewardItems.Count; j++)
                     {
-                        if (rewardIcons[currentRewardCount])
+                        if (currentRewardCount < rewardIcons.Length && rewardIcons[currentRewardCount])
                         {
                             rewardIcons[currentRewardCount].sprite = InventoryManager.instance.GetSpriteForItem(randomRewardItems[j]);
                         }
@@ -1144,6 +1144,7 @@ public class NightEvent : MonoBehaviour
         Tramp.theTramp.hasCommittedCrimeToday = false;
         GameManager.theGameManager.usedLibraryToday = false;
         Tramp.hasWorkedToday = false;
+        bool tookPillsToday = Tramp.theTramp.takenPills;
         Tramp.theTramp.takenPills = false;
         TimeManager.theTimeManager.drugsPopupShown = false;
 
@@ -1193,7 +1194,7 @@ public class NightEvent : MonoBehaviour
             Tramp.theTramp.StopBench();
         }
 
-        if (!Tramp.theTramp.isInShelter && !GameManager.theGameManager.stayedInShelterLastNight && GameManager.theGameManager.isWinter && GameManager.theGameManager.daysSinceLastWinterChange > 1 && UnityEngine.Random.Range(0, 10) < 5 && !Tramp.theTramp.isSick && !Tramp.theTramp.takenPills && !Tramp.theTramp.isWarmed && GameManager.theGameManager.dayCount > 0 && InventoryManager.instance.GetItemCount(ITEM_TYPES.BLANKET) == 0)
+        if (!Tramp.theTramp.isInShelter && !GameManager.theGameManager.stayedInShelterLastNight && GameManager.theGameManager.isWinter && GameManager.theGameManager.daysSinceLastWinterChange > 1 && UnityEngine.Random.Range(0, 10) < 5 && !Tramp.theTramp.isSick && !tookPillsToday && !Tramp.theTramp.isWarmed && GameManager.theGameManager.dayCount > 0 && InventoryManager.instance.GetItemCount(ITEM_TYPES.BLANKET) == 0)
         {
             if(Tramp.theTramp.takenVitamins)
             {
