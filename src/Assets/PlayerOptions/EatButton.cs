@@ -144,14 +144,17 @@ public class EatButton : MonoBehaviour
 
 	private void FixedUpdate()
 	{
-		if (Tramp.theTramp.hunger == 0f && !showing && PauseMenu.currentEatReminderMode != EatReminderMode.HIDE)
+		if (Tramp.theTramp.hunger == 0f && PauseMenu.currentEatReminderMode != EatReminderMode.HIDE)
 		{
 			if (InventoryManager.instance.HasFood())
 			{
 				if (Tramp.theTramp.canMove && !GameManager.theGameManager.IsInBuilding() && !PauseMenu.isShowing)
 				{
-					StopAllCoroutines();
-					StartCoroutine(BringInIcon());
+					if (!showing)
+					{
+						StopAllCoroutines();
+						StartCoroutine(BringInIcon());
+					}
 				}
 				else if (showing)
 				{
