@@ -144,6 +144,7 @@ public class SubwayManager : MonoBehaviour
 			Tramp.theTramp.changeCrime (10);
 			yield return waiter;
 			Finish ();
+			yield break;
 		}
 		if (Random.Range (0, 10) < 4 && Random.Range (0, (115)) > angerLevel) {
 			DoPersonResponse (GetGoodResponseText ());
