@@ -37,6 +37,9 @@ public class MusicManager : MonoBehaviour
 
 	private AudioSource currentLoopingSource;
 	int currentPitchID = 0;
+	float fadeInTargetVolume = 1f;
+	Coroutine musicDipRoutine;
+	float musicDipReturnVolume;
 
 	private void Awake()
 	{
@@ -82,6 +85,7 @@ public class MusicManager : MonoBehaviour
         if (Time.timeSinceLevelLoad>3)
         {
 			StopAllCoroutines();
+			musicDipRoutine = null;
 		}
         theAudio.volume = volume;
     }
@@ -188,6 +192,7 @@ public class MusicManager : MonoBehaviour
 		theAudio.Play();
 		if (fading)
 		{
+			fadeInTargetVolume = theAudio.volume;
 			theAudio.volume = 0f;
 			StartCoroutine("FadeVolumeIn",speed);
 		}
@@ -429,8 +434,7 @@ public class MusicManager : MonoBehaviour
 	{
 		if (theAudio.isPlaying)
 		{
-			StopCoroutine(MusicDip(perkClip.length));
-			StartCoroutine(MusicDip(perkClip.length));
+			StartMusicDip(perkClip.length);
 		}
 	}
 
@@ -438,9 +442,21 @@ public class MusicManager : MonoBehaviour
 	{
 		if (theAudio.isPlaying)
 		{
-            StopCoroutine(MusicDip(badFanfareClip.length));
-			StartCoroutine(MusicDip(badFanfareClip.length));
+			StartMusicDip(badFanfareClip.length);
 		}
+	}
+
+	private void StartMusicDip(float waitTime)
+	{
+		if (musicDipRoutine != null)
+		{
+			StopCoroutine(musicDipRoutine);
+		}
+		else
+		{
+			musicDipReturnVolume = theAudio.volume;
+		}
+		musicDipRoutine = StartCoroutine(MusicDip(waitTime));
 	}
 
 	public void DoPerkSound()
@@ -477,7 +493,7 @@ public class MusicManager : MonoBehaviour
 
 	IEnumerator MusicDip(float waitTime)
 	{
-		var returnVolume = theAudio.volume;
+		var returnVolume = musicDipReturnVolume;
 		float t = 0;
 
 		while (t < 1)
@@ -494,11 +510,13 @@ public class MusicManager : MonoBehaviour
 			yield return null;
 			t += (Time.deltaTime/24);
 		}
+		musicDipRoutine = null;
 	}
 
 	public void StopMusic(bool fadeOut = false)
 	{
 		StopAllCoroutines();
+		musicDipRoutine = null;
 		if (fadeOut)
 		{
 			StartCoroutine("FadeVolume");
@@ -514,11 +532,11 @@ public class MusicManager : MonoBehaviour
 		float t = 0;
 		while (t < 1)
 		{
-			theAudio.volume = Mathf.Lerp(theAudio.volume, GameManager.MusicVolume, t);
+			theAudio.volume = Mathf.Lerp(theAudio.volume, fadeInTargetVolume, t);
 			yield return null;
 			t += (Time.deltaTime * speed);
 		}
-		theAudio.volume = GameManager.MusicVolume;
+		theAudio.volume = fadeInTargetVolume;
 
 	}
 
