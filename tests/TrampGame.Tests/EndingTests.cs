@@ -19,7 +19,7 @@ public class EndingTests {
 	public void RentingAHomeWithAJobAfterALongRunPlaysTheEndingGivesXpUpToLevelFourWhichOpensTheBarWhereDrinkingLeadsToWithdrawalTheSubwayAndTheClinic() {
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + string.Concat(Enumerable.Repeat("key T\n" + Game.WinterMorning, 16))
-			+ "key J\nwait 1\n" + Game.Ride("GoToRealEstate") + "show HouseMenu\nclick HouseMenu.buy\nwait 20\nshow EndingDirector\nshow Bird\nwait 10\nshow Bird\nwait 150\nshow Manager\nshow ProgressionManager", editor: true);
+			+ "key J\nwait 1\n" + Game.Ride("GoToRealEstate") + "show HouseMenu\nclick HouseMenu.buy\nwait 20\nshow EndingDirector\nshow Bird\nwait 20\nshow Bird\nwait 150\nshow Manager\nshow ProgressionManager", editor: true);
 		Assert.Equal("", Game.Field(output, "HouseMenu", "theText"));
 		Assert.Equal("OPENING", Game.Field(output, "EndingDirector", "currentState"));
 		Assert.Equal("STATE_IN_AIR", Game.Field(Game.Before(output, "Bird"), "Bird", "currentState"));
@@ -34,7 +34,7 @@ public class EndingTests {
 		Assert.Equal("Select a malady for info", Game.Field(output, "MaladyManager", "descriptionText"));
 		// Five drinks at the bar at £4.99 (key Q pays for them) make the player an alcoholic, whom a night without a drink brings withdrawal.
 		output = game.Play(Game.NewRun + Game.SkipIntro + "wait 93\nkey Q\nkey Q\nkey Q\n" + Game.Ride("GoToBar") + "click BarMenu.buy\nwait 5\nshow Tramp\nwait 30\nshow BarEvent\nclick BarEvent.resumeButton\nwait 5\nshow Tramp\n"
-			+ string.Concat(Enumerable.Repeat("click BarMenu.buy\nwait 30\nclick BarEvent.resumeButton\nwait 3\n", 4)) + Game.QuitSaving, editor: true);
+			+ string.Concat(Enumerable.Repeat("click BarMenu.buy\nwait 30\nclick BarEvent.resumeButton\nwait 4\n", 4)) + Game.QuitSaving, editor: true);
 		Assert.Equal("True", Game.Field(Game.Before(output, "Tramp"), "Tramp", "isInBar"));
 		Assert.Equal("£ 36.01", Game.Field(Game.Before(output, "Tramp"), "Tramp", "cashText"));
 		Assert.Equal("You spend time at the bar...", Game.Field(output, "BarEvent", "titleText"));

@@ -89,7 +89,7 @@ public class TimeTests {
 		const string popups = "click Popup.ResumeButton\nwait 2\nclick Popup.ResumeButton\nwait 2\nclick Popup.ResumeButton\nwait 2\n";
 		const string morning = "click NightEvent.resumeButton\nwait 15\n" + popups;
 		string question = Game.Continue + toBed + morning + toBed + morning + toBed + "show Tramp\nshow NightEvent\n";
-		Func<string, string> answer = button => "click NightEvent." + button + "\nwait 5\nshow NightEvent\nclick NightEvent.resumeButton\nwait 3\nshow Tramp\n";
+		Func<string, string> answer = button => "wait 1\nclick NightEvent." + button + "\nwait 5\nshow NightEvent\nclick NightEvent.resumeButton\nwait 3\nshow Tramp\n";
 		using Game game = new Game().Begun(), refusing = new Game().Begun();
 		string output = game.Play(question + answer("yesButton") + "wait 12\n" + popups + toBed + morning + toBed + morning + "show GameManager");
 		Assert.Equal("True", Game.Field(Game.Before(output, "NightEvent"), "NightEvent", "choiceActive"));

@@ -29,6 +29,11 @@ public class AutoRun : MonoBehaviour
             theRenderer.flipX = true;
             runningLeft = true;
         }
+        else
+        {
+            theRenderer.flipX = false;
+            runningLeft = false;
+        }
     }
 
     // Update is called once per frame
