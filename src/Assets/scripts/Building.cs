@@ -694,7 +694,7 @@ public class Building : MonoBehaviour {
             {
                 previousBuildingTypes.Add(theTypes[i]);
             }
-            if (previousBuildingTypes.Count > 2 && previousBuildingTypes[0] != theTypes[i])
+            if (previousBuildingTypes.Count > 3 || previousBuildingTypes.Count > 2 && previousBuildingTypes[0] != theTypes[i])
             {
                 previousBuildingTypes.RemoveAt(0);
             }
