@@ -1244,7 +1244,7 @@ public class GameManager : MonoBehaviour
 			else if (num14 < 89)
 			{
 				position17 = new Vector3((float)(-num13) * 23f, -2.95f, 1.5f);
-				Object.Instantiate(bench, position17, Quaternion.identity);
+				benches.Add(Object.Instantiate(bench, position17, Quaternion.identity).GetComponent<Bench>());
 			}
 			position17 = new Vector3((float)(-num13) * (float)Random.Range(12, 18), Random.Range(-2.6f, -3f), Random.Range(-745f, -744f));
 			GameObject gameObject = Object.Instantiate(treeForeground, position17, Quaternion.identity);
@@ -2493,6 +2493,7 @@ public class GameManager : MonoBehaviour
 		}
 		else
 		{
+			PlayerPrefs.SetInt("hasJob", 0);
 			PlayerPrefs.SetInt("jobType", -1);
 		}
 		for (int i = 0; i < perkCollection.Length; i++)
