@@ -164,7 +164,7 @@ public class StatIconManager : MonoBehaviour
                 {
                     icon.Hide();
                 }
-                else if (icon.thisType == StatIcon.STAT_TYPE.BRAIN_DRAIN && (GameManager.theGameManager.daysSincelastStudy <= daysBeforeBrainDrain && Tramp.theTramp.study > 0.0f))
+                else if (icon.thisType == StatIcon.STAT_TYPE.BRAIN_DRAIN && (GameManager.theGameManager.daysSincelastStudy <= daysBeforeBrainDrain || Tramp.theTramp.study <= 0.0f))
                 {
                     icon.Hide();
                 }
