@@ -121,11 +121,11 @@ public class HopeManager : MonoBehaviour
       for (int i = pManager.currentLevel - 1; i < pManager.playerDataList.Count; i++)
       {
          totalRequiredXP += pManager.playerDataList[i].requiredXp;
-         if(totalAwardedXP >= totalRequiredXP)
+         if(totalAwardedXP + pManager.currentXP >= totalRequiredXP)
          {
             barFills++;
          }
-         if(totalAwardedXP < totalRequiredXP)
+         if(totalAwardedXP + pManager.currentXP < totalRequiredXP)
          {
             break;
          }
@@ -167,6 +167,11 @@ public class HopeManager : MonoBehaviour
 
       barFill.fillAmount = 0;
 
+      if(pManager.currentLevel < ProgressionManager.MAX_LEVEL)
+      {
+        pManager.AddXP(totalAwardedXP);
+      }
+
       float fillAmount = (pManager.currentXP * (100f / pManager.GetRequiredXPForCurrentLevel()))/100f;
 
       levelText.text = "Lv " + pManager.currentLevel;
@@ -174,11 +179,6 @@ public class HopeManager : MonoBehaviour
       if(pManager.currentLevel == ProgressionManager.MAX_LEVEL)
       {
          levelText.text = "Lv Max";
-      }
-
-      if(pManager.currentLevel < ProgressionManager.MAX_LEVEL)
-      {
-        pManager.AddXP(totalAwardedXP);
       }
 
       totalAwardedXP = 0;
