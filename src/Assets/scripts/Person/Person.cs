@@ -325,6 +325,14 @@ public class Person : MonoBehaviour
             }
             walkSpeed = Random.Range(origWalkSpeed - 0.35f, origWalkSpeed + 0.45f);
         }
+        else
+        {
+            if (origWalkSpeed == 0)
+            {
+                origWalkSpeed = walkSpeed;
+            }
+            walkSpeed = origWalkSpeed;
+        }
 
         if (TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.AM_RUSHHOUR || TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.PM_RUSHHOUR)
         {
