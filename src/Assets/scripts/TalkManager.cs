@@ -57,7 +57,6 @@ public class TalkManager : MonoBehaviour
         switch (theTrampType)
         {
             case TRAMP_TYPES.MAGGIE:
-                game.syndicateAllowed = false;
                 if (!game.syndicateAllowed && story.metMaggie && currentConversationType == CONVERSATION_TYPES.PARK
                     && (int)story.GetRelationshipStatus(TRAMP_TYPES.MAGGIE) >= 2 && (int)story.GetRelationshipStatus(TRAMP_TYPES.JOE) >= 2)
                 {
