@@ -94,10 +94,14 @@ public class BuildingTests {
 	[Fact]
 	public void AJobEventCanSendThePlayerHomeEarlyWithoutPay() {
 		using Game game = new Game().Begun();
-		string output = game.Play(ToShift(6) + "wait 30\nclick Popup.YesButton\nwait 30\nshow Popup\nshow JobsMenu\nshow Tramp", editor: true);
+		string output = game.Play(Game.Continue + "key J\nwait 4.6\n" + StartShift + "wait 30\nclick Popup.YesButton\nwait 30\nshow Popup\nshow JobsMenu\nshow Tramp", editor: true);
 		Assert.Equal("JOB_EVENT", Game.Field(output, "Popup", "theType"));
 		Assert.Equal("CAFE_LEAVE_EARLY", Game.Field(output, "JobsMenu", "currentJobEvent"));
 		Assert.Equal("£ 204.00", Game.Field(output, "Tramp", "cashText"));
+		// The cafe's event is one of three by chance: a shift started a little earlier breaks a plate.
+		using Game plate = new Game().Begun();
+		output = plate.Play(Game.Continue + "key J\nwait 4.2\n" + StartShift + "wait 30\nshow JobsMenu", editor: true);
+		Assert.Equal("CAFE_BREAK_PLATE", Game.Field(output, "JobsMenu", "currentJobEvent"));
 	}
 
 	[Fact]

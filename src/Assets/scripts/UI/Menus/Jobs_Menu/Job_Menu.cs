@@ -1162,7 +1162,6 @@ public class JobsMenu : MonoBehaviour
                         newEvent = JOB_EVENT_TYPES.CAFE_TIP;
                         break;
                 }
-                newEvent = JOB_EVENT_TYPES.CAFE_LEAVE_EARLY;
                 break;
             case jobTypes.CONSTRUCTION:
                 switch (randomChoice)
