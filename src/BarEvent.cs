@@ -151,6 +151,8 @@ public class BarEvent : MonoBehaviour {
 
 			if(Tramp.theTramp.homelessReputation > 70f){
 				bodyText.text = "You're about to buy your drinks at the bar, when you're told by a voice behind you to\n\n'Hey put your money away, I'll get this round!'\n\nYou turn and see one of the homeless guys you helped the other night with a smile on his face.\n\n'Come on, let's find a table...'\n\nYou spend the hours talking shop about the streets, and afterwards you feel happier with a sense of being welcomed.";
+			} else {
+				goto default;
 			}
 
 			Tramp.theTramp.changeReputation(4f);
