@@ -138,7 +138,8 @@ public class InventoryButton : MonoBehaviour, IPointerEnterHandler, IPointerExit
 
 
         float hungerMult = 1;
-        descriptionText.text = string.Empty;
+        if (descriptionText)
+            descriptionText.text = string.Empty;
         if (GameManager.theGameManager.HasPerk(GameManager.thePerks.RATIONER))
         {
             hungerMult = GameManager.rationerHungerMultiplier;
@@ -185,7 +186,8 @@ public class InventoryButton : MonoBehaviour, IPointerEnterHandler, IPointerExit
                     InventoryManager.instance.AddItemToInventory(ITEM_TYPES.BEGGING_SIGN, 1);
                 } else
                 {
-                    descriptionText.text = "You don't have enough scrap to make a sign";
+                    if (descriptionText)
+                        descriptionText.text = "You don't have enough scrap to make a sign";
                 }
                 MusicManager.theMusicManager.Click();
                 break;
@@ -205,7 +207,8 @@ public class InventoryButton : MonoBehaviour, IPointerEnterHandler, IPointerExit
                         Popup.thePopup.ShowPopup(Popup.POPUP_TYPES.LIBRARY_BOOK_EFFECT,string.Empty, null, PERK_TYPES.BEGGING, 0);
                     } else
                     {
-                        descriptionText.text = "You've already read this book";
+                        if (descriptionText)
+                            descriptionText.text = "You've already read this book";
                     }
                 }
                 MusicManager.theMusicManager.BookSFX();
@@ -382,7 +385,7 @@ public class InventoryButton : MonoBehaviour, IPointerEnterHandler, IPointerExit
                             break;
 
                         case FLASK_FILLS.JUICE:
-                            Tramp.theTramp.changeHappiness(InventoryManager.instance.GetItemHungerRestoreAmount(ITEM_TYPES.JUICE));
+                            Tramp.theTramp.changeHunger(InventoryManager.instance.GetItemHungerRestoreAmount(ITEM_TYPES.JUICE));
                             break;
 
                     }
