@@ -32,9 +32,9 @@ public class GovEvent : MonoBehaviour
 		bool foundLevel = false;
 		foreach(CityEventLevel level in currentEventLevels)
 		{
-			if (level.theType == theEvent && level.level < MAX_LEVEL)
+			if (level.theType == theEvent)
 			{
-				level.level ++;
+				if (level.level < MAX_LEVEL) level.level ++;
 				foundLevel = true;
 				break;
 			}
