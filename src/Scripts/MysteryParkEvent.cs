@@ -29,7 +29,7 @@ public class MysteryParkEvent : MonoBehaviour
 
 		// More bad events
 		if (GameManager.theGameManager.HasPerk (GameManager.thePerks.CITY_PHOBE)) {
-			type += 15;
+			type -= 15;
 		}
 		if (type < 20)
 		{
