@@ -34,6 +34,7 @@ public class SettingsManager : MonoBehaviour
 	Resolution previousResolution;
 
 	List<Resolution> supportedResolutions = new List<Resolution>();
+	bool isLoadingData;
 
 	void Start()
 	{
@@ -286,7 +287,7 @@ public class SettingsManager : MonoBehaviour
 
 	public void SaveData()
 	{
-		if (Time.timeSinceLevelLoad < 2)
+		if (Time.timeSinceLevelLoad < 2 || isLoadingData)
 		{
 			return;
 		}
@@ -355,6 +356,7 @@ public class SettingsManager : MonoBehaviour
 
 	public void LoadData()
 	{
+		isLoadingData = true;
 		if (PlayerPrefs.GetInt("Vsync", 1) == 1)
 		{
 			vsyncToggle.isOn = true;
@@ -443,6 +445,7 @@ public class SettingsManager : MonoBehaviour
 
 		SetMouseMode();
 
+		isLoadingData = false;
 		UpdateAll();
 	}
 
