@@ -205,6 +205,16 @@ public class ShelterMenu : MonoBehaviour
 			&& GameManager.theGameManager.residentialShelter == currentBuilding)
 		{
 			//Start anyway
+			if (TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.AM_RUSHHOUR
+				|| TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.AM
+				|| TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.MIDDAY)
+			{
+				theText.text = "Sorry, we don't open\nuntil 4.30PM.";
+			}
+			else
+			{
+				theText.text = "Rest through the night and get some free food.\n\nMust enter before curfew.";
+			}
 		}
 		else
 		{
