@@ -47,7 +47,7 @@ public class CrimeTests {
 	[Fact]
 	public void BreakingIntoACarInSightOfThePoliceEndsInANightInJail() {
 		using Game game = new Game().Begun();
-		string output = game.Play(Game.Continue + ToCar + "wait 100\nmouse ParkedCar\nwait 1\nclick Popup.YesButton\nwait 16\nshow PrisonEvent\n"
+		string output = game.Play(Game.Continue + ToCar + "wait 110\nmouse ParkedCar\nwait 1\nclick Popup.YesButton\nwait 16\nshow PrisonEvent\n"
 			+ "click PrisonEvent.resumeButton\nwait 15\nshow TimeManager", editor: true);
 		Assert.Equal("A NIGHT IN JAIL", Game.Field(output, "PrisonEvent", "titleText"));
 		Assert.Equal("Dawn", Game.Field(output, "TimeManager", "theDayTimeText"));

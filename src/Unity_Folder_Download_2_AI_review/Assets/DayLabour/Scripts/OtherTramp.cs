@@ -67,9 +67,9 @@ public class OtherTramp : MonoBehaviour {
 			if (followTarget) {
 				if (followTarget.currentState == HOMELESS_STATES.WANDERING) {
 					if (followTarget.transform.position.x > transform.position.x)
-						travellingRight = false;
-					else
 						travellingRight = true;
+					else
+						travellingRight = false;
 					if (Vector3.Distance (transform.position, followTarget.transform.position) > 1.7f) {
 						if (theAnimator)
 							theAnimator.SetBool ("idle", false);
@@ -227,7 +227,8 @@ public class OtherTramp : MonoBehaviour {
 					otherMan.transform.position = new Vector3 (transform.position.x + 2, otherMan.transform.position.y, otherMan.transform.position.z);
 				}
 				otherMan.SetState (HOMELESS_STATES.WALKING_TOGETHER);
-				SetState(HOMELESS_STATES.WANDERING);
+				newState = HOMELESS_STATES.WANDERING;
+				goto case HOMELESS_STATES.WANDERING;
 			} else {
 				OtherTramp otherWoman = HomelessManager.instance.GetCharacter (TRAMP_TYPES.MAGGIE);
 				if (!IsVisible ()) {
