@@ -88,7 +88,7 @@ public class NightEventManager : MonoBehaviour
 
         NightEventObject theEvent = null;
 
-        if (usableNightEvents.Count > 0)
+        if (usableNightEvents.Exists(e => e.isMuggingEvent == false))
         {
             theEvent = usableNightEvents[Random.Range(0, usableNightEvents.Count)];
 
