@@ -267,7 +267,7 @@ public class CampMenu : MonoBehaviour
     {
         if (!TradeMenu.isShowing)
         {
-            TradeMenu.instance.Setup(ITEM_TYPES.BEER, currentTradeDetails.getItem, 1, 1);
+            TradeMenu.instance.Setup(ITEM_TYPES.BEER, currentTradeDetails.getItem, currentTradeDetails.giveItemCount, currentTradeDetails.getItemCount);
         }
     }
 
