@@ -670,7 +670,7 @@ public class Tramp : MonoBehaviour {
 		}
 
 		//Stamina perk. Chance to not lose any hunger
-		if(GameManager.theGameManager.perkCollection[3] && happiness > 90) theAmount -= Random.Range(0, 2);
+		if(GameManager.theGameManager.HasPerk(GameManager.thePerks.SURVIVOR) && happiness > 90) theAmount -= Random.Range(0, 2);
 
 		if(isSick) {
 			theAmount += 15;
@@ -810,8 +810,8 @@ public class Tramp : MonoBehaviour {
 
 	public IEnumerator DoChangeHappiness(int x) {
 		//Perks
-		if(GameManager.theGameManager.perkCollection[0] && x < -4) x = x + 1; //Borat
-		if(GameManager.theGameManager.perkCollection[1] && x > 2) x = x + 1; //Punk rock
+		if(GameManager.theGameManager.HasPerk(GameManager.thePerks.DOG) && x < -4) x = x + 1; //Borat
+		if(GameManager.theGameManager.HasPerk(GameManager.thePerks.LOVE) && x > 2) x = x + 1; //Punk rock
 		
 		if(x > 0) {
 			happinessBarImage.color = new Color(0.1f, 1f, 0.1f, happinessBarImage.color.a);
@@ -862,7 +862,7 @@ public class Tramp : MonoBehaviour {
 	public void changebusking(int x) {
 		
 		//Busker
-		if(GameManager.theGameManager.perkCollection[22] && x > 0) x = x + 2;
+		if(GameManager.theGameManager.HasPerk(GameManager.thePerks.PERFORMER) && x > 0) x = x + 2;
 		//Encored
 		if(x > 0 && GameManager.theGameManager.HasPerk(GameManager.thePerks.ENCORED)) x -= 1;
 		//Crowd pleaser
@@ -892,7 +892,7 @@ public class Tramp : MonoBehaviour {
 			
 			float amount = Random.Range(0.16f, 0.25f);
 			//Busker perk
-			if(GameManager.theGameManager.perkCollection[21]) amount += Random.Range(0.06f, 0.095f);
+			if(GameManager.theGameManager.HasPerk(GameManager.thePerks.AMATEUR)) amount += Random.Range(0.06f, 0.095f);
 			//Music theory
 			if(LibraryMenu.instance && LibraryMenu.instance.currentBookEffect == BOOK_EFFECTS.MUSIC_THEORY) amount *= 1.2f;
 			//SHOW_OFF
@@ -949,8 +949,8 @@ public class Tramp : MonoBehaviour {
 
 	public IEnumerator DoChangeHunger(int x) {
 
-		if(isInShelter && GameManager.theGameManager.perkCollection[10] && x > 0) x = x + 8; //Finest fare
-		if(eatingTrash && GameManager.theGameManager.perkCollection[15] && x > 0) x = x + 3; //Student
+		if(isInShelter && GameManager.theGameManager.HasPerk(GameManager.thePerks.SHELTERED) && x > 0) x = x + 8; //Finest fare
+		if(eatingTrash && GameManager.theGameManager.HasPerk(GameManager.thePerks.FORAGER) && x > 0) x = x + 3; //Student
 
 		if (x > 0) {
 			hungerBarImage.color = new Color(0.1f, 1f, 0.1f, hungerBarImage.color.a);
@@ -1352,8 +1352,8 @@ public class Tramp : MonoBehaviour {
 
 				//Determine speed
 				float speedBuff = 0f;
-				if(GameManager.theGameManager.perkCollection[4] && hunger > 80f) speedBuff += 0.45f; //Flash bonus
-				if(GameManager.theGameManager.perkCollection[5]) speedBuff += 0.25f; //Marathon
+				if(GameManager.theGameManager.HasPerk(GameManager.thePerks.EXPLORER) && hunger > 80f) speedBuff += 0.45f; //Flash bonus
+				if(GameManager.theGameManager.HasPerk(GameManager.thePerks.TRAVELLER)) speedBuff += 0.25f; //Marathon
 
 				if(InventoryManager.instance.GetItemCount(ITEM_TYPES.NEWSHOES) > 0) speedBuff += 0.35f;
 				if(MaladyManager.instance.HasMalady(MaladyTypes.BI_POLAR) && isManic) speedBuff += 0.15f;

@@ -125,7 +125,7 @@ public class RandomDecor : MonoBehaviour
         MusicManager.theMusicManager.Click();
 
         trashAmount = 1;
-        if (GameManager.theGameManager.perkCollection[24]) { // DOUBLE TRASH
+        if (GameManager.theGameManager.HasPerk(GameManager.thePerks.COLLECTOR)) { // DOUBLE TRASH
             if (Random.Range(0, 10) > 6) {
                 trashAmount = 2;
             }
@@ -166,7 +166,7 @@ public class RandomDecor : MonoBehaviour
         }
         alreadyPicked = true;
         if (GameManager.theGameManager != null) {
-            if (GameManager.theGameManager.perkCollection[24]) { // DOUBLE TRASH
+            if (GameManager.theGameManager.HasPerk(GameManager.thePerks.COLLECTOR)) { // DOUBLE TRASH
                 if (Random.Range(0, 10) > 6) {
                     trashAmount = 2;
                 }

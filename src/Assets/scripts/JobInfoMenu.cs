@@ -74,7 +74,7 @@ public class JobInfoMenu : MonoBehaviour {
 
 			float paperPrice = 1.5f;
 
-			if(GameManager.theGameManager.perkCollection[6])
+			if(GameManager.theGameManager.HasPerk(GameManager.thePerks.WORKETHICS))
 			{
 			
 				paperPrice = 1.75f;

@@ -3099,7 +3099,7 @@ public class Popup : MonoBehaviour
 			GameManager.theGameManager.trashUseCount++;
 			PerkManager.instance.IncreaseScavenging(UnityEngine.Random.Range(4,9));
 
-			if(GameManager.theGameManager.perkCollection[15])
+			if(GameManager.theGameManager.HasPerk(GameManager.thePerks.FORAGER))
 			{
 				Tramp.theTramp.changeHunger(UnityEngine.Random.Range(24,50));
 			}
@@ -3108,7 +3108,7 @@ public class Popup : MonoBehaviour
 				Tramp.theTramp.changeHunger(UnityEngine.Random.Range(23,34));
 			}
 
-			if(GameManager.theGameManager.perkCollection[14])
+			if(GameManager.theGameManager.HasPerk(GameManager.thePerks.STRONG_STOMACH))
 			{
 				sickChance += 18;
 			}

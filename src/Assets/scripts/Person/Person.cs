@@ -163,7 +163,7 @@ public class Person : MonoBehaviour
             generosity += 5f;
         }
 
-        if (GameManager.theGameManager.perkCollection[19] && Random.Range(0,10) > 6)
+        if (GameManager.theGameManager.HasPerk(GameManager.thePerks.CHARISMA) && Random.Range(0,10) > 6)
         {
             generosity += 5;
         }
@@ -175,15 +175,15 @@ public class Person : MonoBehaviour
         {
             generosity -= 14;
         }
-        if (GameManager.theGameManager.perkCollection[0])
+        if (GameManager.theGameManager.HasPerk(GameManager.thePerks.DOG))
         {
             generosity += 6;
         }
-        if (GameManager.theGameManager.perkCollection[12] == true)
+        if (GameManager.theGameManager.HasPerk(GameManager.thePerks.BEGGAR) == true)
         {
             generosity += 4;
         }
-        if (GameManager.theGameManager.perkCollection[13] == true)
+        if (GameManager.theGameManager.HasPerk(GameManager.thePerks.M_BEGGAR) == true)
         {
             if (TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.AM_RUSHHOUR || TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.PM_RUSHHOUR)
             {
@@ -1904,7 +1904,7 @@ public class Person : MonoBehaviour
             GetComponent<AudioSource>().pitch = 0.6f;
             GetComponent<AudioSource>().PlayOneShot(cashSound, 0.2F);
 
-            if (GameManager.theGameManager.perkCollection[6] == false)
+            if (GameManager.theGameManager.HasPerk(GameManager.thePerks.WORKETHICS) == false)
             {
                 FloatingTextManager.instance.CreateFloatingText("+ £1.50", Tramp.theTramp.transform.position, 0f);
                 Tramp.theTramp.giveCash(1.5f);
@@ -2046,7 +2046,7 @@ public class Person : MonoBehaviour
         GetComponent<AudioSource>().PlayOneShot(cashSound, 0.2F);
 
         //Perk: Increased payment with papers
-        if (GameManager.theGameManager.perkCollection[6] == false)
+        if (GameManager.theGameManager.HasPerk(GameManager.thePerks.WORKETHICS) == false)
         {
             FloatingTextManager.instance.CreateFloatingText("+ £1.50", Tramp.theTramp.transform.position, 0f);
             Tramp.theTramp.giveCash(1.5f);

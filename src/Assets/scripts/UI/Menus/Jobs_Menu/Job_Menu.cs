@@ -676,11 +676,11 @@ public class JobsMenu : MonoBehaviour
         {
             jobSuccessChance = 5;
         }
-        if (GameManager.theGameManager.perkCollection[8])
+        if (GameManager.theGameManager.HasPerk(GameManager.thePerks.EXPERIENCED))
         {
             jobSuccessChance += 5;
         }
-        if (GameManager.theGameManager.perkCollection[9])
+        if (GameManager.theGameManager.HasPerk(GameManager.thePerks.PRO))
         {
             if (GameManager.theGameManager.hasStudiedToday)
             {
@@ -784,7 +784,7 @@ public class JobsMenu : MonoBehaviour
 
                 case jobTypes.BIG_ISSUE:
                     jobTitleText.text = "THE DAILY ISSUE";
-                    if (GameManager.theGameManager.perkCollection[6])
+                    if (GameManager.theGameManager.HasPerk(GameManager.thePerks.WORKETHICS))
                     {
                         theDescriptionText.text = "Buy and sell papers to people\n\nSpend £0.50 for each paper, then sell them for £1.75. You must sell all copies by the end of the day";
                     }
@@ -995,11 +995,11 @@ public class JobsMenu : MonoBehaviour
         {
             jobSuccessChance = 5;
         }
-        if (GameManager.theGameManager.perkCollection[8])
+        if (GameManager.theGameManager.HasPerk(GameManager.thePerks.EXPERIENCED))
         {
             jobSuccessChance += 5;
         }
-        if (GameManager.theGameManager.perkCollection[9])
+        if (GameManager.theGameManager.HasPerk(GameManager.thePerks.PRO))
         {
             if (GameManager.theGameManager.hasStudiedToday)
             {
