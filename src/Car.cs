@@ -29,12 +29,12 @@ public class Car : MonoBehaviour
         if ((base.transform.position.x > (Tramp.theTramp.transform.position.x + 80f)) || (Vector3.Distance(Tramp.theTramp.transform.position, Tramp.parkXPosition) < 30f))
         {
             theRenderer.sprite = theCarTypes[UnityEngine.Random.Range(0, theCarTypes.Length)];
-            float num = UnityEngine.Random.Range(300, 0x5dc);
+            float distance = UnityEngine.Random.Range(300, 1500);
             if ((TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.AM_RUSHHOUR) || (TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.PM_RUSHHOUR))
             {
-                num = UnityEngine.Random.Range(200, 600);
+                distance = UnityEngine.Random.Range(200, 600);
             }
-            base.transform.position = new Vector3(Tramp.theTramp.transform.position.x - num, base.transform.position.y, base.transform.position.z);
+            base.transform.position = new Vector3(Tramp.theTramp.transform.position.x - distance, base.transform.position.y, base.transform.position.z);
             theAudio.pitch = UnityEngine.Random.Range(0.9f, 1.1f);
         }
         base.StartCoroutine("wait");

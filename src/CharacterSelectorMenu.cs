@@ -6,10 +6,10 @@ using UnityEngine.UI;
 public class CharacterSelectorMenu : MonoBehaviour
 {
     Vector3 selectedPosition;
-    Vector3 position1;
-    Vector3 position2;
-    Vector3 position3;
-    Vector3 position4;
+    Vector3 addictPosition;
+    Vector3 veteranPosition;
+    Vector3 mentalPosition;
+    Vector3 abandonedPosition;
     public Manager theManager;
 
     public GameObject povertyObject;
@@ -108,10 +108,10 @@ public class CharacterSelectorMenu : MonoBehaviour
 
         selectedPosition = povertyObject.transform.position;
 
-        position1 = addictObject.transform.position;
-        position2 = veteranObject.transform.position;
-        position3 = mentalObject.transform.position;
-        position4 = abandonedObject.transform.position;
+        addictPosition = addictObject.transform.position;
+        veteranPosition = veteranObject.transform.position;
+        mentalPosition = mentalObject.transform.position;
+        abandonedPosition = abandonedObject.transform.position;
 
         povertyImage = povertyObject.GetComponent<Image>();
         veteranImage = veteranObject.GetComponent<Image>();

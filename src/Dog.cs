@@ -66,47 +66,47 @@ public class Dog : MonoBehaviour
             return;
         }
 
-        float num = 0f;
-        if (GameManager.theGameManager.perkCollection[4] && (Tramp.theTramp.hunger > 80f))
+        float speedBuff = 0f;
+        if (GameManager.theGameManager.HasPerk(GameManager.thePerks.EXPLORER) && (Tramp.theTramp.hunger > 80f))
         {
-            num += 0.45f;
+            speedBuff += 0.45f;
         }
-        if (GameManager.theGameManager.perkCollection[5])
+        if (GameManager.theGameManager.HasPerk(GameManager.thePerks.TRAVELLER))
         {
-            num += 0.25f;
+            speedBuff += 0.25f;
         }
         if (InventoryManager.instance.GetItemCount(ITEM_TYPES.NEWSHOES) > 0)
         {
-            num += 0.35f;
+            speedBuff += 0.35f;
         }
         if (MaladyManager.instance.HasMalady(MaladyTypes.BI_POLAR) && Tramp.theTramp.isManic)
         {
-            num += 0.15f;
+            speedBuff += 0.15f;
         }
         if (GameManager.theGameManager.isWinter)
         {
-            float num2 = 0f;
+            float strongBuff = 0f;
             if (GameManager.theGameManager.HasPerk(GameManager.thePerks.STRONG_LEGS))
             {
-                num2 = 0.25f;
+                strongBuff = 0.25f;
             }
-            num -= 0.6f - num2;
+            speedBuff -= 0.6f - strongBuff;
         }
         if (TimeManager.isRaining && !GameManager.theGameManager.HasPerk(GameManager.thePerks.STRONG_LEGS))
         {
-            num -= 0.35f;
+            speedBuff -= 0.35f;
         }
         else if (TimeManager.isRaining)
         {
-            num -= 0.15f;
+            speedBuff -= 0.15f;
         }
         if ((TimeManager.isRaining || GameManager.theGameManager.isWinter) && (InventoryManager.instance.GetItemCount(ITEM_TYPES.WATERPROOF_TROUSERS) > 0))
         {
-            num += 0.2f;
+            speedBuff += 0.2f;
         }
         if (MaladyManager.instance.HasMalady(MaladyTypes.ALC_LIVER_DAMAGE))
         {
-            num -= 0.25f;
+            speedBuff -= 0.25f;
         }
         if (this.currentState == states.WALKING)
         {
@@ -114,19 +114,19 @@ public class Dog : MonoBehaviour
             {
                 if (base.transform.position.x < this.target.x)
                 {
-                    base.transform.position = new Vector3(base.transform.position.x + (Time.deltaTime * (Tramp.theTramp.moveSpeed + num - 0.001f + (Tramp.theTramp.happiness / 100f))), base.transform.position.y, base.transform.position.z);
+                    base.transform.position = new Vector3(base.transform.position.x + (Time.deltaTime * (Tramp.theTramp.moveSpeed + speedBuff - 0.001f + (Tramp.theTramp.happiness / 100f))), base.transform.position.y, base.transform.position.z);
                     return;
                 }
-                base.transform.position = new Vector3(base.transform.position.x - (Time.deltaTime * (Tramp.theTramp.moveSpeed + num - 0.001f + (Tramp.theTramp.happiness / 100f))), base.transform.position.y, base.transform.position.z);
+                base.transform.position = new Vector3(base.transform.position.x - (Time.deltaTime * (Tramp.theTramp.moveSpeed + speedBuff - 0.001f + (Tramp.theTramp.happiness / 100f))), base.transform.position.y, base.transform.position.z);
             }
             else if (Vector3.Distance(base.gameObject.transform.position, this.target) > 0.26f)
             {
                 if (base.transform.position.x < this.target.x)
                 {
-                    base.transform.position = new Vector3(base.transform.position.x + (Time.deltaTime * (Tramp.theTramp.moveSpeed + num - 0.3f + (Tramp.theTramp.happiness / 100f))), base.transform.position.y, base.transform.position.z);
+                    base.transform.position = new Vector3(base.transform.position.x + (Time.deltaTime * (Tramp.theTramp.moveSpeed + speedBuff - 0.3f + (Tramp.theTramp.happiness / 100f))), base.transform.position.y, base.transform.position.z);
                     return;
                 }
-                base.transform.position = new Vector3(base.transform.position.x - (Time.deltaTime * (Tramp.theTramp.moveSpeed + num - 0.3f + (Tramp.theTramp.happiness / 100f))), base.transform.position.y, base.transform.position.z);
+                base.transform.position = new Vector3(base.transform.position.x - (Time.deltaTime * (Tramp.theTramp.moveSpeed + speedBuff - 0.3f + (Tramp.theTramp.happiness / 100f))), base.transform.position.y, base.transform.position.z);
             }
             else if (!Tramp.theTramp.isMoving || !Tramp.theTramp.canMove)
             {

@@ -49,15 +49,15 @@ public class PopUpMessage : MonoBehaviour
     private void trashMessage()
     {
         x = UnityEngine.Random.Range(0, 100);
-        int num2 = UnityEngine.Random.Range(0, 10);
+        int variationRand = UnityEngine.Random.Range(0, 10);
         this.titleText.text = "TRASH";
         if (this.x < 60)
         {
-            if (num2 < 3)
+            if (variationRand < 3)
             {
                 this.bodyText.text = "Nothing here. Just trash.";
             }
-            else if (num2 < 6)
+            else if (variationRand < 6)
             {
                 this.bodyText.text = "No food in here this time.\nGuess I'll check tomorrow.";
             }
@@ -71,11 +71,11 @@ public class PopUpMessage : MonoBehaviour
         }
         else
         {
-            if (num2 < 3)
+            if (variationRand < 3)
             {
                 this.bodyText.text = "Hm, found half a sandwich,\nshould I really eat this...?";
             }
-            else if (num2 < 6)
+            else if (variationRand < 6)
             {
                 this.bodyText.text = "Some Pizza crusts. They're a bit stale...\nI don't know about eating this.";
             }
@@ -111,20 +111,20 @@ public class PopUpMessage : MonoBehaviour
                 GameManager.theGameManager.trashUseCount += 1;
                 if (this.x >= 60)
                 {
-                    if (GameManager.theGameManager.perkCollection[15])
+                    if (GameManager.theGameManager.HasPerk(GameManager.thePerks.FORAGER))
                     {
-                        Tramp.theTramp.changeHunger(0x19);
+                        Tramp.theTramp.changeHunger(25);
                     }
                     else
                     {
                         Tramp.theTramp.changeHunger(15);
                     }
-                    int num = UnityEngine.Random.Range(0, 100);
-                    if (GameManager.theGameManager.perkCollection[14])
+                    int sickChance = UnityEngine.Random.Range(0, 100);
+                    if (GameManager.theGameManager.HasPerk(GameManager.thePerks.STRONG_STOMACH))
                     {
-                        num += 15;
+                        sickChance += 15;
                     }
-                    if (num < 0x28)
+                    if (sickChance < 40)
                     {
                         this.trampMadeIll = true;
                     }

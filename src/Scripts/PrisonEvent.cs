@@ -42,32 +42,32 @@ public class PrisonEvent : MonoBehaviour
 		titleText.text = "A NIGHT IN JAIL";
 		choiceActive = false;
 		rewardIconImage.enabled = false;
-		int num = UnityEngine.Random.Range(0, 7);
-		int num2 = UnityEngine.Random.Range(0, 10);
-		bool flag = true;
-		while (flag)
+		int currentRand = UnityEngine.Random.Range(0, 7);
+		int variationRand = UnityEngine.Random.Range(0, 10);
+		bool checkForDouble = true;
+		while (checkForDouble)
 		{
-			bool flag2 = false;
+			bool hasFoundPrevious = false;
 			for (int i = 0; i < this.previousEvents.Count; i++)
 			{
-				if (num == this.previousEvents[i])
+				if (currentRand == this.previousEvents[i])
 				{
-					flag2 = true;
+					hasFoundPrevious = true;
 				}
 			}
-			flag = flag2;
-			if (flag)
+			checkForDouble = hasFoundPrevious;
+			if (checkForDouble)
 			{
-				num = UnityEngine.Random.Range(0, 10);
+				currentRand = UnityEngine.Random.Range(0, 10);
 			}
 		}
 		if (this.previousEvents.Count > 2)
 		{
 			this.previousEvents.RemoveAt(0);
 		}
-		this.previousEvents.Add(num);
+		this.previousEvents.Add(currentRand);
 		currentEvent = PrisonEvent.eventType.EVENT_NOTHING;
-		if (num2 < 3)
+		if (variationRand < 3)
 		{
 			bodyText.text = "How did it come to this? Desperation can really change a person until they no longer recognise themselves.\n\nYou're escorted to your cell, and luckily you're alone this time. When the door slides and bars slam into the hard concrete, there's a real finality to it; you have this paranoid feeling that they'll never let you out.\n\nWhen the morning comes, you're released, but you feel as if you've left something of you behind.";
 		}
@@ -96,12 +96,12 @@ public class PrisonEvent : MonoBehaviour
 
 	public void resumeButton()
 	{
-		int num = 92;
+		int loseItemChance = 92;
 		if (GameManager.theGameManager.HasPerk(GameManager.thePerks.CONCEALMENT))
 		{
-			num -= 30;
+			loseItemChance -= 30;
 		}
-		if (UnityEngine.Random.Range(0, 100) < num && !PrisonEvent.isTurnedIn)
+		if (UnityEngine.Random.Range(0, 100) < loseItemChance && !PrisonEvent.isTurnedIn)
 		{
 			InventoryManager.instance.RemoveRandomPerm(1);
 		}

@@ -723,12 +723,12 @@ public class GameManager : MonoBehaviour
 		}
 		else
 		{
-			int num = theGameManager.dayCount;
+			int days = theGameManager.dayCount;
 			if (ProgressionManager.instance.currentRealityLevel > 3)
 			{
-				num++;
+				days++;
 			}
-			if (daysSinceLastWinterChange >= 3 && num > 3)
+			if (daysSinceLastWinterChange >= 3 && days > 3)
 			{
 				daysSinceLastWinterChange = 0;
 				SetWinter();
@@ -1016,12 +1016,12 @@ public class GameManager : MonoBehaviour
 		{
 			if (allTrash[i].gameObject != null && !allTrash[i].gameObject.activeInHierarchy)
 			{
-				int num = 4;
+				int respawnChance = 4;
 				if ((bool)GovEvent.instance && GovEvent.instance.GetEventLevel(GovEvent.TYPE.WASTE_DISPOSAL) > 0)
 				{
-					num = 2;
+					respawnChance = 2;
 				}
-				if (Random.Range(0, 10) < num)
+				if (Random.Range(0, 10) < respawnChance)
 				{
 					allTrash[i].gameObject.SetActive(true);
 					if ((bool)LibraryMenu.instance && LibraryMenu.instance.currentBookEffect == BOOK_EFFECTS.SCRAP_MASTER)
@@ -1093,208 +1093,208 @@ public class GameManager : MonoBehaviour
 		}
 		for (int i = 0; i < 100; i++)
 		{
-			int num = Random.Range(0, resScenes.Length);
+			int sceneIndex = Random.Range(0, resScenes.Length);
 			if (Random.Range(0, 100) < 35)
 			{
-				num = Random.Range(8, 12);
+				sceneIndex = Random.Range(8, 12);
 			}
-			theScenes[i] = resScenes[num];
+			theScenes[i] = resScenes[sceneIndex];
 		}
-		for (int num2 = 1; num2 < 50; num2++)
+		for (int block = 1; block < 50; block++)
 		{
-			if (Random.Range(0, 100) < 25 && !parkDone && num2 > 10)
+			if (Random.Range(0, 100) < 25 && !parkDone && block > 10)
 			{
 				parkDone = true;
-				Vector3 position = new Vector3((float)num2 * 23.4f, 1.65f, 28f);
-				parkBuildings.Add(Object.Instantiate(parkObject, position, Quaternion.identity).transform);
-				Tramp.parkXPosition = position;
-				position = new Vector3((float)num2 * 23.4f, 7.5f, Random.Range(1050, 1180));
-				Object.Instantiate(backgroundBuildings[Random.Range(0, backgroundBuildings.Length)], position, Quaternion.identity);
+				Vector3 parkPosition = new Vector3((float)block * 23.4f, 1.65f, 28f);
+				parkBuildings.Add(Object.Instantiate(parkObject, parkPosition, Quaternion.identity).transform);
+				Tramp.parkXPosition = parkPosition;
+				parkPosition = new Vector3((float)block * 23.4f, 7.5f, Random.Range(1050, 1180));
+				Object.Instantiate(backgroundBuildings[Random.Range(0, backgroundBuildings.Length)], parkPosition, Quaternion.identity);
 				continue;
 			}
-			Vector3 position2 = new Vector3((float)num2 * 23.4f, 1.65f, 28f);
-			Object.Instantiate(theScenes[num2], position2, Quaternion.identity);
-			position2 = new Vector3((float)num2 * 23.4f, 7.5f, Random.Range(1050, 1180));
-			Object.Instantiate(backgroundBuildings[Random.Range(0, backgroundBuildings.Length)], position2, Quaternion.identity);
+			Vector3 blockPosition = new Vector3((float)block * 23.4f, 1.65f, 28f);
+			Object.Instantiate(theScenes[block], blockPosition, Quaternion.identity);
+			blockPosition = new Vector3((float)block * 23.4f, 7.5f, Random.Range(1050, 1180));
+			Object.Instantiate(backgroundBuildings[Random.Range(0, backgroundBuildings.Length)], blockPosition, Quaternion.identity);
 		}
 		parkDone = false;
-		for (int num3 = 1; num3 < 50; num3++)
+		for (int block = 1; block < 50; block++)
 		{
-			if (Random.Range(0, 100) < 25 && !parkDone && num3 > 10)
+			if (Random.Range(0, 100) < 25 && !parkDone && block > 10)
 			{
 				parkDone = true;
-				Vector3 position3 = new Vector3(-((float)num3 * 23.4f), 1.65f, 28f);
-				parkBuildings.Add(Object.Instantiate(parkObject, position3, Quaternion.identity).transform);
-				Tramp.parkXPosition = position3;
-				position3 = new Vector3(-((float)num3 * 23.4f), 7.5f, Random.Range(1050, 1180));
-				Object.Instantiate(backgroundBuildings[Random.Range(0, backgroundBuildings.Length)], position3, Quaternion.identity);
+				Vector3 parkPosition = new Vector3(-((float)block * 23.4f), 1.65f, 28f);
+				parkBuildings.Add(Object.Instantiate(parkObject, parkPosition, Quaternion.identity).transform);
+				Tramp.parkXPosition = parkPosition;
+				parkPosition = new Vector3(-((float)block * 23.4f), 7.5f, Random.Range(1050, 1180));
+				Object.Instantiate(backgroundBuildings[Random.Range(0, backgroundBuildings.Length)], parkPosition, Quaternion.identity);
 				continue;
 			}
-			Vector3 position4 = new Vector3(-((float)num3 * 23.4f), 1.65f, 28f);
-			Object.Instantiate(theScenes[num3], position4, Quaternion.identity);
-			position4 = new Vector3((float)(-num3) * 23.4f, 7.5f, Random.Range(1050, 1180));
-			Object.Instantiate(backgroundBuildings[Random.Range(0, backgroundBuildings.Length)], position4, Quaternion.identity);
+			Vector3 blockPosition = new Vector3(-((float)block * 23.4f), 1.65f, 28f);
+			Object.Instantiate(theScenes[block], blockPosition, Quaternion.identity);
+			blockPosition = new Vector3((float)(-block) * 23.4f, 7.5f, Random.Range(1050, 1180));
+			Object.Instantiate(backgroundBuildings[Random.Range(0, backgroundBuildings.Length)], blockPosition, Quaternion.identity);
 		}
-		for (int num4 = -100; num4 < 100; num4++)
+		for (int step = -100; step < 100; step++)
 		{
-			Vector3 position5 = new Vector3((float)num4 * 9.5f, 5.9f, Random.Range(140, 240));
-			Object.Instantiate(theSmallBackgroundBuildingsLight[Random.Range(0, theSmallBackgroundBuildingsLight.Length)], position5, Quaternion.identity);
+			Vector3 position = new Vector3((float)step * 9.5f, 5.9f, Random.Range(140, 240));
+			Object.Instantiate(theSmallBackgroundBuildingsLight[Random.Range(0, theSmallBackgroundBuildingsLight.Length)], position, Quaternion.identity);
 		}
-		for (int num5 = -100; num5 < 100; num5++)
+		for (int step = -100; step < 100; step++)
 		{
-			Vector3 position6 = new Vector3((float)num5 * 9.5f, 5.9f, Random.Range(640, 640));
-			Object.Instantiate(theSmallBackgroundBuildingsDark[Random.Range(0, theSmallBackgroundBuildingsDark.Length)], position6, Quaternion.identity);
+			Vector3 position = new Vector3((float)step * 9.5f, 5.9f, Random.Range(640, 640));
+			Object.Instantiate(theSmallBackgroundBuildingsDark[Random.Range(0, theSmallBackgroundBuildingsDark.Length)], position, Quaternion.identity);
 		}
-		for (int num6 = -100; num6 < 100; num6++)
+		for (int step = -100; step < 100; step++)
 		{
-			Vector3 position7 = new Vector3((float)num6 * Random.Range(5f, 14.5f), Random.Range(1.4f, 1.7f), Random.Range(-20, -180));
-			Object.Instantiate(backgroundBush, position7, Quaternion.identity);
-			position7 = new Vector3((float)num6 * Random.Range(8f, 20.5f), Random.Range(1.4f, 1.7f), Random.Range(-20, -180));
-			Object.Instantiate(backgroundBush, position7, Quaternion.identity);
+			Vector3 position = new Vector3((float)step * Random.Range(5f, 14.5f), Random.Range(1.4f, 1.7f), Random.Range(-20, -180));
+			Object.Instantiate(backgroundBush, position, Quaternion.identity);
+			position = new Vector3((float)step * Random.Range(8f, 20.5f), Random.Range(1.4f, 1.7f), Random.Range(-20, -180));
+			Object.Instantiate(backgroundBush, position, Quaternion.identity);
 		}
-		for (int num7 = -100; num7 < 100; num7++)
+		for (int step = -100; step < 100; step++)
 		{
-			Vector3 position8 = new Vector3((float)num7 * Random.Range(8f, 20.5f), Random.Range(1.4f, 1.7f), Random.Range(-20, -180));
-			Object.Instantiate(backgroundBush, position8, Quaternion.identity);
-			position8 = new Vector3((float)num7 * Random.Range(8f, 20.5f), Random.Range(1.4f, 1.7f), Random.Range(-20, -180));
-			Object.Instantiate(backgroundBush, position8, Quaternion.identity);
+			Vector3 position = new Vector3((float)step * Random.Range(8f, 20.5f), Random.Range(1.4f, 1.7f), Random.Range(-20, -180));
+			Object.Instantiate(backgroundBush, position, Quaternion.identity);
+			position = new Vector3((float)step * Random.Range(8f, 20.5f), Random.Range(1.4f, 1.7f), Random.Range(-20, -180));
+			Object.Instantiate(backgroundBush, position, Quaternion.identity);
 		}
-		for (int num8 = -100; num8 < 100; num8++)
+		for (int step = -100; step < 100; step++)
 		{
-			Vector3 position9 = new Vector3((float)(num8 * Random.Range(13, 20)), Random.Range(3f, 3.5f), Random.Range(4, 8));
-			Object.Instantiate(backgroundTree, position9, Quaternion.identity);
+			Vector3 position = new Vector3((float)(step * Random.Range(13, 20)), Random.Range(3f, 3.5f), Random.Range(4, 8));
+			Object.Instantiate(backgroundTree, position, Quaternion.identity);
 		}
-		for (int num9 = 1; num9 < 3; num9++)
+		for (int billboardNumber = 1; billboardNumber < 3; billboardNumber++)
 		{
-			Vector3 position10 = new Vector3(((float)(100 / num9) + 4.5f) * (float)Random.Range(3, 8), -2.4f, 2.2f);
-			billboards.Add(Object.Instantiate(billboard, position10, Quaternion.identity).GetComponent<DayLabourBillboard>());
+			Vector3 position = new Vector3(((float)(100 / billboardNumber) + 4.5f) * (float)Random.Range(3, 8), -2.4f, 2.2f);
+			billboards.Add(Object.Instantiate(billboard, position, Quaternion.identity).GetComponent<DayLabourBillboard>());
 		}
-		for (int num10 = 1; num10 < 3; num10++)
+		for (int billboardNumber = 1; billboardNumber < 3; billboardNumber++)
 		{
-			Vector3 position11 = new Vector3(-(((float)(100 / num10) + 4.5f) * (float)Random.Range(3, 8)), -2.4f, 2.2f);
-			billboards.Add(Object.Instantiate(billboard, position11, Quaternion.identity).GetComponent<DayLabourBillboard>());
+			Vector3 position = new Vector3(-(((float)(100 / billboardNumber) + 4.5f) * (float)Random.Range(3, 8)), -2.4f, 2.2f);
+			billboards.Add(Object.Instantiate(billboard, position, Quaternion.identity).GetComponent<DayLabourBillboard>());
 		}
-		for (int num11 = 1; num11 < 100; num11++)
+		for (int step = 1; step < 100; step++)
 		{
-			int num12 = Random.Range(0, 100);
-			Vector3 position14 = new Vector3((float)(num11 * Random.Range(8, 24)), 1.35f, 26f);
-			if (num12 < 16)
+			int roll = Random.Range(0, 100);
+			Vector3 position = new Vector3((float)(step * Random.Range(8, 24)), 1.35f, 26f);
+			if (roll < 16)
 			{
-				position14 = new Vector3((float)num11 * 13f, -2.35f, 2.1f);
-				Object.Instantiate(busStop, position14, Quaternion.identity);
+				position = new Vector3((float)step * 13f, -2.35f, 2.1f);
+				Object.Instantiate(busStop, position, Quaternion.identity);
 			}
-			if (num12 < 35)
+			if (roll < 35)
 			{
-				position14 = new Vector3((float)num11 * 17f, -1.85f, 1.55f);
-				Object.Instantiate(streetSign, position14, Quaternion.identity);
+				position = new Vector3((float)step * 17f, -1.85f, 1.55f);
+				Object.Instantiate(streetSign, position, Quaternion.identity);
 			}
-			if (num12 < 49)
+			if (roll < 49)
 			{
-				position14 = new Vector3((float)num11 * 11f, -2.75f, 1.7f);
-				allTrashCans.Add(Object.Instantiate(trash, position14, Quaternion.identity).GetComponent<Trash>());
+				position = new Vector3((float)step * 11f, -2.75f, 1.7f);
+				allTrashCans.Add(Object.Instantiate(trash, position, Quaternion.identity).GetComponent<Trash>());
 			}
-			else if (num12 < 74 && num12 > 66)
+			else if (roll < 74 && roll > 66)
 			{
-				position14 = new Vector3((float)(num11 * 31 / 2), -2.39f, 1.65f);
-				Object.Instantiate(fountain, position14, Quaternion.identity);
+				position = new Vector3((float)(step * 31 / 2), -2.39f, 1.65f);
+				Object.Instantiate(fountain, position, Quaternion.identity);
 			}
-			else if (num12 < 89)
+			else if (roll < 89)
 			{
-				position14 = new Vector3((float)num11 * 23f, -2.95f, 1.5f);
-				benches.Add(Object.Instantiate(bench, position14, Quaternion.identity).GetComponent<Bench>());
+				position = new Vector3((float)step * 23f, -2.95f, 1.5f);
+				benches.Add(Object.Instantiate(bench, position, Quaternion.identity).GetComponent<Bench>());
 			}
-			position14 = new Vector3((float)num11 * (float)Random.Range(12, 18), Random.Range(-2.6f, -3f), Random.Range(-745f, -744f));
-			GameObject obj = Object.Instantiate(treeForeground, position14, Quaternion.identity);
+			position = new Vector3((float)step * (float)Random.Range(12, 18), Random.Range(-2.6f, -3f), Random.Range(-745f, -744f));
+			GameObject tree = Object.Instantiate(treeForeground, position, Quaternion.identity);
 			if (!theTreeParent)
 			{
 				theTreeParent = GameObject.FindGameObjectWithTag("TREEPARENT");
 			}
-			obj.transform.parent = theTreeParent.transform;
-			if (num11 % 2 == 0 || num11 % 3 == 0)
+			tree.transform.parent = theTreeParent.transform;
+			if (step % 2 == 0 || step % 3 == 0)
 			{
-				position14 = new Vector3((float)num11 * 20f, -1.85f, 1.6f);
-				Object.Instantiate(lamp, position14, Quaternion.identity);
+				position = new Vector3((float)step * 20f, -1.85f, 1.6f);
+				Object.Instantiate(lamp, position, Quaternion.identity);
 			}
 		}
 		SpawnParkedCars();
-		for (int num13 = 1; num13 < 100; num13++)
+		for (int step = 1; step < 100; step++)
 		{
-			int num14 = Random.Range(0, 100);
-			Vector3 position17 = new Vector3((float)(-num13 * Random.Range(14, 24)), 1.35f, 26f);
-			if (num14 < 16)
+			int roll = Random.Range(0, 100);
+			Vector3 position = new Vector3((float)(-step * Random.Range(14, 24)), 1.35f, 26f);
+			if (roll < 16)
 			{
-				position17 = new Vector3((float)(-num13) * 13f, -2.35f, 2.1f);
-				Object.Instantiate(busStop, position17, Quaternion.identity);
+				position = new Vector3((float)(-step) * 13f, -2.35f, 2.1f);
+				Object.Instantiate(busStop, position, Quaternion.identity);
 			}
-			if (num14 < 30)
+			if (roll < 30)
 			{
-				position17 = new Vector3((float)(-num13) * 17f, -1.85f, 1.55f);
-				Object.Instantiate(streetSign, position17, Quaternion.identity);
+				position = new Vector3((float)(-step) * 17f, -1.85f, 1.55f);
+				Object.Instantiate(streetSign, position, Quaternion.identity);
 			}
-			if (num14 < 49)
+			if (roll < 49)
 			{
-				position17 = new Vector3((float)(-num13) * 11f, -2.75f, 1.7f);
-				allTrashCans.Add(Object.Instantiate(trash, position17, Quaternion.identity).GetComponent<Trash>());
+				position = new Vector3((float)(-step) * 11f, -2.75f, 1.7f);
+				allTrashCans.Add(Object.Instantiate(trash, position, Quaternion.identity).GetComponent<Trash>());
 			}
-			else if (num14 < 74 && num14 > 66)
+			else if (roll < 74 && roll > 66)
 			{
-				position17 = new Vector3((float)(-num13 * 31 / 2), -2.39f, 1.65f);
-				Object.Instantiate(fountain, position17, Quaternion.identity);
+				position = new Vector3((float)(-step * 31 / 2), -2.39f, 1.65f);
+				Object.Instantiate(fountain, position, Quaternion.identity);
 			}
-			else if (num14 < 89)
+			else if (roll < 89)
 			{
-				position17 = new Vector3((float)(-num13) * 23f, -2.95f, 1.5f);
-				benches.Add(Object.Instantiate(bench, position17, Quaternion.identity).GetComponent<Bench>());
+				position = new Vector3((float)(-step) * 23f, -2.95f, 1.5f);
+				benches.Add(Object.Instantiate(bench, position, Quaternion.identity).GetComponent<Bench>());
 			}
-			position17 = new Vector3((float)(-num13) * (float)Random.Range(12, 18), Random.Range(-2.6f, -3f), Random.Range(-745f, -744f));
-			GameObject gameObject = Object.Instantiate(treeForeground, position17, Quaternion.identity);
-			gameObject.transform.parent = theTreeParent.transform;
-			if (num13 % 2 == 0 || num13 % 3 == 0)
+			position = new Vector3((float)(-step) * (float)Random.Range(12, 18), Random.Range(-2.6f, -3f), Random.Range(-745f, -744f));
+			GameObject tree = Object.Instantiate(treeForeground, position, Quaternion.identity);
+			tree.transform.parent = theTreeParent.transform;
+			if (step % 2 == 0 || step % 3 == 0)
 			{
-				position17 = new Vector3((float)(-num13) * 20f, -1.85f, 1.6f);
-				Object.Instantiate(lamp, position17, Quaternion.identity);
+				position = new Vector3((float)(-step) * 20f, -1.85f, 1.6f);
+				Object.Instantiate(lamp, position, Quaternion.identity);
 			}
 		}
-		for (int num15 = 1; num15 < 200; num15++)
+		for (int step = 1; step < 200; step++)
 		{
-			int num16 = Random.Range(0, 100);
-			Vector3 position18 = new Vector3((float)num15 * (float)Random.Range(4, 12), (float)Random.Range(-3, -2), 26f);
-			if (num16 < 20)
+			int roll = Random.Range(0, 100);
+			Vector3 position = new Vector3((float)step * (float)Random.Range(4, 12), (float)Random.Range(-3, -2), 26f);
+			if (roll < 20)
 			{
 				continue;
 			}
-			if (num16 < 30)
+			if (roll < 30)
 			{
-				Object.Instantiate(decorations[0], position18, Quaternion.identity);
+				Object.Instantiate(decorations[0], position, Quaternion.identity);
 			}
-			else if (num16 < 60)
+			else if (roll < 60)
 			{
-				Object.Instantiate(decorations[1], position18, Quaternion.identity);
+				Object.Instantiate(decorations[1], position, Quaternion.identity);
 			}
-			else if (num16 < 90)
+			else if (roll < 90)
 			{
-				Object.Instantiate(decorations[2], position18, Quaternion.identity);
+				Object.Instantiate(decorations[2], position, Quaternion.identity);
 			}
 		}
-		for (int num17 = 1; num17 < 200; num17++)
+		for (int step = 1; step < 200; step++)
 		{
-			int num18 = Random.Range(0, 100);
-			Vector3 position19 = new Vector3((float)(-num17) * (float)Random.Range(4, 12), (float)Random.Range(-3, -2), 26f);
-			if (num18 < 20)
+			int roll = Random.Range(0, 100);
+			Vector3 position = new Vector3((float)(-step) * (float)Random.Range(4, 12), (float)Random.Range(-3, -2), 26f);
+			if (roll < 20)
 			{
 				continue;
 			}
-			if (num18 < 30)
+			if (roll < 30)
 			{
-				Object.Instantiate(decorations[0], position19, Quaternion.identity);
+				Object.Instantiate(decorations[0], position, Quaternion.identity);
 			}
-			else if (num18 < 60)
+			else if (roll < 60)
 			{
-				Object.Instantiate(decorations[1], position19, Quaternion.identity);
+				Object.Instantiate(decorations[1], position, Quaternion.identity);
 			}
-			else if (num18 < 90)
+			else if (roll < 90)
 			{
-				Object.Instantiate(decorations[2], position19, Quaternion.identity);
+				Object.Instantiate(decorations[2], position, Quaternion.identity);
 			}
 		}
 		theCurrentBuildings = null;
@@ -1409,12 +1409,12 @@ public class GameManager : MonoBehaviour
 			Tramp.theTramp.isSick = true;
 			Popup.thePopup.ShowPopup(Popup.POPUP_TYPES.SICK);
 		}
-		int num = 2;
+		int addictionChance = 2;
 		if (MaladyManager.instance.HasMalady(MaladyTypes.RECOVERING_ADDICT))
 		{
-			num = 4;
+			addictionChance = 4;
 		}
-		if (theGameManager.cigUseCount > 2 && Random.Range(0, 12) < num + theGameManager.cigUseCount && Tramp.theTramp.happiness < 97f)
+		if (theGameManager.cigUseCount > 2 && Random.Range(0, 12) < addictionChance + theGameManager.cigUseCount && Tramp.theTramp.happiness < 97f)
 		{
 			MaladyManager.instance.IncreaseCigAddiction();
 			theGameManager.cigUseCount = 0;
@@ -1431,12 +1431,12 @@ public class GameManager : MonoBehaviour
 		Tramp.theTramp.daysWithoutDrinking = 0;
 		SaturationController.instance.DoDrunk();
 		theGameManager.beerUseCount++;
-		int num = 2;
+		int addictionChance = 2;
 		if (MaladyManager.instance.HasMalady(MaladyTypes.RECOVERING_ADDICT))
 		{
-			num = 4;
+			addictionChance = 4;
 		}
-		if (theGameManager.beerUseCount > 2 && Random.Range(0, 12) < num + theGameManager.beerUseCount && Tramp.theTramp.happiness < 97f)
+		if (theGameManager.beerUseCount > 2 && Random.Range(0, 12) < addictionChance + theGameManager.beerUseCount && Tramp.theTramp.happiness < 97f)
 		{
 			MaladyManager.instance.IncreaseAlcAddiction();
 			theGameManager.beerUseCount = 0;
@@ -1841,11 +1841,11 @@ public class GameManager : MonoBehaviour
 		}
 		isFreshSave = false;
 		MessageBubble.amountOfBubbles = 0;
-		int num = theRandomSeed;
+		int currentSeed = theRandomSeed;
 		theRandomSeed = PlayerPrefs.GetInt("theSeed", 5000);
-		print("current Seed:  " + num);
+		print("current Seed:  " + currentSeed);
 		print("saved Seed:  " + theRandomSeed);
-		if (num != theRandomSeed)
+		if (currentSeed != theRandomSeed)
 		{
 			Random.InitState(theRandomSeed);
 		}
@@ -2738,8 +2738,8 @@ public class GameManager : MonoBehaviour
 	public void DeactivateDog()
 	{
 		theGameManager.hasDog = 0;
-		theGameManager.perkCollection[0] = false;
-		theGameManager.perkCollection[1] = false;
+		theGameManager.perkCollection[(int)thePerks.DOG] = false;
+		theGameManager.perkCollection[(int)thePerks.LOVE] = false;
 		Dog dog = Object.FindObjectOfType<Dog>();
 		dog.setVisibility(false);
 		dog.begin();

@@ -33,16 +33,16 @@ public class StartBonus : MonoBehaviour
         {
             for (int i = 0; i < buttonObjects.Length; i++)
             {
-                int num = Random.Range(0, 7);
+                int bonusNumber = Random.Range(0, 7);
 
                 if (isCrap)
                 {
-                    num = Random.Range(0, 3);
+                    bonusNumber = Random.Range(0, 3);
                 }
 
                 StartBonusTypes thisBonusType;
 
-                switch (num)
+                switch (bonusNumber)
                 {
                     case 0:
                         thisBonusType = StartBonusTypes.CASH;

@@ -287,7 +287,7 @@ public class PerkChooser : MonoBehaviour
 		{
 			return false;
 		}
-		int num = 0;
+		int tries = 0;
 		if (perkType == PERK_TYPES.STREET && PerkManager.instance.streetPerkTotal < 1)
 		{
 			perkChoice1 = GameManager.thePerks.STREETSAVVY;
@@ -306,8 +306,8 @@ public class PerkChooser : MonoBehaviour
 			{
 				perkChoice3 = list[UnityEngine.Random.Range(0, list.Count)];
 			}
-			num++;
-			if (num > 10000)
+			tries++;
+			if (tries > 10000)
 			{
 				break;
 			}
@@ -318,41 +318,41 @@ public class PerkChooser : MonoBehaviour
 		}
 		if (perkChoice1 == GameManager.thePerks.ALC_ADDICT && list.Count > 2)
 		{
-			int num2 = 0;
+			int index = 0;
 			while (perkChoice1 == GameManager.thePerks.ALC_ADDICT || perkChoice1 == perkChoice2 || perkChoice1 == perkChoice3)
 			{
-				if (num2 >= list.Count - 1)
+				if (index >= list.Count - 1)
 				{
 					break;
 				}
-				perkChoice1 = list[num2];
-				num2++;
+				perkChoice1 = list[index];
+				index++;
 			}
 		}
 		if (perkChoice2 == GameManager.thePerks.ALC_ADDICT && list.Count > 2)
 		{
-			int num3 = 0;
+			int index = 0;
 			while (perkChoice2 == GameManager.thePerks.ALC_ADDICT || perkChoice1 == perkChoice2 || perkChoice2 == perkChoice3)
 			{
-				if (num3 >= list.Count - 1)
+				if (index >= list.Count - 1)
 				{
 					break;
 				}
-				perkChoice2 = list[num3];
-				num3++;
+				perkChoice2 = list[index];
+				index++;
 			}
 		}
 		if (perkChoice3 == GameManager.thePerks.ALC_ADDICT && list.Count > 2)
 		{
-			int num4 = 0;
+			int index = 0;
 			while (perkChoice3 == GameManager.thePerks.ALC_ADDICT || perkChoice3 == perkChoice2 || perkChoice1 == perkChoice3)
 			{
-				if (num4 >= list.Count - 1)
+				if (index >= list.Count - 1)
 				{
 					break;
 				}
-				perkChoice3 = list[num4];
-				num4++;
+				perkChoice3 = list[index];
+				index++;
 			}
 		}
 		perkChoiceIcons[0].sprite = PerkManager.instance.GetPerkSprite(perkChoice1);

@@ -379,18 +379,18 @@ public class PauseMenu : MonoBehaviour
 			firstEnable = true;
 			return;
 		}
-		int num = 0;
+		int perkCount = 0;
 		for (int i = 0; i < GameManager.theGameManager.perkCollection.Length; i++)
 		{
 			if (GameManager.theGameManager.perkCollection[i])
 			{
-				num++;
+				perkCount++;
 			}
 		}
 		perkScrollRect.verticalNormalizedPosition = 1f;
 		inventoryScrollRect.verticalNormalizedPosition = 1f;
 		specialInventoryScrollRect.verticalNormalizedPosition = 1f;
-		perkCountText.text = num + "/" + (GameManager.theGameManager.perkCollection.Length - 3);
+		perkCountText.text = perkCount + "/" + (GameManager.theGameManager.perkCollection.Length - 3);
 		if ((bool)MaladyManager.instance)
 		{
 			if (GameManager.theGameManager.HasPerk(GameManager.thePerks.ALC_ADDICT))
@@ -743,17 +743,17 @@ public class PauseMenu : MonoBehaviour
 		{
 			return;
 		}
-		bool flag = false;
+		bool canDoMax = false;
 		for (int i = 0; i < supportedResolutions.Count; i++)
 		{
 			if (supportedResolutions[i].width == 1920 && supportedResolutions[i].height == 1080)
 			{
-				flag = true;
+				canDoMax = true;
 			}
 		}
 		int width = 1920;
 		int height = 1080;
-		if (!flag)
+		if (!canDoMax)
 		{
 			for (int j = 0; j < supportedResolutions.Count; j++)
 			{
@@ -1082,20 +1082,20 @@ public class PauseMenu : MonoBehaviour
 		SFXSlider.value = PlayerPrefs.GetFloat("SFXVolume", 1f);
 		MasterSlider.value = PlayerPrefs.GetFloat("MasterVolume", 1f);
 		AudioListener.volume = MasterSlider.value;
-		int num = supportedResolutions.Count - 1;
+		int res = supportedResolutions.Count - 1;
 		for (int i = 0; i < supportedResolutions.Count; i++)
 		{
 			if (supportedResolutions[i].height >= 720)
 			{
-				num = i;
+				res = i;
 			}
 			if (supportedResolutions[i].height == 1080)
 			{
-				num = i;
+				res = i;
 				break;
 			}
 		}
-		resolutionDropdown.value = PlayerPrefs.GetInt("ResolutionNew", num);
+		resolutionDropdown.value = PlayerPrefs.GetInt("ResolutionNew", res);
 		if (PlayerPrefs.GetInt("Fullscreen", 1) == 0)
 		{
 			fullScreenToggle.isOn = false;
