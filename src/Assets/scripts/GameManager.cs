@@ -571,7 +571,7 @@ public class GameManager : MonoBehaviour
 
 	private void Start()
 	{
-		if ((bool)theGameManager)
+		if (theGameManager)
 		{
 			Object.Destroy(base.gameObject);
 			return;
@@ -596,7 +596,7 @@ public class GameManager : MonoBehaviour
 		if (!viaBus)
 		{
 			movedAreaCount++;
-			if (HasPerk(thePerks.VAGRANT) && (bool)Tramp.theTramp)
+			if (HasPerk(thePerks.VAGRANT) && Tramp.theTramp)
 			{
 				Tramp.theTramp.changeCrime(-5f);
 			}
@@ -641,7 +641,7 @@ public class GameManager : MonoBehaviour
 		Tramp.theTramp.attachedBubbleObject = null;
 		MessageBubble.isShowing = false;
 		ChoiceBubbles theBubbles = FindObjectOfType<ChoiceBubbles>();
-		if ((bool)theBubbles)
+		if (theBubbles)
 		{
 			theBubbles.End();
 		}
@@ -744,7 +744,7 @@ public class GameManager : MonoBehaviour
 		if (isWinter)
 		{
 			daysSinceLastWinterChange = 0;
-			if ((bool)TimeManager.theTimeManager)
+			if (TimeManager.theTimeManager)
 			{
 				TimeManager.theTimeManager.StopRain();
 			}
@@ -752,7 +752,7 @@ public class GameManager : MonoBehaviour
 			{
 				theTreeParent = GameObject.FindGameObjectWithTag("TREEPARENT");
 			}
-			if ((bool)theTreeParent)
+			if (theTreeParent)
 			{
 				theTreeParent.SetActive(false);
 			}
@@ -760,15 +760,15 @@ public class GameManager : MonoBehaviour
 			{
 				theWinterParticles = TrampSelector.instance.theWinterParticles;
 			}
-			if (!theWinterParticles && (bool)Tramp.theTramp)
+			if (!theWinterParticles && Tramp.theTramp)
 			{
 				theWinterParticles = Tramp.theTramp.winterParticles;
 			}
-			if ((bool)theWinterParticles)
+			if (theWinterParticles)
 			{
 				theWinterParticles.SetActive(true);
 			}
-			if ((bool)Tramp.theTramp)
+			if (Tramp.theTramp)
 			{
 				Tramp.theTramp.theColdBreath.Activate();
 			}
@@ -780,7 +780,7 @@ public class GameManager : MonoBehaviour
 			{
 				theTreeParent = GameObject.FindGameObjectWithTag("TREEPARENT");
 			}
-			if ((bool)theTreeParent)
+			if (theTreeParent)
 			{
 				theTreeParent.SetActive(true);
 			}
@@ -788,15 +788,15 @@ public class GameManager : MonoBehaviour
 			{
 				theWinterParticles = Tramp.theTramp.winterParticles;
 			}
-			if ((bool)theWinterParticles)
+			if (theWinterParticles)
 			{
 				theWinterParticles.SetActive(false);
 			}
-			if ((bool)Tramp.theTramp)
+			if (Tramp.theTramp)
 			{
 				Tramp.theTramp.theColdBreath.Stop();
 			}
-			if ((bool)TimeManager.theTimeManager)
+			if (TimeManager.theTimeManager)
 			{
 				TimeManager.theTimeManager.StartRain();
 			}
@@ -822,7 +822,7 @@ public class GameManager : MonoBehaviour
 
 	public void ToggleWinterParticles(bool b)
 	{
-		if ((bool)theWinterParticles)
+		if (theWinterParticles)
 		{
 			theWinterParticles.SetActive(b);
 		}
@@ -832,23 +832,23 @@ public class GameManager : MonoBehaviour
 	{
 		isWinter = true;
 		daysSinceLastWinterChange = 0;
-		if ((bool)TimeManager.theTimeManager)
+		if (TimeManager.theTimeManager)
 		{
 			TimeManager.theTimeManager.StopRain();
 		}
-		if (!theWinterParticles && (bool)TrampSelector.instance)
+		if (!theWinterParticles && TrampSelector.instance)
 		{
 			theWinterParticles = TrampSelector.instance.theWinterParticles;
 		}
-		if ((bool)theWinterParticles)
+		if (theWinterParticles)
 		{
 			theWinterParticles.SetActive(true);
 		}
-		if ((bool)theTreeParent)
+		if (theTreeParent)
 		{
 			theTreeParent.SetActive(false);
 		}
-		if ((bool)Tramp.theTramp)
+		if (Tramp.theTramp)
 		{
 			Tramp.theTramp.theColdBreath.Activate();
 		}
@@ -892,7 +892,7 @@ public class GameManager : MonoBehaviour
 
 	public void CloseDownShelterBuildings()
 	{
-		if ((bool)ShelterMenu.instance)
+		if (ShelterMenu.instance)
 		{
 			for (int i = 0; i < 3; i++)
 			{
@@ -935,7 +935,7 @@ public class GameManager : MonoBehaviour
 			PerkManager.instance.workStudyPerkTotal++;
 			break;
 		}
-		if ((bool)BuildingMenu.instance && BuildingMenu.isShowing)
+		if (BuildingMenu.instance && BuildingMenu.isShowing)
 		{
 			BuildingMenu.instance.UpdatePriceTexts();
 		}
@@ -1017,14 +1017,14 @@ public class GameManager : MonoBehaviour
 			if (allTrash[i].gameObject != null && !allTrash[i].gameObject.activeInHierarchy)
 			{
 				int respawnChance = 4;
-				if ((bool)GovEvent.instance && GovEvent.instance.GetEventLevel(GovEvent.TYPE.WASTE_DISPOSAL) > 0)
+				if (GovEvent.instance && GovEvent.instance.GetEventLevel(GovEvent.TYPE.WASTE_DISPOSAL) > 0)
 				{
 					respawnChance = 2;
 				}
 				if (Random.Range(0, 10) < respawnChance)
 				{
 					allTrash[i].gameObject.SetActive(true);
-					if ((bool)LibraryMenu.instance && LibraryMenu.instance.currentBookEffect == BOOK_EFFECTS.SCRAP_MASTER)
+					if (LibraryMenu.instance && LibraryMenu.instance.currentBookEffect == BOOK_EFFECTS.SCRAP_MASTER)
 					{
 						allTrash[i].ScrapMasterPickup();
 					}
@@ -1300,7 +1300,7 @@ public class GameManager : MonoBehaviour
 		theCurrentBuildings = null;
 		theCurrentBuildings = FindObjectsOfType<Building>();
 		PedestrianManager.currentPeople = 0;
-		if ((bool)BusManager.instance)
+		if (BusManager.instance)
 		{
 			BusManager.instance.Init(theCurrentBuildings);
 		}
@@ -1323,7 +1323,7 @@ public class GameManager : MonoBehaviour
 				theCurrentBuildings[j].SetWinter();
 			}
 			theWinterParticles = GameObject.FindGameObjectWithTag("WINTERPARTICLES");
-			if (!theWinterParticles && (bool)Tramp.theTramp)
+			if (!theWinterParticles && Tramp.theTramp)
 			{
 				theWinterParticles = Tramp.theTramp.winterParticles;
 			}
@@ -1346,7 +1346,7 @@ public class GameManager : MonoBehaviour
 			ActivateWinter();
 		}
 		ClinicMenu.instance.GenerateItems();
-		if ((bool)LibraryMenu.instance)
+		if (LibraryMenu.instance)
 		{
 			LibraryMenu.instance.ActivateBookEffect((BOOK_EFFECTS)PlayerPrefs.GetInt("currentBookEffect"));
 		}
@@ -1522,15 +1522,15 @@ public class GameManager : MonoBehaviour
 		}
 		PlayerPrefs.SetFloat("speechScale", speechBubbleMaxScale);
 		ChoiceBubbles choiceBubbles = FindObjectOfType<ChoiceBubbles>();
-		if ((bool)choiceBubbles)
+		if (choiceBubbles)
 		{
 			choiceBubbles.End();
 		}
-		if ((bool)StoryManager.instance)
+		if (StoryManager.instance)
 		{
 			StoryManager.instance.Reset();
 		}
-		if ((bool)PerkManager.instance)
+		if (PerkManager.instance)
 		{
 			PerkManager.instance.Reset();
 		}
@@ -1606,7 +1606,7 @@ public class GameManager : MonoBehaviour
 			PauseMenu.instance.SaveData();
 		}
 		SaveOptions();
-		if ((bool)Tramp.theTramp)
+		if (Tramp.theTramp)
 		{
 			Tramp.theTramp.hygieneIncreaseCount = 0;
 		}
@@ -1626,11 +1626,11 @@ public class GameManager : MonoBehaviour
 		Tramp.deoDays = 0;
 		Tramp.theTramp.Reset();
 		JobsMenu.Reset();
-		if ((bool)MaladyManager.instance)
+		if (MaladyManager.instance)
 		{
 			MaladyManager.instance.Reset();
 		}
-		if ((bool)GovEvent.instance)
+		if (GovEvent.instance)
 		{
 			GovEvent.instance.Reset();
 		}
@@ -1745,15 +1745,15 @@ public class GameManager : MonoBehaviour
 		InventoryManager.instance.Reset();
 		GovEvent.instance.Reset();
 		PlayerPrefs.DeleteAll();
-		if ((bool)StoryManager.instance)
+		if (StoryManager.instance)
 		{
 			StoryManager.instance.Reset();
 		}
-		if ((bool)PerkManager.instance)
+		if (PerkManager.instance)
 		{
 			PerkManager.instance.Reset();
 		}
-		if ((bool)Tramp.theTramp)
+		if (Tramp.theTramp)
 		{
 			Tramp.theTramp.hygieneIncreaseCount = 0;
 		}
@@ -1796,7 +1796,7 @@ public class GameManager : MonoBehaviour
 		JobsMenu.Reset();
 		TimeManager.hours = 7f;
 		TimeManager.minutes = 0f;
-		if ((bool)MaladyManager.instance)
+		if (MaladyManager.instance)
 		{
 			MaladyManager.instance.Reset();
 		}
@@ -1903,7 +1903,7 @@ public class GameManager : MonoBehaviour
 		{
 			hasEatenToday = false;
 		}
-		if ((bool)PocketManager.instance)
+		if (PocketManager.instance)
 		{
 			PocketManager.instance.LoadData();
 		}
@@ -2076,15 +2076,15 @@ public class GameManager : MonoBehaviour
 		{
 			Tramp.hasJob = true;
 		}
-		if ((bool)MaladyManager.instance)
+		if (MaladyManager.instance)
 		{
 			MaladyManager.instance.LoadData();
 		}
-		if ((bool)StoryManager.instance)
+		if (StoryManager.instance)
 		{
 			StoryManager.instance.LoadData();
 		}
-		if ((bool)BankMenu.instance)
+		if (BankMenu.instance)
 		{
 			BankMenu.instance.LoadData();
 		}
@@ -2095,7 +2095,7 @@ public class GameManager : MonoBehaviour
 				perkCollection[i] = true;
 			}
 		}
-		if ((bool)PerkManager.instance)
+		if (PerkManager.instance)
 		{
 			PerkManager.instance.LoadData();
 		}
@@ -2120,7 +2120,7 @@ public class GameManager : MonoBehaviour
 			JobsMenu.currentJob = JobsMenu.jobTypes.STREET_CLEANER;
 			break;
 		}
-		if (!movedToNewCity && (bool)Tramp.theTramp)
+		if (!movedToNewCity && Tramp.theTramp)
 		{
 			float @float = PlayerPrefs.GetFloat("worldPosition");
 			if (@float > -650f && @float < 650f)
@@ -2128,7 +2128,7 @@ public class GameManager : MonoBehaviour
 				Tramp.theTramp.transform.position = new Vector3(@float, Tramp.theTramp.transform.position.y, Tramp.theTramp.transform.position.z);
 			}
 		}
-		if ((bool)Tramp.theTramp)
+		if (Tramp.theTramp)
 		{
 			Tramp.theTramp.hygieneIncreaseCount = PlayerPrefs.GetInt("hygieneIncreaseCount");
 			Tramp.theTramp.happiness = happiness;
@@ -2149,7 +2149,7 @@ public class GameManager : MonoBehaviour
 			Tramp.theTramp.policeWarningCount = policeWarningCount;
 		}
 		Tramp.cashAmount = cashAmount;
-		if ((bool)PauseMenu.instance)
+		if (PauseMenu.instance)
 		{
 			PauseMenu.instance.LoadData();
 		}
@@ -2235,7 +2235,7 @@ public class GameManager : MonoBehaviour
 		{
 			PlayerPrefs.SetInt("joeSupportAllowed", 0);
 		}
-		if ((bool)PocketManager.instance)
+		if (PocketManager.instance)
 		{
 			PocketManager.instance.SaveData();
 		}
@@ -2341,7 +2341,7 @@ public class GameManager : MonoBehaviour
 		PlayerPrefs.SetInt("currentWinterDays", currentWinterDays);
 		PlayerPrefs.SetInt("workWarningsRecieved", workWarningsRecieved);
 		PlayerPrefs.SetInt("daysWithHighHappiness", daysWithHighHappiness);
-		if ((bool)JobsMenu.theJobsMenu && JobsMenu.theJobsMenu.currentWorkBuffs != null)
+		if (JobsMenu.theJobsMenu && JobsMenu.theJobsMenu.currentWorkBuffs != null)
 		{
 			if (JobsMenu.theJobsMenu.currentWorkBuffs.Count > 0)
 			{
@@ -2395,7 +2395,7 @@ public class GameManager : MonoBehaviour
 		}
 		PlayerPrefs.SetInt("mobileCredit", mobileCredit);
 		PlayerPrefs.SetInt("policeCaughtCount", policeCaughtCount);
-		if ((bool)Tramp.theTramp)
+		if (Tramp.theTramp)
 		{
 			PlayerPrefs.SetInt("hygieneIncreaseCount", Tramp.theTramp.hygieneIncreaseCount);
 		}
@@ -2431,7 +2431,7 @@ public class GameManager : MonoBehaviour
 		{
 			PlayerPrefs.SetInt("hasNewClothes", 1);
 		}
-		if ((bool)InventoryManager.instance)
+		if (InventoryManager.instance)
 		{
 			PlayerPrefs.SetInt("dailyPapers", InventoryManager.instance.GetItemCount(ITEM_TYPES.PAPERS));
 		}
@@ -2443,23 +2443,23 @@ public class GameManager : MonoBehaviour
 		PlayerPrefs.SetInt("cigUseCount", cigUseCount);
 		PlayerPrefs.SetInt("beerUseCount", beerUseCount);
 		PlayerPrefs.SetInt("daysSinceLastStory", daysSinceLastStory);
-		if ((bool)InventoryManager.instance)
+		if (InventoryManager.instance)
 		{
 			InventoryManager.instance.SaveData();
 		}
-		if ((bool)PerkManager.instance)
+		if (PerkManager.instance)
 		{
 			PerkManager.instance.SaveData();
 		}
-		if ((bool)StoryManager.instance)
+		if (StoryManager.instance)
 		{
 			StoryManager.instance.SaveData();
 		}
-		if ((bool)MaladyManager.instance)
+		if (MaladyManager.instance)
 		{
 			MaladyManager.instance.SaveData();
 		}
-		if ((bool)BankMenu.instance)
+		if (BankMenu.instance)
 		{
 			BankMenu.instance.SaveData();
 		}
@@ -2507,7 +2507,7 @@ public class GameManager : MonoBehaviour
 				PlayerPrefs.SetInt("PERKS" + i, 0);
 			}
 		}
-		if ((bool)Tramp.theTramp)
+		if (Tramp.theTramp)
 		{
 			if (Tramp.theTramp.transform.position.x > -650f && Tramp.theTramp.transform.position.x < 650f)
 			{
@@ -2547,7 +2547,7 @@ public class GameManager : MonoBehaviour
 
 	private void PrepareValues()
 	{
-		if ((bool)Tramp.theTramp)
+		if (Tramp.theTramp)
 		{
 			hunger = Tramp.theTramp.hunger;
 			happiness = Tramp.theTramp.happiness;
@@ -2600,7 +2600,7 @@ public class GameManager : MonoBehaviour
 	{
 		for (float t = 0f; t < 1f; t += Time.deltaTime * 3f)
 		{
-			if ((bool)warningText)
+			if (warningText)
 			{
 				Color color = Color.Lerp(warningText.color, Color.clear, t);
 				warningText.color = color;
@@ -2794,7 +2794,7 @@ public class GameManager : MonoBehaviour
 
 	public void TogglePauseOn()
 	{
-		if (!pauseButton && (bool)Tramp.theTramp && (bool)Tramp.theTramp.pauseButton)
+		if (!pauseButton && Tramp.theTramp && Tramp.theTramp.pauseButton)
 		{
 			pauseButton = Tramp.theTramp.pauseButton.GetComponent<Image>();
 		}
@@ -2807,7 +2807,7 @@ public class GameManager : MonoBehaviour
 		{
 			thePauseButtonComponent = pauseButton.GetComponent<Button>();
 		}
-		if ((bool)PauseMenu.instance)
+		if (PauseMenu.instance)
 		{
 			PauseMenu.instance.FadePocketMenuIn();
 		}
@@ -2817,7 +2817,7 @@ public class GameManager : MonoBehaviour
 
 	public void TogglePauseOff()
 	{
-		if (!pauseButton && (bool)Tramp.theTramp)
+		if (!pauseButton && Tramp.theTramp)
 		{
 			pauseButton = Tramp.theTramp.pauseButton.GetComponent<Image>();
 		}
@@ -2830,7 +2830,7 @@ public class GameManager : MonoBehaviour
 		{
 			thePauseButtonComponent = pauseButton.GetComponent<Button>();
 		}
-		if ((bool)PauseMenu.instance)
+		if (PauseMenu.instance)
 		{
 			PauseMenu.instance.FadePocketMenuOut();
 		}

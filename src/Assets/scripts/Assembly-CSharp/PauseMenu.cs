@@ -391,7 +391,7 @@ public class PauseMenu : MonoBehaviour
 		inventoryScrollRect.verticalNormalizedPosition = 1f;
 		specialInventoryScrollRect.verticalNormalizedPosition = 1f;
 		perkCountText.text = perkCount + "/" + (GameManager.theGameManager.perkCollection.Length - 3);
-		if ((bool)MaladyManager.instance)
+		if (MaladyManager.instance)
 		{
 			if (GameManager.theGameManager.HasPerk(GameManager.thePerks.ALC_ADDICT))
 			{
@@ -404,13 +404,13 @@ public class PauseMenu : MonoBehaviour
 				MaladyManager.instance.AddMalady(MaladyTypes.CIG_ADDICT);
 			}
 		}
-		if ((bool)BusManager.instance)
+		if (BusManager.instance)
 		{
 			BusManager.instance.Hide();
 		}
 		OpenNormalInventory();
 		MessageBubbleManager.instance.RemoveAllBubbles();
-		if ((bool)InventoryManager.instance)
+		if (InventoryManager.instance)
 		{
 			if (InventoryManager.instance.theInventory.Count > 0)
 			{
@@ -450,7 +450,7 @@ public class PauseMenu : MonoBehaviour
 			StopCoroutine("SpecialNewIconPulse");
 			StartCoroutine("SpecialNewIconPulse");
 		}
-		if ((bool)MaladyManager.instance)
+		if (MaladyManager.instance)
 		{
 			if (MaladyManager.instance.GetMaladyCount() > 0)
 			{
@@ -550,7 +550,7 @@ public class PauseMenu : MonoBehaviour
 
 	public void FadePocketMenuIn()
 	{
-		if ((bool)PocketManager.instance && PocketManager.instance.isOpen)
+		if (PocketManager.instance && PocketManager.instance.isOpen)
 		{
 			PocketManager.instance.theSlotsGroup.alpha = 1f;
 		}
@@ -570,7 +570,7 @@ public class PauseMenu : MonoBehaviour
 
 	public void FadePocketMenuOut()
 	{
-		if ((bool)PocketManager.instance)
+		if (PocketManager.instance)
 		{
 			PocketManager.instance.theSlotsGroup.alpha = 0f;
 		}
@@ -701,7 +701,7 @@ public class PauseMenu : MonoBehaviour
 
 	private void MusicSliderChanged()
 	{
-		if ((bool)(UnityEngine.Object)musicAudio)
+		if (musicAudio)
 		{
 			GameManager.MusicVolume = MusicSlider.value;
 			if (Time.timeSinceLevelLoad > 1f)
@@ -791,7 +791,7 @@ public class PauseMenu : MonoBehaviour
 		{
 			yield break;
 		}
-		if ((bool)ResolutionTimer.instance && Time.timeSinceLevelLoad > 3f && resolutionDropdown.value != previousResolutionDropdownSelection)
+		if (ResolutionTimer.instance && Time.timeSinceLevelLoad > 3f && resolutionDropdown.value != previousResolutionDropdownSelection)
 		{
 			ResolutionTimer.instance.ShowResolutionTimer();
 		}
@@ -985,7 +985,7 @@ public class PauseMenu : MonoBehaviour
 		PlayerPrefs.SetFloat("MasterVolume", MasterSlider.value);
 		PlayerPrefs.SetFloat("speechScale", speechBubbleScaleSlider.value);
 		PlayerPrefs.SetInt("ResolutionNew", resolutionDropdown.value);
-		if ((bool)GameManager.theGameManager)
+		if (GameManager.theGameManager)
 		{
 			GameManager.theGameManager.resolutionSetting = resolutionDropdown.value;
 		}
@@ -1104,7 +1104,7 @@ public class PauseMenu : MonoBehaviour
 		{
 			fullScreenToggle.isOn = true;
 		}
-		if ((bool)GameManager.theGameManager)
+		if (GameManager.theGameManager)
 		{
 			GameManager.theGameManager.resolutionSetting = resolutionDropdown.value;
 		}
