@@ -201,38 +201,22 @@ public class ShelterMenu : MonoBehaviour
 			titleText.text = "SHELTER";
 		}
 
-		if (GameManager.theGameManager.HasPerk(GameManager.thePerks.SHELTER_REG)
-			&& GameManager.theGameManager.residentialShelter == currentBuilding)
+		// With the residency perk, the player's residential shelter lets him in after curfew.
+		if (TimeManager.hours >= curfewHour
+			&& !(GameManager.theGameManager.HasPerk(GameManager.thePerks.SHELTER_REG)
+			&& GameManager.theGameManager.residentialShelter == currentBuilding))
 		{
-			//Start anyway
-			if (TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.AM_RUSHHOUR
-				|| TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.AM
-				|| TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.MIDDAY)
-			{
-				theText.text = "Sorry, we don't open\nuntil 4.30PM.";
-			}
-			else
-			{
-				theText.text = "Rest through the night and get some free food.\n\nMust enter before curfew.";
-			}
+			theText.text = "You can't enter the\nshelter after curfew.";
+		}
+		else if (TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.AM_RUSHHOUR
+			|| TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.AM
+			|| TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.MIDDAY)
+		{
+			theText.text = "Sorry, we don't open\nuntil 4.30PM.";
 		}
 		else
 		{
-			if (TimeManager.hours >= curfewHour)
-			{
-
-				theText.text = "You can't enter the\nshelter after curfew.";
-			}
-			else if (TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.AM_RUSHHOUR
-				|| TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.AM
-				|| TimeManager.theTimeManager.currentTimeState == TimeManager.TIME_STATES.MIDDAY)
-			{
-				theText.text = "Sorry, we don't open\nuntil 4.30PM.";
-			}
-			else
-			{
-				theText.text = "Rest through the night and get some free food.\n\nMust enter before curfew.";
-			}
+			theText.text = "Rest through the night and get some free food.\n\nMust enter before curfew.";
 		}
 
 		if(Tramp.theTramp.isDrunk && !MaladyManager.instance.HasMalady(MaladyTypes.MASKING_MASTER))

@@ -230,16 +230,22 @@ public class DayLabourManager : MonoBehaviour
 			GameManager.theGameManager.TogglePauseOn();
 			MusicManager.theMusicManager.Click();
 			StopAllCoroutines();
-			if (currentCompetitors.Count > 0)
-			{
-				currentCompetitors[0].SetState(HOMELESS_STATES.NOT_IN_STREET);
-				currentBillboard.RemoveWaitingTramp(currentCompetitors[0]);
-				currentCompetitors.Clear();
-			}
+			SendCompetitorAway();
 			Tramp.theTramp.canMove = true;
 			StartCoroutine(SendTruckAway());
 			StartCoroutine("movePanelsBack");
 			StartCoroutine("shopFade");
+		}
+	}
+
+	// The other tramp who waited for the same work leaves the street.
+	private void SendCompetitorAway()
+	{
+		if (currentCompetitors.Count > 0)
+		{
+			currentCompetitors[0].SetState(HOMELESS_STATES.NOT_IN_STREET);
+			currentBillboard.RemoveWaitingTramp(currentCompetitors[0]);
+			currentCompetitors.Clear();
 		}
 	}
 
@@ -287,12 +293,7 @@ public class DayLabourManager : MonoBehaviour
 			saySomething("No way. Forget it.", truck);
 			GameManager.theGameManager.TogglePauseOn();
 			StopAllCoroutines();
-			if (currentCompetitors.Count > 0)
-			{
-				currentCompetitors[0].SetState(HOMELESS_STATES.NOT_IN_STREET);
-				currentBillboard.RemoveWaitingTramp(currentCompetitors[0]);
-				currentCompetitors.Clear();
-			}
+			SendCompetitorAway();
 			Tramp.theTramp.canMove = true;
 			StartCoroutine(DelayedSendTruckAway(2.4f));
 			StartCoroutine("movePanelsBack");

@@ -317,20 +317,16 @@ public class Person : MonoBehaviour
         //z order
         transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z + transform.position.y * 1.5f);
 
+        if (origWalkSpeed == 0)
+        { 
+            origWalkSpeed = walkSpeed; 
+        }
         if (!isDog)
         {
-            if (origWalkSpeed == 0)
-            { 
-                origWalkSpeed = walkSpeed; 
-            }
             walkSpeed = Random.Range(origWalkSpeed - 0.35f, origWalkSpeed + 0.45f);
         }
         else
         {
-            if (origWalkSpeed == 0)
-            {
-                origWalkSpeed = walkSpeed;
-            }
             walkSpeed = origWalkSpeed;
         }
 
