@@ -107,7 +107,7 @@ public class GovEvent : MonoBehaviour
 				theType = TYPE.INFLATION;
 				break;
 		}
-		if (previousEventTypes.Count > 0)
+		if (previousEventTypes.Count > 0 || currentEventLevels.Exists(level => level.level >= MAX_LEVEL))
 		{
 			int safetyCount = 0;
 			while(previousEventTypes.Contains(theType) || GetEventLevel(theType) >= MAX_LEVEL)

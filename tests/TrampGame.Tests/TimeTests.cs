@@ -34,6 +34,16 @@ public class TimeTests {
 	}
 
 	[Fact]
+	public void TheFirstCityEventAfterALoadPassesOverTheEventsAtTheirTopLevel() {
+		const string cityEvent = "key G\nwait 2\nclick Popup.ResumeButton\nwait 1\n";
+		using Game game = new Game().Begun();
+		game.Play(Game.Continue + string.Concat(Enumerable.Repeat(cityEvent, 20)) + Game.QuitSaving, editor: true);
+		string output = game.Play(Game.Continue + cityEvent + "click TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.SwitchToCityMenu\nwait 1\nshow CityMenu", editor: true);
+		string[] levels = { "policeFundingLevelText", "welfareLevelText", "antiBenchesLevelText", "wasteDisposalLevelText", "inflationLevelText", "tabloidSlurLevelText", "pestLevelText" };
+		Assert.All(levels, level => Assert.Equal("Lv 3", Game.Field(output, "CityMenu", level)));
+	}
+
+	[Fact]
 	public void AWomansPeriodStartsOnTheFifthDay() {
 		using Game game = new Game();
 		string output = game.Play(Game.NewRun.Replace("click CharacterSelectorMenu.SelectPoverty\n", "click CharacterSelectorMenu.ToggleGender\nclick CharacterSelectorMenu.SelectPoverty\n")
