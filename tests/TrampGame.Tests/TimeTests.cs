@@ -4,6 +4,11 @@ using Xunit;
 
 // Time, nights, saving and loading, health, perks, progression and city events (jobs J78-J95).
 public class TimeTests {
+	// A city event raised with the editor's key G, and its popup dismissed.
+	const string CityEvent = "key G\nwait 2\nclick Popup.ResumeButton\nwait 1\n";
+	// The level texts of the pause menu's city tab, one for each city event.
+	static readonly string[] CityLevels = { "policeFundingLevelText", "welfareLevelText", "antiBenchesLevelText", "wasteDisposalLevelText", "inflationLevelText", "tabloidSlurLevelText", "pestLevelText" };
+
 	[Fact]
 	public void QuittingSavesTheRunAndContinuingRestoresIt() {
 		using Game game = new Game().Begun();
@@ -23,24 +28,21 @@ public class TimeTests {
 
 	[Fact]
 	public void ACityEventRaisesItsLevelOnTheCityTabWhichTheNextOpeningOfThePauseMenuShowsAfresh() {
-		const string cityEvent = "key G\nwait 2\nclick Popup.ResumeButton\nwait 1\nclick TimeManager.activatePauseMenu\nwait 2\n";
+		const string cityEvent = CityEvent + "click TimeManager.activatePauseMenu\nwait 2\n";
 		using Game game = new Game().Begun();
 		string output = game.Play(Game.Continue + cityEvent + "click PauseMenu.SwitchToCityMenu\nwait 1\nclick CityMenu.HoverWelfare\nshow CityMenu\nclick PauseMenu.leaveButton\nwait 2\n" + cityEvent + "show CityMenu", editor: true);
-		string[] levels = { "policeFundingLevelText", "welfareLevelText", "antiBenchesLevelText", "wasteDisposalLevelText", "inflationLevelText", "tabloidSlurLevelText", "pestLevelText" };
 		string first = Game.Before(output, "CityMenu");
-		Assert.All(levels, level => Assert.Equal(level == "welfareLevelText" ? "Lv 1" : "Lv 0", Game.Field(first, "CityMenu", level)));
+		Assert.All(CityLevels, level => Assert.Equal(level == "welfareLevelText" ? "Lv 1" : "Lv 0", Game.Field(first, "CityMenu", level)));
 		Assert.Equal("The city has made cuts to welfare, resulting in less charity events in shelters...", Game.Field(first, "CityMenu", "descriptionText"));
-		Assert.All(levels, level => Assert.Equal(level == "welfareLevelText" || level == "inflationLevelText" ? "Lv 1" : "Lv 0", Game.Field(output, "CityMenu", level)));
+		Assert.All(CityLevels, level => Assert.Equal(level == "welfareLevelText" || level == "inflationLevelText" ? "Lv 1" : "Lv 0", Game.Field(output, "CityMenu", level)));
 	}
 
 	[Fact]
 	public void TheFirstCityEventAfterALoadPassesOverTheEventsAtTheirTopLevel() {
-		const string cityEvent = "key G\nwait 2\nclick Popup.ResumeButton\nwait 1\n";
 		using Game game = new Game().Begun();
-		game.Play(Game.Continue + string.Concat(Enumerable.Repeat(cityEvent, 20)) + Game.QuitSaving, editor: true);
-		string output = game.Play(Game.Continue + cityEvent + "click TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.SwitchToCityMenu\nwait 1\nshow CityMenu", editor: true);
-		string[] levels = { "policeFundingLevelText", "welfareLevelText", "antiBenchesLevelText", "wasteDisposalLevelText", "inflationLevelText", "tabloidSlurLevelText", "pestLevelText" };
-		Assert.All(levels, level => Assert.Equal("Lv 3", Game.Field(output, "CityMenu", level)));
+		game.Play(Game.Continue + string.Concat(Enumerable.Repeat(CityEvent, 20)) + Game.QuitSaving, editor: true);
+		string output = game.Play(Game.Continue + CityEvent + "click TimeManager.activatePauseMenu\nwait 2\nclick PauseMenu.SwitchToCityMenu\nwait 1\nshow CityMenu", editor: true);
+		Assert.All(CityLevels, level => Assert.Equal("Lv 3", Game.Field(output, "CityMenu", level)));
 	}
 
 	[Fact]
